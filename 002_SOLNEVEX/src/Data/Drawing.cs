@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace SOLNEVEX.Data
+{
+    interface Drawing
+    {
+        void Draw();
+    }
+}

@@ -1,0 +1,9 @@
+namespace SOLNEVEX.Data.Dxf
+{
+    public enum DrawColor
+    {
+        Normal,
+        BackImage,
+        Selected
+    }
+}

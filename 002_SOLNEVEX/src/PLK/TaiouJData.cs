@@ -1,0 +1,28 @@
+using System;
+namespace SOLNEVEX.PLK
+{
+	//対応データ
+	public struct TaiouJData
+	{
+		public byte ubyTome;	//止め
+		public byte ubyNone;	//未使用
+		public short shtTaiouNo; //対応番号
+
+		//バイトデータ４バイトを対応データの配列にいれて戻す。
+		public static TaiouJData[] FromByteArray(byte[] pData)
+		{
+            // One entry per 4 bytes; one to three trailing bytes are dropped.
+            TaiouJData[] taiouData = new TaiouJData[(int)Math.Floor((double)(pData.Length / 4))];
+            int index = 0;
+            for (int i = 0; i < pData.Length / 4; i++)
+			{
+				taiouData[i].ubyTome = (byte)pData[index++];
+				taiouData[i].ubyNone = (byte)pData[index++];
+                // Little-endian: the third byte is low and the fourth high. Example: 0x05,0x01
+                // gives 261.
+                taiouData[i].shtTaiouNo = (short)(pData[index++] + (pData[index++]<<8));
+			}
+			return taiouData;
+		}
+	}
+}

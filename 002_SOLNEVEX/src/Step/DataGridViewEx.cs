@@ -1,0 +1,1210 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Data;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using Microsoft.VisualBasic.FileIO;
+using SOLNEVEX.Properties;
+using SOLNEVEX.Other;
+
+namespace SOLNEVEX.Step
+{
+	public class DataGridViewEx : DataGridView
+	{
+		public string DirectoryPath
+		{
+			set
+			{
+				this.mDirectoryPath = value;
+			}
+			get
+			{
+				return this.mDirectoryPath;
+			}
+		}
+
+		public List<CopyFileInfo> CopyFiles
+		{
+			get
+			{
+				return this.mCopyFiles;
+			}
+		}
+
+		public CopyStatus CopyStatus
+		{
+			get
+			{
+				return this.mCopyStatus;
+			}
+		}
+
+		public Form ParentForm
+		{
+			set
+			{
+				this.mParentForm = value;
+			}
+		}
+
+		public event DataGridViewEx.StatusChanged CopyStatusChanged;
+
+		public DataGridViewEx()
+		{
+			this.initializeComponent();
+			this.mViewFiles = new List<string>
+			{
+				".jst",
+				".jtl"
+			};
+			this.mDirectoryPath = "";
+			this.mBeforeName = "";
+			this.mCopyFiles = new List<CopyFileInfo>();
+			this.mCopyStatus = CopyStatus.None;
+			this.Disposed += this.DataGridViewEx_Disposed;
+		}
+
+		/// <summary>
+		/// The columns, lists and the parent form are released together with the grid. After this
+		/// the grid cannot be filled again.
+		/// </summary>
+		private void DataGridViewEx_Disposed(object sender, EventArgs e)
+		{
+			this.mImage?.Dispose();
+			this.mImage = null;
+			this.mName?.Dispose();
+			this.mName = null;
+			this.mKind?.Dispose();
+			this.mKind = null;
+			this.mDate?.Dispose();
+			this.mDate = null;
+			this.mSize?.Dispose();
+			this.mSize = null;
+			this.mAuthor?.Dispose();
+			this.mAuthor = null;
+			this.mVersion?.Dispose();
+			this.mVersion = null;
+			this.mModel?.Dispose();
+			this.mModel = null;
+			this.tmp?.Dispose();
+			this.tmp = null;
+			this.mViewFiles?.Clear();
+			this.mViewFiles = null;
+			this.mCopyFiles?.Clear();
+			this.mCopyFiles = null;
+			this.mParentForm?.Dispose();
+			this.mParentForm = null;
+		}
+
+		public void UpdateView()
+		{
+			string[] files;
+			try
+			{
+				files = Directory.GetFiles(this.mDirectoryPath);
+			}
+			catch
+			{
+				return;
+			}
+			// Rows are cleared only after the folder has been read. If reading fails, the old list
+			// stays on screen.
+			base.Rows.Clear();
+			foreach (string text in files)
+			{
+				FileInfo fileInfo = new FileInfo(text);
+				string fileExtension = fileInfo.Extension.ToLower();
+				// Only the text before the first dot is kept as the row name. Open, rename and
+				// delete rebuild the path as this name + extension.
+				string[] nameParts = fileInfo.Name.Split(new char[]
+				{
+					'.'
+				});
+				if ("" != fileExtension)
+				{
+					if (this.mViewFiles.Contains(fileExtension))
+					{
+						if (nameParts[0].Length > 0)
+						{
+							// Names longer than 12 characters are not listed. This matches the
+							// 12-character edit limit on the name column.
+							if (12 >= nameParts[0].Length)
+							{
+								FileAttributes attributes = File.GetAttributes(text);
+								// Hidden files are skipped.
+								if (FileAttributes.Hidden != (attributes & FileAttributes.Hidden))
+								{
+									base.Rows.Add();
+									DataGridViewRow dataGridViewRow = base.Rows[base.Rows.Count - 1];
+									dataGridViewRow.Cells[this.mImage.Name].Value = Resources.bSET;
+									dataGridViewRow.Cells[this.mName.Name].Value = nameParts[0];
+									dataGridViewRow.Cells[this.mKind.Name].Value = "";
+									dataGridViewRow.Cells[this.mDate.Name].Value = fileInfo.LastWriteTime.ToString("yyyy/MM/dd HH:mm:ss");
+									// Integer division rounds down. 1023 bytes shows "0k" and 1500
+									// bytes shows "1k".
+									dataGridViewRow.Cells[this.mSize.Name].Value = ((int)(fileInfo.Length / 1024L)).ToString() + "k";
+									dataGridViewRow.Cells[this.mAuthor.Name].Value = "";
+									FileStream fileStream = new FileStream(text, FileMode.Open, FileAccess.Read);
+									try
+									{
+										string value = "";
+										Bitmap icon = null;
+										BinaryReader reader = new BinaryReader(fileStream);
+										byte[] buffer = new byte[1];
+										// The Kind text set here is what getExtension later uses
+										// to rebuild the file name. ".jst" rows become "J STEP"
+										// and ".jtl" rows become "J SET".
+										if (!(fileExtension == ".jtl"))
+										{
+											if (fileExtension == ".jst")
+											{
+												dataGridViewRow.Cells[this.mKind.Name].Value = "J STEP";
+												icon = Resources.GARVETIX_STEP;
+												icon.MakeTransparent(Color.Magenta);
+												dataGridViewRow.Cells[this.mImage.Name].Value = icon;
+												dataGridViewRow.Cells[this.mVersion.Name].Value = this.getStepVer(reader);
+												dataGridViewRow.Cells[this.mModel.Name].Value = "---";
+												dataGridViewRow.Cells[this.mAuthor.Name].Value = this.getAuthor(reader, fileExtension);
+											}
+										}
+										else
+										{
+											dataGridViewRow.Cells[this.mKind.Name].Value = "J SET";
+											icon = Resources.GARVETIX_SET;
+											icon.MakeTransparent(Color.White);
+											dataGridViewRow.Cells[this.mImage.Name].Value = icon;
+											buffer = new byte[16];
+											// For ".jtl", bytes 16–31 hold the version and bytes
+											// 0–15 hold the model. Both are read as UTF-8, with no
+											// trimming of padding.
+											reader.BaseStream.Position = 16L;
+											buffer = reader.ReadBytes(16);
+											value = Encoding.UTF8.GetString(buffer);
+											dataGridViewRow.Cells[this.mVersion.Name].Value = value;
+											buffer = new byte[16];
+											reader.BaseStream.Position = 0L;
+											buffer = reader.ReadBytes(16);
+											value = Encoding.UTF8.GetString(buffer);
+											dataGridViewRow.Cells[this.mModel.Name].Value = value;
+											dataGridViewRow.Cells[this.mAuthor.Name].Value = this.getAuthor(reader, fileExtension);
+										}
+									}
+									catch (Exception)
+									{
+									}
+									finally
+									{
+										fileStream.Close();
+										fileStream.Dispose();
+									}
+									// Every row gets its own new menu instance.
+									dataGridViewRow.ContextMenuStrip = this.makeRClickMenu();
+									dataGridViewRow.MinimumHeight = 2;
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+
+		public void RunEStep(string pFileName)
+		{
+			// The cast assumes ParentForm was set to a Main before any file is opened.
+			Main main = (Main)this.mParentForm;
+			string fullFnameEStep = main.FullFnameEStep;
+			// If the tool path is missing, the Main menu handler is called with 0 and the path is
+			// checked again. If it is still missing, the method returns without a message.
+			if (!File.Exists(main.FullFnameEStep))
+			{
+				int num = 0;
+				main.passEStep_menu(num);
+				if (!File.Exists(main.FullFnameEStep))
+				{
+					return;
+				}
+			}
+			try
+			{
+				Process process = new Process();
+				process.StartInfo.FileName = main.FullFnameEStep;
+				// The path is wrapped in quotes so a path with spaces reaches the tool as one
+				// argument.
+				process.StartInfo.Arguments = "\"" + pFileName + "\"";
+				process.StartInfo.WorkingDirectory = Path.GetDirectoryName(main.FullFnameEStep);
+				process.Start();
+			}
+			catch (Exception)
+			{
+				MessageBox.Show(Resources.Text_Msg_Error023, Resources.Text_Msg_title);
+			}
+		}
+
+		public void RunGStep(string pFileName)
+		{
+			Main main = (Main)this.mParentForm;
+			string fullFnameGStep = main.FullFnameGStep;
+			if (!File.Exists(main.FullFnameGStep))
+			{
+				int num = 0;
+				main.passGStep_menu(num);
+				if (!File.Exists(main.FullFnameGStep))
+				{
+					return;
+				}
+			}
+			try
+			{
+				Process process = new Process();
+				process.StartInfo.FileName = main.FullFnameGStep;
+				process.StartInfo.Arguments = "\"" + pFileName + "\"";
+				process.StartInfo.WorkingDirectory = Path.GetDirectoryName(main.FullFnameGStep);
+				process.Start();
+			}
+			catch (Exception)
+			{
+				MessageBox.Show(Resources.Text_Msg_Error023, Resources.Text_Msg_title);
+			}
+		}
+
+		public void RunJStep(string pFileName)
+		{
+			Main main = (Main)this.mParentForm;
+			string fullFnameJStep = main.FullFnameJStep;
+			if (!File.Exists(main.FullFnameJStep))
+			{
+				int num = 0;
+				main.passJStep_menu(num);
+				if (!File.Exists(main.FullFnameJStep))
+				{
+					return;
+				}
+			}
+			try
+			{
+				Process process = new Process();
+				process.StartInfo.FileName = main.FullFnameJStep;
+				process.StartInfo.Arguments = "\"" + pFileName + "\"";
+				process.StartInfo.WorkingDirectory = Path.GetDirectoryName(main.FullFnameJStep);
+				process.Start();
+			}
+			catch (Exception)
+			{
+				MessageBox.Show(Resources.Text_Msg_Error023, Resources.Text_Msg_title);
+			}
+		}
+
+		public void RunESet(string pFileName)
+		{
+			Main main = (Main)this.mParentForm;
+			string fullFnameESet = main.FullFnameESet;
+			if (!File.Exists(main.FullFnameESet))
+			{
+				int num = 0;
+				main.passESet_menu(num);
+				if (!File.Exists(main.FullFnameESet))
+				{
+					return;
+				}
+			}
+			try
+			{
+				Process process = new Process();
+				process.StartInfo.FileName = main.FullFnameESet;
+				process.StartInfo.Arguments = "\"" + pFileName + "\"";
+				process.StartInfo.WorkingDirectory = Path.GetDirectoryName(main.FullFnameESet);
+				process.Start();
+			}
+			catch (Exception)
+			{
+				MessageBox.Show(Resources.Text_Msg_Error023, Resources.Text_Msg_title);
+			}
+		}
+
+		public void RunGSet(string pFileName)
+		{
+			Main main = (Main)this.mParentForm;
+			string fullFnameGSet = main.FullFnameGSet;
+			if (!File.Exists(main.FullFnameGSet))
+			{
+				int num = 0;
+				main.passGSet_menu(num);
+				if (!File.Exists(main.FullFnameGSet))
+				{
+					return;
+				}
+			}
+			try
+			{
+				Process process = new Process();
+				process.StartInfo.FileName = main.FullFnameGSet;
+				process.StartInfo.Arguments = "\"" + pFileName + "\"";
+				process.StartInfo.WorkingDirectory = Path.GetDirectoryName(main.FullFnameGSet);
+				process.Start();
+			}
+			catch (Exception)
+			{
+				MessageBox.Show(Resources.Text_Msg_Error023, Resources.Text_Msg_title);
+			}
+		}
+
+		public void RunJSet(string pFileName)
+		{
+			Main main = (Main)this.mParentForm;
+			string fullFnameJSet = main.FullFnameJSet;
+			if (!File.Exists(main.FullFnameJSet))
+			{
+				int num = 0;
+				main.passJSet_menu(num);
+				if (!File.Exists(main.FullFnameJSet))
+				{
+					return;
+				}
+			}
+			try
+			{
+				Process process = new Process();
+				process.StartInfo.FileName = main.FullFnameJSet;
+				process.StartInfo.Arguments = "\"" + pFileName + "\"";
+				process.StartInfo.WorkingDirectory = Path.GetDirectoryName(main.FullFnameJSet);
+				process.Start();
+			}
+			catch (Exception)
+			{
+				MessageBox.Show(Resources.Text_Msg_Error023, Resources.Text_Msg_title);
+			}
+		}
+
+		private void mouseDown(object sender, MouseEventArgs e)
+		{
+		}
+
+		private void keyDown(object sender, KeyEventArgs e)
+		{
+			// Escape only clears the selection. It leaves the cut/copy list and its status
+			// unchanged.
+			if (base.SelectedRows != null)
+			{
+				switch (e.KeyData)
+				{
+				case Keys.Escape:
+					this.releaseAllSelection();
+					return;
+				case Keys.C | Keys.Control:
+					// Ctrl+C and Ctrl+X replace the list rather than adding to it, the same as the
+					// Cut and Copy menu items.
+					this.mCopyFiles.Clear();
+					this.changeCopyStatus(CopyStatus.Copy);
+					this.addFiles(base.SelectedRows);
+					return;
+				case Keys.X | Keys.Control:
+					this.mCopyFiles.Clear();
+					this.changeCopyStatus(CopyStatus.Cut);
+					this.addFiles(base.SelectedRows);
+					return;
+				case Keys.Delete:
+					this.deleteFiles(base.SelectedRows);
+					return;
+				}
+			}
+		}
+
+		private void cellDoubleClick(object sender, DataGridViewCellEventArgs e)
+		{
+			// Double-clicking a header row (index -1) does not open anything.
+			if (0 <= e.RowIndex)
+			{
+				this.open_menu(sender, new EventArgs());
+			}
+		}
+
+		private void cellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
+		{
+			// This stores the row under the last mouse press, or -1 for the header. open_menu uses
+			// it in place of the first selected row when it is in range.
+			this.editRow = e.RowIndex;
+		}
+
+		private void cellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
+		{
+			DataGridView dataGridView = sender as DataGridView;
+			if (dataGridView != null)
+			{
+				// The old name is kept so every failed rename path below can put it back in the
+				// cell.
+				this.mBeforeName = (dataGridView[e.ColumnIndex, e.RowIndex].Value as string);
+			}
+		}
+
+		private void cellEndEdit(object sender, DataGridViewCellEventArgs e)
+		{
+			DataGridView dataGridView = sender as DataGridView;
+			if (dataGridView != null)
+			{
+				string text = dataGridView[e.ColumnIndex, e.RowIndex].Value as string;
+				// Clearing the cell leaves a null value, which is restored to the old name.
+				if (text == null)
+				{
+					dataGridView[e.ColumnIndex, e.RowIndex].Value = this.mBeforeName;
+				}
+				else if (this.mBeforeName != text)
+				{
+					char[] invalidFileNameChars = Path.GetInvalidFileNameChars();
+					if (0 <= text.IndexOfAny(invalidFileNameChars))
+					{
+						MessageBox.Show(Resources.Text_Msg_Error008, "SOLNEVEX", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+						dataGridView[e.ColumnIndex, e.RowIndex].Value = this.mBeforeName;
+					}
+					else
+					{
+						try
+						{
+							DataGridViewRow dataGridViewRow = base.Rows[e.RowIndex];
+							string text2 = dataGridViewRow.Cells[this.mKind.Name].Value as string;
+							string ext1 = "";
+							string ext2 = "";
+							this.getExtension(text2, ref ext1, ref ext2);
+							string text3 = Path.Combine(this.mDirectoryPath, text + ext1);
+							// The rename is refused if a file with the new name and the primary
+							// extension already exists.
+							if (File.Exists(text3))
+							{
+								MessageBox.Show(Resources.Text_Msg_Error025, "SOLNEVEX", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+								dataGridView[e.ColumnIndex, e.RowIndex].Value = this.mBeforeName;
+							}
+							else
+							{
+								// A leftover companion file under the new name is deleted before
+								// renaming. Its read-only flag is cleared first so the delete can
+								// go ahead.
+								text3 = Path.Combine(this.mDirectoryPath, text + ext2);
+								if (File.Exists(text3))
+								{
+									FileInfo fileInfo = new FileInfo(text3);
+									if (FileAttributes.ReadOnly == (FileAttributes.ReadOnly & fileInfo.Attributes))
+									{
+										fileInfo.Attributes = FileAttributes.Normal;
+									}
+									fileInfo.Delete();
+								}
+								if ("" != ext1)
+								{
+									string text4 = Path.Combine(this.mDirectoryPath, this.mBeforeName + ext1);
+									if (File.Exists(text4))
+									{
+										// RenameFile takes only the new file name, not a full
+										// path. The file stays in the same folder.
+										FileSystem.RenameFile(text4, text + ext1);
+									}
+								}
+								// The companion file is renamed after the primary one. If this
+								// second step throws, the primary file is already renamed while
+								// the cell is reset to the old name.
+								if ("" != ext2)
+								{
+									string text5 = Path.Combine(this.mDirectoryPath, this.mBeforeName + ext2);
+									if (File.Exists(text5))
+									{
+										FileSystem.RenameFile(text5, text + ext2);
+									}
+								}
+							}
+						}
+						catch (Exception)
+						{
+							MessageBox.Show(Resources.Text_Msg_Error008, "SOLNEVEX", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+							dataGridView[e.ColumnIndex, e.RowIndex].Value = this.mBeforeName;
+						}
+					}
+				}
+			}
+		}
+
+		private void open_menu(object sender, EventArgs e)
+		{
+			DataGridViewSelectedRowCollection selectedRows = base.SelectedRows;
+			if (selectedRows == null)
+			{
+			}
+			else if (0 < base.RowCount)
+			{
+				if (0 < selectedRows.Count)
+				{
+					selectedRows = base.SelectedRows;
+					// The selection's first row is only a fallback. editRow decides the row
+					// whenever it points inside the grid.
+					DataGridViewRow dataGridViewRow = selectedRows[0];
+					if (0 <= this.editRow && base.Rows.Count > this.editRow)
+					{
+						dataGridViewRow = base.Rows[this.editRow];
+					}
+					string text = dataGridViewRow.Cells[this.mName.Name].Value as string;
+					if (text != null)
+					{
+						string text2 = dataGridViewRow.Cells[this.mKind.Name].Value as string;
+						string ext1 = "";
+						string ext2 = "";
+						this.getExtension(text2, ref ext1, ref ext2);
+						if ("" != ext1)
+						{
+							string text3 = Path.Combine(this.mDirectoryPath, text + ext1);
+							if (File.Exists(text3))
+							{
+								switch (text2)
+								{
+								case EStepFileType:
+									this.RunEStep(text3);
+									break;
+								case GStepFileType:
+									this.RunGStep(text3);
+									break;
+								case JStepFileType:
+									this.RunJStep(text3);
+									break;
+								// Both "E Maker SET" and "E SET" open in the same tool.
+								case EMakerSetFileType:
+								case ESetFileType:
+									this.RunESet(text3);
+									break;
+								case GSetFileType:
+									this.RunGSet(text3);
+									break;
+								case JSetFileType:
+									this.RunJSet(text3);
+									break;
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// For an unknown type both extensions stay empty, so open does nothing and rename only
+		/// checks for clashes.
+		/// </summary>
+		private void getExtension(string pType, ref string pExt1, ref string pExt2)
+		{
+			pExt1 = "";
+			pExt2 = "";
+			switch (pType)
+			{
+			case EStepFileType:
+				pExt1 = ".stp";
+				pExt2 = ".bin";
+				break;
+			case GStepFileType:
+				pExt1 = ".pgs";
+				break;
+			case JStepFileType:
+				// The extension is upper-cased. Windows file names ignore case, so this still
+				// matches the lower-case files found by UpdateView.
+				pExt1 = ".jst".ToUpper();
+				break;
+			case EMakerSetFileType:
+				pExt1 = ".etb";
+				break;
+			case ESetFileType:
+				pExt1 = ".stg";
+				pExt2 = ".sek";
+				break;
+			case GSetFileType:
+				pExt1 = ".dsg";
+				pExt2 = ".dsk";
+				break;
+			case JSetFileType:
+				pExt1 = ".jtl".ToUpper();
+				pExt2 = ".jep".ToUpper();
+				break;
+			}
+		}
+
+		private void rename_menu(object sender, EventArgs e)
+		{
+			DataGridViewSelectedRowCollection selectedRows = base.SelectedRows;
+			if (selectedRows == null)
+			{
+			}
+			else
+			{
+				selectedRows = base.SelectedRows;
+				DataGridViewRow dataGridViewRow = selectedRows[0];
+				if (dataGridViewRow.Cells[this.mName.Name].Value as string != null)
+				{
+					this.CurrentCell = dataGridViewRow.Cells[this.mName.Name];
+					this.BeginEdit(false);
+				}
+			}
+		}
+
+		private void delete_menu(object sender, EventArgs e)
+		{
+			DataGridViewSelectedRowCollection selectedRows = base.SelectedRows;
+			if (selectedRows == null)
+			{
+			}
+			else
+			{
+				this.deleteFiles(selectedRows);
+			}
+		}
+
+		private void cut_menu(object sender, EventArgs e)
+		{
+			DataGridViewSelectedRowCollection selectedRows = base.SelectedRows;
+			if (selectedRows == null)
+			{
+			}
+			else
+			{
+				this.mCopyFiles.Clear();
+				this.changeCopyStatus(CopyStatus.Cut);
+				this.addFiles(selectedRows);
+			}
+		}
+
+		private void copy_menu(object sender, EventArgs e)
+		{
+			DataGridViewSelectedRowCollection selectedRows = base.SelectedRows;
+			if (selectedRows == null)
+			{
+			}
+			else
+			{
+				this.mCopyFiles.Clear();
+				this.changeCopyStatus(CopyStatus.Copy);
+				this.addFiles(selectedRows);
+			}
+		}
+
+		private void addCut_menu(object sender, EventArgs e)
+		{
+			DataGridViewSelectedRowCollection selectedRows = base.SelectedRows;
+			if (selectedRows == null)
+			{
+			}
+			else
+			{
+				// Switching from a copy mode to add-cut empties the list first. This way the list
+				// never mixes cut entries with copy entries.
+				CopyStatus copyStatus = this.mCopyStatus;
+				if (CopyStatus.Copy == copyStatus || CopyStatus.AddCopy == copyStatus)
+				{
+					this.mCopyFiles.Clear();
+				}
+				this.changeCopyStatus(CopyStatus.AddCut);
+				this.addFiles(selectedRows);
+			}
+		}
+
+		private void addCopy_menu(object sender, EventArgs e)
+		{
+			DataGridViewSelectedRowCollection selectedRows = base.SelectedRows;
+			if (selectedRows == null)
+			{
+			}
+			else
+			{
+				// Switching from a cut mode to add-copy empties the list first, for the same
+				// reason.
+				CopyStatus copyStatus = this.mCopyStatus;
+				if (CopyStatus.Cut == copyStatus || CopyStatus.AddCut == copyStatus)
+				{
+					this.mCopyFiles.Clear();
+				}
+				this.changeCopyStatus(CopyStatus.AddCopy);
+				this.addFiles(selectedRows);
+			}
+		}
+
+		private void initializeComponent()
+		{
+			this.mImage = new DataGridViewImageColumn();
+			this.mName = new DataGridViewTextBoxColumn();
+			this.mKind = new DataGridViewTextBoxColumn();
+			this.mDate = new DataGridViewTextBoxColumn();
+			this.mSize = new DataGridViewTextBoxColumn();
+			this.mAuthor = new DataGridViewTextBoxColumn();
+			this.mVersion = new DataGridViewTextBoxColumn();
+			this.mModel = new DataGridViewTextBoxColumn();
+
+			// Image
+
+			this.mImage.HeaderText = "";
+			this.mImage.Name = "mImage";
+			this.mImage.ReadOnly = true;
+			this.mImage.MinimumWidth = 30;
+			this.mImage.Image = Resources.bSET;
+
+			this.mName.HeaderText = Resources.Text_StepList_Name;
+			// Twelve characters is the longest name UpdateView lists, so an edit cannot make a
+			// name that would then be hidden.
+			this.mName.MaxInputLength = 12;
+			this.mName.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+			this.mName.Name = "mName";
+			this.mName.MinimumWidth = 150;
+
+			this.mKind.HeaderText = Resources.Text_StepList_Kind;
+			this.mKind.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+			this.mKind.Name = "mKind";
+			this.mKind.ReadOnly = true;
+			this.mKind.MinimumWidth = 70;
+
+			this.mDate.HeaderText = Resources.Text_StepList_Date;
+			this.mDate.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+			this.mDate.Name = "mDate";
+			this.mDate.ReadOnly = true;
+			this.mDate.MinimumWidth = 150;
+
+			this.mSize.HeaderText = Resources.Text_StepList_Size;
+			this.mSize.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+			this.mSize.Name = "mSize";
+			this.mSize.ReadOnly = true;
+			this.mSize.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+			this.mSize.MinimumWidth = 70;
+
+			this.mAuthor.HeaderText = Resources.Text_StepList_Author;
+			this.mAuthor.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+			this.mAuthor.Name = "mAuthor";
+			this.mAuthor.ReadOnly = true;
+			this.mAuthor.MinimumWidth = 100;
+
+			this.mVersion.HeaderText = Resources.Text_StepList_DataVersion;
+			this.mVersion.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+			this.mVersion.Name = "mVersion";
+			this.mVersion.ReadOnly = true;
+			this.mVersion.MinimumWidth = 150;
+
+			this.mModel.HeaderText = Resources.Text_StepList_Machine;
+			this.mModel.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+			this.mModel.Name = "mModel";
+			this.mModel.ReadOnly = true;
+			this.mModel.MinimumWidth = 100;
+
+			// The column Name values are the keys used in Cells[...] everywhere, so they must stay
+			// unique.
+			Columns.AddRange(new DataGridViewColumn[]
+			{
+				this.mImage,
+				this.mName,
+				this.mKind,
+				this.mDate,
+				this.mSize,
+				this.mAuthor,
+				this.mVersion,
+				this.mModel
+			});
+
+			CellBeginEdit += new DataGridViewCellCancelEventHandler(this.cellBeginEdit);
+			CellEndEdit += new DataGridViewCellEventHandler(this.cellEndEdit);
+			MouseDown += new MouseEventHandler(this.mouseDown);
+			KeyDown += new KeyEventHandler(this.keyDown);
+			CellDoubleClick += new DataGridViewCellEventHandler(this.cellDoubleClick);
+			CellMouseDown += new DataGridViewCellMouseEventHandler(this.cellMouseDown);
+		}
+
+		private ContextMenuStrip makeRClickMenu()
+		{
+			ContextMenuStrip contextMenuStrip = new ContextMenuStrip();
+			contextMenuStrip.Items.Add(Resources.Text_StepListRightClick_Open, new Bitmap(5, 5), this.open_menu);
+			contextMenuStrip.Items.Add(new ToolStripSeparator());
+			contextMenuStrip.Items.Add(Resources.Text_StepListRightClick_Rename, new Bitmap(5, 5), this.rename_menu);
+			contextMenuStrip.Items.Add(Resources.Text_StepListRightClick_Delete, new Bitmap(5, 5), this.delete_menu);
+			contextMenuStrip.Items.Add(new ToolStripSeparator());
+			contextMenuStrip.Items.Add(Resources.Text_StepListRightClick_Cut, new Bitmap(5, 5), this.cut_menu);
+			contextMenuStrip.Items.Add(Resources.Text_StepListRightClick_Copy, new Bitmap(5, 5), this.copy_menu);
+			contextMenuStrip.Items.Add(new ToolStripSeparator());
+			contextMenuStrip.Items.Add(Resources.Text_StepListRightClick_CutAppend, new Bitmap(5, 5), this.addCut_menu);
+			contextMenuStrip.Items.Add(Resources.Text_StepListRightClick_CopyAppend, new Bitmap(5, 5), this.addCopy_menu);
+			return contextMenuStrip;
+		}
+
+		private string getAuthor(BinaryReader br, string ext)
+		{
+			string result = "";
+			byte[] authorBytes = new byte[16];
+			byte[] keyBytes = new byte[4];
+			long position = 0L;
+			long position2 = 0L;
+			string extension = ext;
+			// Each extension picks its own pair of offsets: author bytes first, then the 4 key
+			// bytes. UpdateView only passes ".jst" and ".jtl". Any extension not listed here
+			// returns "---" without reading.
+			if (!(extension == ".jtl"))
+			{
+				if (!(extension == ".dsg"))
+				{
+					if (!(extension == ".jst") && !(extension == ".pgs"))
+					{
+						if (!(extension == ".stp"))
+						{
+							return "---";
+						}
+						position = 8156L;
+						position2 = 8172L;
+					}
+					else
+					{
+						position = 4L;
+						position2 = 20L;
+					}
+				}
+				else
+				{
+					position = 4031L;
+					position2 = 4047L;
+				}
+			}
+			else
+			{
+				position = 28176L;
+				position2 = 28192L;
+			}
+			br.BaseStream.Position = position;
+			// If the file ends before offset + 16, ReadBytes returns fewer bytes. The indexing
+			// below then throws, and UpdateView's empty catch leaves the author cell as it already
+			// was.
+			authorBytes = br.ReadBytes(16);
+			br.BaseStream.Position = position2;
+			keyBytes = br.ReadBytes(4);
+
+			int key = 0;
+			for (int i = 0; i < 4; i++)
+			{
+				// The key is the sum of (245 - b - 48) over the four key bytes. For example, four
+				// bytes of 48 give 149 each, so the key is 596.
+				key += Convert.ToInt32((char)(245 - (int)keyBytes[i] - 48));
+			}
+			for (int i = 0; i < 16; i++)
+			{
+				// Decoding stops at the first zero byte. The bytes after it stay as read, so the
+				// decoded text can end in NUL characters.
+				if (authorBytes[i] == 0)
+				{
+					break;
+				}
+				// Each author byte becomes 242 - (b - key), keeping only the low 8 bits. With key
+				// 596, a byte of 65 gives 773, which is stored as 5.
+				authorBytes[i] = (byte)(242 - ((int)authorBytes[i] - key));
+			}
+			// Code page 932 is used for the decoded author text.
+			result = Encoding.GetEncoding(932).GetString(authorBytes);
+			return result;
+		}
+
+		private string getStepVer(BinaryReader br)
+		{
+			string result = "";
+			byte[] bytes = new byte[4];
+			br.BaseStream.Position = 0L;
+			bytes = br.ReadBytes(4);
+			// The first 4 bytes of a ".jst" file are shown as its version, decoded with code page
+			// 932.
+			result = Encoding.GetEncoding(932).GetString(bytes);
+			return result;
+		}
+
+		/// <summary>
+		/// Listeners are told about every status change, even when the new status matches the old
+		/// one.
+		/// </summary>
+		private void changeCopyStatus(CopyStatus pStatus)
+		{
+			this.mCopyStatus = pStatus;
+			if (this.CopyStatusChanged != null)
+			{
+				this.CopyStatusChanged();
+			}
+		}
+
+		private bool judgeEmpty(object obj)
+		{
+			return obj == null;
+		}
+
+		private void releaseAllSelection()
+		{
+			foreach (object obj in base.SelectedRows)
+			{
+				DataGridViewRow dataGridViewRow = (DataGridViewRow)obj;
+				dataGridViewRow.Selected = false;
+			}
+		}
+
+		private void deleteFiles(DataGridViewSelectedRowCollection pRows)
+		{
+			List<string> list2 = new List<string>();
+			foreach (object obj in pRows)
+			{
+				DataGridViewRow dataGridViewRow = (DataGridViewRow)obj;
+				string text = dataGridViewRow.Cells[this.mName.Name].Value as string;
+				if (text != null)
+				{
+					ReadOnlyCollection<string> readOnlyCollection = null;
+					ReadOnlyCollection<string> readOnlyCollection2 = null;
+					string text2 = dataGridViewRow.Cells[this.mKind.Name].Value as string;
+					string text3 = "";
+					string text4 = "";
+					this.getExtension(text2, ref text3, ref text4);
+					// With an empty second extension, the pattern is the bare name. It then
+					// matches only a file that has no extension.
+					readOnlyCollection = FileSystem.GetFiles(this.mDirectoryPath, Microsoft.VisualBasic.FileIO.SearchOption.SearchTopLevelOnly, new string[]
+					{
+						text + text3
+					});
+					readOnlyCollection2 = FileSystem.GetFiles(this.mDirectoryPath, Microsoft.VisualBasic.FileIO.SearchOption.SearchTopLevelOnly, new string[]
+					{
+						text + text4
+					});
+					if (readOnlyCollection != null && 0 != readOnlyCollection.Count)
+					{
+						list2.Add(readOnlyCollection[0]);
+					}
+					if (readOnlyCollection2 != null && 0 != readOnlyCollection2.Count)
+					{
+						list2.Add(readOnlyCollection2[0]);
+					}
+				}
+			}
+			string text5 = "";
+			int num = 0;
+			foreach (string text6 in list2)
+			{
+				// SHFileOperation expects each path to end in NUL and the whole list to end in a
+				// second NUL.
+				text5 = text5 + text6 + "\0";
+				num++;
+			}
+			text5 += "\0";
+			if (0 < num)
+			{
+				Shell32.SHFILEOPSTRUCT shfileopstruct = default(Shell32.SHFILEOPSTRUCT);
+				shfileopstruct.hwnd = this.Handle;
+				shfileopstruct.wFunc = Shell32.FOFunc.FO_DELETE;
+				shfileopstruct.pFrom = text5;
+				shfileopstruct.pTo = null;
+				// FOF_ALLOWUNDO sends the files to the recycle bin rather than deleting them
+				// outright.
+				shfileopstruct.fFlags = Shell32.FOFlags.FOF_ALLOWUNDO;
+				shfileopstruct.fAnyOperationsAborted = true;
+				shfileopstruct.hNameMappings = IntPtr.Zero;
+				shfileopstruct.lpszProgressTitle = "";
+				int result = Shell32.SHFileOperation(ref shfileopstruct);
+				// If the shell reports failure or the user cancels, rows stay as they are and the
+				// tree is not refreshed.
+				if (0 != result)
+				{
+					return;
+				}
+				// All passed rows are removed, including ones with no name that matched no file.
+				foreach (object obj2 in pRows)
+				{
+					DataGridViewRow dataGridViewRow2 = (DataGridViewRow)obj2;
+					base.Rows.Remove(dataGridViewRow2);
+				}
+				Main main = (Main)this.mParentForm;
+				main.TreeView.setImageSpecialNode(this.mDirectoryPath);
+			}
+		}
+
+		private void addFiles(DataGridViewSelectedRowCollection pRows)
+		{
+			foreach (object obj in pRows)
+			{
+				DataGridViewRow dataGridViewRow = (DataGridViewRow)obj;
+				string text = dataGridViewRow.Cells[this.mName.Name].Value as string;
+				if (text != null)
+				{
+					string text2 = dataGridViewRow.Cells[this.mKind.Name].Value as string;
+					if (text != null)
+					{
+						CopyFileInfo item = default(CopyFileInfo);
+						item.FileName = text;
+						item.Directory = this.mDirectoryPath;
+						item.Type = text2;
+						// CopyFileInfo is a struct, so Contains compares field values. The same
+						// file selected twice is stored once.
+						if (!this.mCopyFiles.Contains(item))
+						{
+							this.mCopyFiles.Add(item);
+						}
+					}
+				}
+			}
+		}
+
+		public int editRow;
+
+		public const string JPatternFileExtension = ".ptj";
+
+		public const string JStepFileExtension = ".jst";
+
+		public const string JSetFileExtension = ".jtl";
+
+		public const string JSetFileSekExtension = ".jep";
+
+		public const string GPatternFileExtension = ".ptg";
+
+		public const string GStepFileExtension = ".pgs";
+
+		public const string GSetFileExtension = ".dsg";
+
+		public const string GSetFileSekExtension = ".dsk";
+
+		public const string EStepFileExtension = ".stp";
+
+		public const string EStepFileBinExtension = ".bin";
+
+		public const string ESetFileExtension = ".stg";
+
+		public const string ESetFileSekExtension = ".sek";
+
+		public const string ESetFileMakerSettei = ".etb";
+
+		public const string DxfFileExtension = ".dxf";
+
+		public const string EStepFileType = "E STEP";
+
+		public const string GStepFileType = "G STEP";
+
+		public const string JStepFileType = "J STEP";
+
+		public const string EMakerSetFileType = "E Maker SET";
+
+		public const string ESetFileType = "E SET";
+
+		public const string GSetFileType = "G SET";
+
+		public const string JSetFileType = "J SET";
+
+		private const int StepLenVer = 4;
+
+		private const int StepLenAuthor = 16;
+
+		private const int StepLenAngo = 4;
+
+		private const int StepLenPassword = 8;
+
+		private const int StepLenFileName = 8;
+
+		private const int StepStartVer = 0;
+
+		private const int GStepStartAuthor = 4;
+
+		private const int GStepStartAngo = 20;
+
+		/// <summary>
+		/// These offsets match the ones getAuthor uses for ".stp" files.
+		/// </summary>
+		private const int EStepStartAuthor = 8156;
+
+		private const int EStepStartAngo = 8172;
+
+		/// <summary>
+		/// getAuthor uses 245 and 242 as literal numbers rather than these constants.
+		/// </summary>
+		private const byte StepAngoKey = 245;
+
+		private const byte StepAuthorKey = 242;
+
+		private const int ESetLenVer = 2;
+
+		private const int ESetLenKisyu = 4;
+
+		private const int ESetStartVer = 8194;
+
+		private const int ESetStartKisyu = 8200;
+
+		private const int GSetLenVer = 8;
+
+		private const int GSetLenKisyu = 4;
+
+		private const int GSetStartVer = 10;
+
+		private const int GSetStartKisyu = 0;
+
+		private const int GSetStartAuthor = 4031;
+
+		private const int GSetStartAngo = 4047;
+
+		private const int JSetLenVer = 16;
+
+		private const int JSetLenKisyu = 16;
+
+		private const int JSetStartVer = 16;
+
+		private const int JSetStartKisyu = 0;
+
+		/// <summary>
+		/// These offsets match the ones getAuthor uses for ".jtl" files.
+		/// </summary>
+		private const int JSetStartAuthor = 28176;
+
+		private const int JSetStartAngo = 28192;
+
+		private DataGridViewImageColumn mImage;
+
+		private DataGridViewTextBoxColumn mName;
+
+		private DataGridViewTextBoxColumn mKind;
+
+		private DataGridViewTextBoxColumn mDate;
+
+		private DataGridViewTextBoxColumn mSize;
+
+		private DataGridViewTextBoxColumn mAuthor;
+
+		private DataGridViewTextBoxColumn mVersion;
+
+		private DataGridViewTextBoxColumn mModel;
+
+		private DataGridViewTextBoxColumn tmp;
+
+		private string mDirectoryPath;
+
+		private List<string> mViewFiles;
+
+		private string mBeforeName;
+
+		private List<CopyFileInfo> mCopyFiles;
+
+		private CopyStatus mCopyStatus;
+
+		private Form mParentForm;
+
+		public delegate void StatusChanged();
+
+		/// <summary>
+		/// These indices follow the order of the items added in makeRClickMenu, separators
+		/// included.
+		/// </summary>
+		private class GridViewMenuIndex
+		{
+			public const int Open = 0;
+
+			public const int Separator_1 = 1;
+
+			public const int Rename = 2;
+
+			public const int Delete = 3;
+
+			public const int Separator_2 = 4;
+
+			public const int Cut = 5;
+
+			public const int Copy = 6;
+
+			public const int Separator_3 = 7;
+
+			public const int AddCut = 8;
+
+			public const int AddCopy = 9;
+		}
+	}
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
+using System.Windows.Forms;
+
+
+namespace SOLNEVEX.Xlm
+{
+    /// <summary>
+    /// Saves and loads objects as XML under the user's roaming AppData SOLNEVEX folder; file names
+    /// are relative to that folder.
+    /// </summary>
+    public class XmlManager
+    {
+        // データ書き込み
+        public void WriteToXmlData(object pDataSource, string pFileName)
+        {
+            // The file name is appended directly, so it must not start with a separator; it may
+            // contain subfolders, which are created below.
+            pFileName = GetPathXmlData() + pFileName;
+
+            //ファイルパスが無い場合追加
+            string tDerectoryPath = pFileName.Remove(pFileName.LastIndexOf(@"\"));
+            if(!Directory.Exists(tDerectoryPath))
+            {
+                Directory.CreateDirectory(tDerectoryPath);
+            }
+
+            //カレントディレクトリ保存
+            string tCurrentDirectory = Environment.CurrentDirectory;
+            // The working directory is switched to the program folder while serializing and
+            // restored afterwards; an exception in between leaves it switched and the stream open.
+            Environment.CurrentDirectory = Application.StartupPath;
+
+            Type tDataType = pDataSource.GetType();
+            XmlSerializer tSerializer = new XmlSerializer(tDataType);
+            FileStream tFileStream = new FileStream(pFileName, FileMode.Create, FileAccess.Write);
+
+            tSerializer.Serialize(tFileStream, pDataSource);
+
+            tFileStream.Close();
+            tFileStream.Dispose();
+
+            Environment.CurrentDirectory = tCurrentDirectory;
+        }
+
+        // データ読み込み
+        public void ReadXmlData(ref object pTargetObject, string pFileName)
+        {
+            // On a missing file or unreadable XML the passed object is left unchanged, so callers
+            // keep their defaults; the type to read is taken from that object, so it must not be
+            // null.
+            pFileName = GetPathXmlData() + pFileName;
+
+            //ファイルパスが無い場合追加
+            string tDerectoryPath = pFileName.Remove(pFileName.LastIndexOf(@"\"));
+            if (!Directory.Exists(tDerectoryPath))
+            {
+                Directory.CreateDirectory(tDerectoryPath);
+            }
+
+            //カレントディレクトリ保存
+            string tCurrentDirectory = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Application.StartupPath;
+
+            Type tTargetType = pTargetObject.GetType();
+            XmlSerializer tSerializer = new XmlSerializer(tTargetType);
+            try
+            {
+                FileStream tFileStream = new FileStream(pFileName, FileMode.Open,
+                                                        FileAccess.Read);
+
+                try
+                {
+                    pTargetObject = tSerializer.Deserialize(tFileStream);
+                }
+                catch (InvalidOperationException)
+                {
+                }
+
+                tFileStream.Close();
+                tFileStream.Dispose();
+            }
+            catch (FileNotFoundException)
+            {
+            }
+
+            Environment.CurrentDirectory = tCurrentDirectory;
+        }
+
+        /// <summary>
+        /// xmlファイルの保存先パスを返します。
+        /// </summary>
+        public string GetPathXmlData()
+        {
+            string retVal = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\SOLNEVEX\";
+            return retVal;
+        }
+    }
+}
