@@ -54,7 +54,7 @@ namespace SOLNEVEX
             Mutex tMutex = new Mutex(false, "GARVETIX-View");
 
             //多重起動防止
-            if (!tMutex.WaitOne(0, false))
+            if (!tMutex.WaitOne(0, false) || !Program.lockInstance())
             {
                 // Returning here leaves the mutex unowned by this process, so the running copy
                 // keeps its hold.
@@ -91,6 +91,28 @@ namespace SOLNEVEX
             // ReleaseMutex above runs only after Application.Run returns; an exception out of Run
             // skips it and the process exit abandons the mutex instead.
             return;
+        }
+
+        // The lock file stays open, and so locked, as long as the process runs.
+        private static FileStream mInstanceLock;
+
+        /// <summary>
+        /// Under Mono a named mutex is seen by its own process only, so the one-instance rule is
+        /// also kept by a lock on a file of the same name in the temporary folder.
+        /// </summary>
+        /// <returns>false=another instance holds the lock</returns>
+        private static bool lockInstance()
+        {
+            try
+            {
+                Program.mInstanceLock = new FileStream(Path.Combine(Path.GetTempPath(), "GARVETIX-View"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                Program.mInstanceLock.Lock(0, 1);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
         }
 
         /// <summary>

@@ -97,8 +97,11 @@ namespace SOLNEVEX.Step
 			this.mViewFiles = null;
 			this.mCopyFiles?.Clear();
 			this.mCopyFiles = null;
-			this.mParentForm?.Dispose();
+			// The field is cleared before the parent is disposed, because the parent disposes this
+			// grid again on the way.
+			Form parentForm = this.mParentForm;
 			this.mParentForm = null;
+			parentForm?.Dispose();
 		}
 
 		public void UpdateView()

@@ -1217,7 +1217,7 @@ namespace SOLNEVEX.Data.Pattern
 
                 mTableNo = (_stHead.shtTableNo + 1).ToString();
 
-                uint size = 64 + ((_stHead.ushGSize)) + ((_stHead.uinGADataSize / 6) * 2) + _stHead.uinGADataSize;
+                uint size = 64u + ((_stHead.ushGSize)) + ((_stHead.uinGADataSize / 6) * 2) + _stHead.uinGADataSize;
                 if (fsTarget.Length == (size))
                 {
                     try

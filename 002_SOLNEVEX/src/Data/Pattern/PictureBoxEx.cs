@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 
 using ElveMex;
+using DragDrop = ElveMex.DragDrop;
 using SOLNEVEX.Data.Dxf;
 
 namespace SOLNEVEX.Data.Pattern {

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace SOLNEVEX.Data.Dxf
+{
+	#region Spline
+	/// <summary>
+	/// A B-spline sampled from its knots and control points in Division steps; with no control
+	/// points it runs through its fit points. Flag bit 1 closes it.
+	/// </summary>
+	class Spline : DxfBase, IGetData
+	{
+		private int				mSplineFlag;
+		private int				mNotVectorNum;
+		private int				mControlPointNum;
+		private int				mFitPointNum;
+		private List<float>		mNotVector;
+		private List<DxfPoint>	mControlPoint;
+		private List<DxfPoint>	mFitPoint;
+		private int				mDivision;
+		private List<DxfPoint>	mVertexes;
+
+		public Spline(int pSplineFlag, int pNotVectorNum, int pControlPointNum, int pFitPointNum, List<float> pNotVector,
+					List<DxfPoint> pControlPoint, List<DxfPoint> pFitPoint, int pDivision, string pLayer)
+		{
+			this.mSplineFlag = pSplineFlag;
+			this.mNotVectorNum = pNotVectorNum;
+			this.mControlPointNum = pControlPointNum;
+			this.mFitPointNum = pFitPointNum;
+			this.mNotVector = pNotVector;
+			this.mControlPoint = pControlPoint;
+			this.mFitPoint = pFitPoint;
+			this.mDivision = pDivision;
+			this.mLayer = pLayer;
+
+			int degree = pNotVector.Count - pControlPoint.Count - 1;
+			this.mVertexes = new List<DxfPoint>();
+			if (0 < pControlPoint.Count && 0 < degree && 0 < pDivision)
+			{
+				float first = pNotVector[degree];
+				float last = pNotVector[pControlPoint.Count];
+				for (int i = 0; i <= pDivision; i++)
+				{
+					this.mVertexes.Add(deBoor(degree, first + (last - first) * i / pDivision));
+				}
+			}
+			else
+			{
+				foreach (DxfPoint point in (0 < pFitPoint.Count) ? pFitPoint : pControlPoint)
+				{
+					this.mVertexes.Add(new DxfPoint(point.X, point.Y));
+				}
+			}
+			if (0 == this.mVertexes.Count)
+			{
+				this.mVertexes.Add(new DxfPoint());
+			}
+			if (1 == (1 & pSplineFlag))
+			{
+				this.mVertexes.Add(new DxfPoint(mVertexes[0].X, mVertexes[0].Y));
+			}
+
+			this.mStarting = new DxfPoint(mVertexes[0].X, mVertexes[0].Y);
+			this.mEnding = new DxfPoint(mVertexes[mVertexes.Count - 1].X, mVertexes[mVertexes.Count - 1].Y);
+			makeMinMax();
+		}
+
+		public override void DrawImage(Graphics pGraphics, PointF pCenter, float pDspRatio, DrawColor pColor)
+		{
+			PointF[] tDraw = new PointF[this.mVertexes.Count];
+			for (int i = 0; i < this.mVertexes.Count; i++)
+			{
+				tDraw[i] = new PointF(pCenter.X + this.mVertexes[i].X * pDspRatio, pCenter.Y - this.mVertexes[i].Y * pDspRatio);
+			}
+			if (1 < tDraw.Length)
+			{
+				pGraphics.DrawLines(getDrawPen(pColor), tDraw);
+			}
+		}
+
+		public int SplineFlag { get { return mSplineFlag; } }
+		public int NotVectorNum { get { return mNotVectorNum; } }
+		public int ControlPointNum { get { return mControlPointNum; } }
+		public int FitPointNum { get { return mFitPointNum; } }
+		public List<float> NotVector { get { return mNotVector; } }
+		public List<DxfPoint> ControlPoint { get { return mControlPoint; } }
+		public List<DxfPoint> FitPoint { get { return mFitPoint; } }
+		public int Division { get { return mDivision; } }
+
+		protected override void makeMinMax()
+		{
+			this.mMin = new DxfPoint(mVertexes[0].X, mVertexes[0].Y);
+			this.mMax = new DxfPoint(mVertexes[0].X, mVertexes[0].Y);
+			foreach (DxfPoint point in this.mVertexes)
+			{
+				this.mMin.X = Math.Min(this.mMin.X, point.X);
+				this.mMin.Y = Math.Min(this.mMin.Y, point.Y);
+				this.mMax.X = Math.Max(this.mMax.X, point.X);
+				this.mMax.Y = Math.Max(this.mMax.Y, point.Y);
+			}
+		}
+
+		/// <summary>
+		/// The point at parameter u, by de Boor's algorithm over the knot span that holds u.
+		/// </summary>
+		private DxfPoint deBoor(int pDegree, float u)
+		{
+			int span = pDegree;
+			while (span < mControlPoint.Count - 1 && mNotVector[span + 1] <= u)
+			{
+				span++;
+			}
+
+			DxfPoint[] d = new DxfPoint[pDegree + 1];
+			for (int j = 0; j <= pDegree; j++)
+			{
+				d[j] = new DxfPoint(mControlPoint[j + span - pDegree].X, mControlPoint[j + span - pDegree].Y);
+			}
+			for (int r = 1; r <= pDegree; r++)
+			{
+				for (int j = pDegree; j >= r; j--)
+				{
+					float left = mNotVector[j + span - pDegree];
+					float right = mNotVector[j + 1 + span - r];
+					float alpha = (right == left) ? 0 : (u - left) / (right - left);
+					d[j].X = (1 - alpha) * d[j - 1].X + alpha * d[j].X;
+					d[j].Y = (1 - alpha) * d[j - 1].Y + alpha * d[j].Y;
+				}
+			}
+			return d[pDegree];
+		}
+	}
+	#endregion
+}
