@@ -299,11 +299,11 @@ namespace SOLNEVEX
 
             // ファイル名正当性確認
             string sExeFile = sExe;
-            // Keeps only the part after the last backslash. For example, "C:\Tools\PLKE_STP.exe"
-            // gives LastIndexOf 8, so Remove(0, 9) leaves "PLKE_STP.exe". With no backslash
+            // Keeps only the part after the last folder separator. For example, "C:\Tools\PLKE_STP.exe"
+            // gives LastIndexOf 8, so Remove(0, 9) leaves "PLKE_STP.exe". With no separator
             // LastIndexOf is -1, so Remove(0, 0) keeps the whole string. A cancelled dialog leaves
             // "".
-            sExeFile = sExeFile.Remove(0, sExeFile.LastIndexOf('\\') + 1);
+            sExeFile = sExeFile.Remove(0, sExeFile.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             // The name test is ordinal and case-sensitive, so "plke_stp.exe" is rejected. A
             // cancelled dialog gives "", which fails the test silently. Only a wrongly named file
             // shows Error019. In both cases sFullFnameEStep keeps its previous value.
@@ -348,9 +348,9 @@ namespace SOLNEVEX
 
             // ファイル名正当性確認
             string sExeFile = sExe;
-            // Same rule as SpecifyEStepExe: only the part after the last backslash is compared,
+            // Same rule as SpecifyEStepExe: only the part after the last folder separator is compared,
             // case-sensitively, with "PLKG_STP.exe".
-            sExeFile = sExeFile.Remove(0, sExeFile.LastIndexOf('\\') + 1);
+            sExeFile = sExeFile.Remove(0, sExeFile.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             // A wrong name shows Error019, a cancel shows nothing, and sFullFnameGStep is
             // unchanged in both cases.
             if (sGStepExe != sExeFile)
@@ -394,7 +394,7 @@ namespace SOLNEVEX
             string sExeFile = sExe;
             // Same rule as SpecifyEStepExe: the selected file must be named exactly
             // "GARVETIX_STEP.exe".
-            sExeFile = sExeFile.Remove(0, sExeFile.LastIndexOf('\\') + 1);
+            sExeFile = sExeFile.Remove(0, sExeFile.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             // On a mismatch or a cancel, sFullFnameJStep keeps its previous value.
             if (sJStepExe != sExeFile)
             {
@@ -437,7 +437,7 @@ namespace SOLNEVEX
             string sExeFile = sExe;
             // Same rule as SpecifyEStepExe: the selected file must be named exactly
             // "PLKE_SET.exe".
-            sExeFile = sExeFile.Remove(0, sExeFile.LastIndexOf('\\') + 1);
+            sExeFile = sExeFile.Remove(0, sExeFile.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             if (sESetExe != sExeFile)
             {
                 if ("" != sExe)
@@ -479,7 +479,7 @@ namespace SOLNEVEX
             string sExeFile = sExe;
             // Same rule as SpecifyEStepExe: the selected file must be named exactly
             // "PLKG_SET.exe".
-            sExeFile = sExeFile.Remove(0, sExeFile.LastIndexOf('\\') + 1);
+            sExeFile = sExeFile.Remove(0, sExeFile.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             if (sGSetExe != sExeFile)
             {
                 if ("" != sExe)
@@ -521,7 +521,7 @@ namespace SOLNEVEX
             string sExeFile = sExe;
             // Same rule as SpecifyEStepExe: the selected file must be named exactly
             // "GARVETIX_SET.exe".
-            sExeFile = sExeFile.Remove(0, sExeFile.LastIndexOf('\\') + 1);
+            sExeFile = sExeFile.Remove(0, sExeFile.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             if (sJSetExe != sExeFile)
             {
                 if ("" != sExe)
@@ -903,7 +903,7 @@ namespace SOLNEVEX
             this.mViewColumn.Items.AddRange(new object[] { "2", "3", "4", "5", "6" });
             // The handler is attached before the initial "4" is set, so that value reaches
             // mPatternView.ViewColumn through it.
-            this.mViewColumn.TextChanged += new System.EventHandler(this.mDisplayColumn_TextChanged);
+            this.mViewColumn.SelectedIndexChanged += new System.EventHandler(this.mDisplayColumn_TextChanged);
             this.mViewColumn.Text = "4";      //初期値の設定
             #endregion
             ///--------------------------------------

@@ -380,9 +380,9 @@ namespace SOLNEVEX.Data
 			string		pNoteName = getNoteName(mFullFileName);
 			string		pFolder;
 			
-			// The folder keeps its trailing backslash, so a file name can be appended directly.
+			// The folder keeps its trailing separator, so a file name can be appended directly.
 			// For "C:\a\b.ptj" it gives "C:\a\".
-			pFolder = mFilePathName.Substring(0, mFilePathName.LastIndexOf('\\') + 1);
+			pFolder = mFilePathName.Substring(0, mFilePathName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 			pNoteName = pFolder + pNoteName;
 			if( File.Exists(pNoteName) )
 			{
@@ -415,7 +415,7 @@ namespace SOLNEVEX.Data
 			pRet = pReName.ShowDialog();
 			string		pFolder;
 			
-			pFolder = mFilePathName.Substring(0, mFilePathName.LastIndexOf('\\') + 1);
+			pFolder = mFilePathName.Substring(0, mFilePathName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
 			if( DialogResult.OK == pRet )
 			{

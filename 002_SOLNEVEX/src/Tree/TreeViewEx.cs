@@ -219,7 +219,7 @@ namespace SOLNEVEX.Tree
         public TreeNode getNodeFromPath(string pPath)
         {
             TreeNode node = null;
-            string[] sSplitData = pPath.Split('\\');
+            string[] sSplitData = pPath.Split(Path.DirectorySeparatorChar);
 
             TreeNodeCollection tnc = Nodes;
             foreach (TreeNode tn in tnc)
@@ -237,7 +237,7 @@ namespace SOLNEVEX.Tree
             {
                 if (sSplitData[pNo] == node.Text)
                 {
-                    // Returns once the last segment matches; a path with a trailing backslash
+                    // Returns once the last segment matches; a path with a trailing separator
                     // leaves an empty last segment that matches no node.
                     if (sSplitData.Length - 1 <= pNo) return node;
 
@@ -1008,7 +1008,7 @@ namespace SOLNEVEX.Tree
                                 Microsoft.VisualBasic.FileIO.UIOption.AllDialogs,
                                 Microsoft.VisualBasic.FileIO.RecycleOption.SendToRecycleBin,
                                 Microsoft.VisualBasic.FileIO.UICancelOption.ThrowException);
-                pView.SelectedNode.Nodes.Remove(pView.SelectedNode);
+                pView.SelectedNode.Remove();
             }
             catch
             { }

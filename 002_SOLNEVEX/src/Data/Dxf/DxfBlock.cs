@@ -441,7 +441,7 @@ namespace SOLNEVEX.Data.Dxf {
     /// </summary>
     private void updateText() {
       //パスを抜いたファイル名へ変更
-      string tTemp = mFilePathName.Remove(0, mFilePathName.LastIndexOf('\\') + 1);
+      string tTemp = mFilePathName.Remove(0, mFilePathName.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
       mCSafeFileName.Text = mFullFileName = tTemp;
 
       //データバージョン

@@ -930,7 +930,7 @@ namespace SOLNEVEX.Data.Pattern
             patternNo = 0;
             pdt = PatternDataType.None;
 
-            var wFileName = pFileName.Remove(0, pFileName.LastIndexOf('\\') + 1);
+            var wFileName = pFileName.Remove(0, pFileName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             var wstrSplit = wFileName.Split('.');
 
             if (3 == wstrSplit.Count())
@@ -1855,7 +1855,7 @@ namespace SOLNEVEX.Data.Pattern
         {
             Size size;
 
-            var wFileName = mFilePathName.Remove(0, mFilePathName.LastIndexOf('\\') + 1);
+            var wFileName = mFilePathName.Remove(0, mFilePathName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             mCSafeFileName.Text = mFullFileName = wFileName;
 
             size = TextRenderer.MeasureText(mCSafeFileName.Text, mCSafeFileName.Font);
