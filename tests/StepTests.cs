@@ -123,7 +123,7 @@ namespace SOLNEVEX.Tests
                 DataGridViewEx steps = Support.Get<DataGridViewEx>(main, "mStepView");
                 steps.Rows[0].Selected = true;
                 Support.Call(steps, "cellDoubleClick", steps, new DataGridViewCellEventArgs(1, 0));
-                Assert.Equal(Path.Combine(desktop, "a.JST"), Support.ToolArgs(stepTool));
+                Assert.Equal(step, Support.ToolArgs(stepTool));
                 main.Close();
             }
         }

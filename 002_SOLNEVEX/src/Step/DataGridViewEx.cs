@@ -606,9 +606,7 @@ namespace SOLNEVEX.Step
 				pExt1 = ".pgs";
 				break;
 			case JStepFileType:
-				// The extension is upper-cased. Windows file names ignore case, so this still
-				// matches the lower-case files found by UpdateView.
-				pExt1 = ".jst".ToUpper();
+				pExt1 = ".jst";
 				break;
 			case EMakerSetFileType:
 				pExt1 = ".etb";
@@ -622,8 +620,8 @@ namespace SOLNEVEX.Step
 				pExt2 = ".dsk";
 				break;
 			case JSetFileType:
-				pExt1 = ".jtl".ToUpper();
-				pExt2 = ".jep".ToUpper();
+				pExt1 = ".jtl";
+				pExt2 = ".jep";
 				break;
 			}
 		}
