@@ -234,6 +234,9 @@ namespace ElveMex.DragDrop
 				DragDropEffects allowedEffects = DragDropEffects.Copy | DragDropEffects.Move;
 				
 				//ドロップ開始。ドロップされた場合はその処理が終了してから以下に。
+				// Cleared before the drag, because Mono dispatches pending mouse moves inside
+				// DoDragDrop and one would otherwise start a second drag.
+				this.mMouseDown = Point.Empty;
 				DragDropEffects effect = mOwner.DoDragDrop(ctls, allowedEffects);
 
 				// ImageList_EndDrag must run after DoDragDrop returns, otherwise the drag image
