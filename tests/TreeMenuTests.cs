@@ -50,7 +50,7 @@ namespace SOLNEVEX.Tests
         }
 
         [Fact]
-        public void CreateAndDeleteFolder()
+        public void CreateDeleteAndExploreFolder()
         {
             string desktop = Support.NewFolder();
             using (Main main = Support.NewMain(desktop))
@@ -67,6 +67,11 @@ namespace SOLNEVEX.Tests
                 Assert.Empty(Support.Answer(() => Support.Menu(tree, "deleteFolder_menu")));
                 Assert.False(Directory.Exists(Path.Combine(desktop, "Folder")));
                 Assert.Null(child(tree.Nodes[0], "Folder"));
+
+                string opener = Support.Opener();
+                tree.SelectedNode = tree.Nodes[0];
+                Support.Menu(tree, "explore_menu");
+                Assert.Equal(desktop, Support.ToolArgs(opener));
                 main.Close();
             }
         }

@@ -1846,7 +1846,16 @@ namespace SOLNEVEX
             try
             {
                 //Adobe Acrobat Readerの起動
-                System.Diagnostics.Process.Start(ExePath);
+                // Mono's shell execute gives up before it starts the desktop's opener, so on Linux
+                // the help file is handed to xdg-open itself; a missing file still fails below.
+                if (PlatformID.Unix == Environment.OSVersion.Platform && File.Exists(ExePath))
+                {
+                    System.Diagnostics.Process.Start("xdg-open", "\"" + ExePath + "\"");
+                }
+                else
+                {
+                    System.Diagnostics.Process.Start(ExePath);
+                }
 
             }
             catch

@@ -1108,6 +1108,13 @@ namespace SOLNEVEX.Tree
 
             psi.FileName = path;
             psi.Verb = "explore";
+            // Mono's shell execute gives up before it starts the desktop's opener, so on Linux
+            // the folder is handed to xdg-open itself.
+            if (PlatformID.Unix == Environment.OSVersion.Platform)
+            {
+                psi.FileName = "xdg-open";
+                psi.Arguments = "\"" + path + "\"";
+            }
 
             try
             {
