@@ -92,7 +92,7 @@ namespace SOLNEVEX.Tests
                 Assert.Equal(5, byPath.ImageIndex);
 
                 steps.SelectAll();
-                Support.Menu(steps, "cut_menu");
+                Support.Call(steps, "keyDown", steps, new KeyEventArgs(Keys.Control | Keys.X));
                 tree.SelectedNode = child(tree.Nodes[0], "target");
                 Support.Menu(tree, "paste_menu");
                 Assert.True(File.Exists(Path.Combine(target, "cut.jst")));

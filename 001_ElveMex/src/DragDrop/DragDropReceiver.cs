@@ -96,8 +96,9 @@ namespace ElveMex.DragDrop
 			
 			// Ctrl is checked before Alt, so holding both chooses Copy. The sender only allows
 			// Copy and Move, so Alt never yields Link there and falls through to Move.
+			// Mono's X11 drag events carry no key state, so Ctrl is also read from the keyboard.
 			if (checkDragData(e) == true){
-				if ((e.KeyState & ((int)KeyState.Ctrl)) == ((int)KeyState.Ctrl) 
+				if (((e.KeyState & ((int)KeyState.Ctrl)) == ((int)KeyState.Ctrl) || (Control.ModifierKeys & Keys.Control) == Keys.Control)
 				    && (e.AllowedEffect & DragDropEffects.Copy) == DragDropEffects.Copy){
 					//Copy
 					e.Effect = DragDropEffects.Copy;
