@@ -9,7 +9,7 @@ using Xunit;
 
 namespace SOLNEVEX.Tests
 {
-    public class PatternTests
+    public class PatternTests : TestBase
     {
         /// <summary>POINT, LINE, CIRCLE, ARC, ELLIPSE, LWPOLYLINE with a bulge, closed POLYLINE,
         /// SPLINE and an INSERT of a BLOCK, each on its own layer.</summary>

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SOLNEVEX.Tests
 {
-    public class StartTests
+    public class StartTests : TestBase
     {
         /// <summary>Names of the top-level X windows on the test display.</summary>
         private static string windowNames()

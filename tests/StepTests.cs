@@ -9,7 +9,7 @@ using Xunit;
 
 namespace SOLNEVEX.Tests
 {
-    public class StepTests
+    public class StepTests : TestBase
     {
         /// <summary>Writes the author field as the step and set files scramble it.</summary>
         private static void author(byte[] file, int at, string name)

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace SOLNEVEX.Tests
 {
-    public class ThumbnailTests
+    public class ThumbnailTests : TestBase
     {
         /// <summary>Clicks the thumbnail, which shows its buttons, then presses one of them.</summary>
         private static List<string> press(Thumbnail tile, string button, params System.Action<Form>[] answers)

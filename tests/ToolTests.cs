@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SOLNEVEX.Tests
 {
-    public class ToolTests
+    public class ToolTests : TestBase
     {
         private static void click(Main main, string button)
         {

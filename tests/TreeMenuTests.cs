@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SOLNEVEX.Tests
 {
-    public class TreeMenuTests
+    public class TreeMenuTests : TestBase
     {
         private static TreeNode child(TreeNode parent, string text)
         {

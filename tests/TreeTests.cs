@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SOLNEVEX.Tests
 {
-    public class TreeTests
+    public class TreeTests : TestBase
     {
         private static TreeNode child(TreeNode parent, string text)
         {
