@@ -10,11 +10,6 @@ namespace SOLNEVEX.Tests
 {
     public class TreeMenuTests : TestBase
     {
-        private static TreeNode child(TreeNode parent, string text)
-        {
-            return parent.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == text);
-        }
-
         /// <summary>Renames the selected node as the user does: F2, a new label, Enter.</summary>
         private static List<string> rename(TreeViewEx tree, string label)
         {
@@ -35,11 +30,11 @@ namespace SOLNEVEX.Tests
             using (Main main = Support.NewMain(desktop))
             {
                 TreeViewEx tree = main.TreeView;
-                tree.SelectedNode = child(tree.Nodes[0], "old");
+                tree.SelectedNode = Support.Child(tree.Nodes[0], "old");
                 Assert.Empty(rename(tree, "new"));
                 Assert.True(Directory.Exists(Path.Combine(desktop, "new")));
                 Assert.False(Directory.Exists(Path.Combine(desktop, "old")));
-                Assert.NotNull(child(tree.Nodes[0], "new"));
+                Assert.NotNull(Support.Child(tree.Nodes[0], "new"));
 
                 Assert.Equal(new[] { "SOLNEVEX: A folder with the same name already exists." }, rename(tree, "other"));
                 Assert.True(Directory.Exists(Path.Combine(desktop, "new")));
@@ -60,13 +55,13 @@ namespace SOLNEVEX.Tests
                 Support.Menu(tree, "createFolder_menu");
                 tree.SelectedNode.EndEdit(true);
                 Assert.True(Directory.Exists(Path.Combine(desktop, "Folder")));
-                TreeNode folder = child(tree.Nodes[0], "Folder");
+                TreeNode folder = Support.Child(tree.Nodes[0], "Folder");
                 Assert.NotNull(folder);
 
                 tree.SelectedNode = folder;
                 Assert.Empty(Support.Answer(() => Support.Menu(tree, "deleteFolder_menu")));
                 Assert.False(Directory.Exists(Path.Combine(desktop, "Folder")));
-                Assert.Null(child(tree.Nodes[0], "Folder"));
+                Assert.Null(Support.Child(tree.Nodes[0], "Folder"));
 
                 string opener = Support.Opener();
                 tree.SelectedNode = tree.Nodes[0];
@@ -93,7 +88,7 @@ namespace SOLNEVEX.Tests
 
                 steps.SelectAll();
                 Support.Call(steps, "keyDown", steps, new KeyEventArgs(Keys.Control | Keys.X));
-                tree.SelectedNode = child(tree.Nodes[0], "target");
+                tree.SelectedNode = Support.Child(tree.Nodes[0], "target");
                 Support.Menu(tree, "paste_menu");
                 Assert.True(File.Exists(Path.Combine(target, "cut.jst")));
                 Assert.False(File.Exists(Path.Combine(desktop, "cut.jst")));

@@ -10,11 +10,6 @@ namespace SOLNEVEX.Tests
 {
     public class TreeTests : TestBase
     {
-        private static TreeNode child(TreeNode parent, string text)
-        {
-            return parent.Nodes.Cast<TreeNode>().First(n => n.Text == text);
-        }
-
         [Fact]
         public void SelectingAFolderFillsTheViewsAndTheCounts()
         {
@@ -29,10 +24,10 @@ namespace SOLNEVEX.Tests
                 TreeViewEx tree = main.TreeView;
                 TreeNode top = tree.Nodes[0];
                 Assert.Equal("Desktop", top.Text);
-                Assert.Equal(6, child(top, "both").ImageIndex);
-                Assert.Equal(5, child(top, "steps").ImageIndex);
+                Assert.Equal(6, Support.Child(top, "both").ImageIndex);
+                Assert.Equal(5, Support.Child(top, "steps").ImageIndex);
 
-                tree.SelectedNode = child(top, "both");
+                tree.SelectedNode = Support.Child(top, "both");
                 Assert.Equal(1, Support.Get<PictureBoxEx>(main, "mPatternView").PatternCount);
                 Assert.Equal(1, Support.Get<DataGridViewEx>(main, "mStepView").RowCount);
                 Assert.Equal("Patterns: 1", Support.Get<ToolStripStatusLabel>(main, "toolStripStatusLabelPattern").Text);
@@ -49,16 +44,16 @@ namespace SOLNEVEX.Tests
             using (Main main = Support.NewMain(desktop))
             {
                 TreeViewEx tree = main.TreeView;
-                TreeNode a = child(tree.Nodes[0], "a");
+                TreeNode a = Support.Child(tree.Nodes[0], "a");
                 Assert.Empty(a.Nodes);
                 tree.Nodes[0].Expand();
-                Assert.Empty(child(a, "b").Nodes);
+                Assert.Empty(Support.Child(a, "b").Nodes);
                 a.Expand();
-                Assert.Equal("c", child(a, "b").Nodes[0].Text);
+                Assert.Equal("c", Support.Child(a, "b").Nodes[0].Text);
 
                 Directory.CreateDirectory(Path.Combine(desktop, "new"));
                 Support.Get<Button>(main, "mRefresh").PerformClick();
-                Assert.Equal("new", child(tree.Nodes[0], "new").Text);
+                Assert.Equal("new", Support.Child(tree.Nodes[0], "new").Text);
 
                 SplitContainer split = Support.Get<SplitContainer>(main, "mMainSplit");
                 Support.Get<Button>(main, "mDisplaySwitch").PerformClick();

@@ -315,6 +315,38 @@ namespace SOLNEVEX.Data.Dxf
 		
 	protected abstract void makeMinMax();
 
+	/// <summary>
+	/// Draws straight segments through the points, each mapped as (c.X + x*r, c.Y - y*r).
+	/// </summary>
+	protected void drawPoints(Graphics pGraphics, PointF pCenter, float pDspRatio, DrawColor pColor, System.Collections.Generic.List<DxfPoint> pPoints)
+	{
+		PointF[] tDraw = new PointF[pPoints.Count];
+		for (int i = 0; i < pPoints.Count; i++)
+		{
+			tDraw[i] = new PointF(pCenter.X + pPoints[i].X * pDspRatio, pCenter.Y - pPoints[i].Y * pDspRatio);
+		}
+		if (1 < tDraw.Length)
+		{
+			pGraphics.DrawLines(getDrawPen(pColor), tDraw);
+		}
+	}
+
+	/// <summary>
+	/// Sets Min and Max to the box that holds all the points.
+	/// </summary>
+	protected void makeMinMax(System.Collections.Generic.List<DxfPoint> pPoints)
+	{
+		this.mMin = new DxfPoint(pPoints[0].X, pPoints[0].Y);
+		this.mMax = new DxfPoint(pPoints[0].X, pPoints[0].Y);
+		foreach (DxfPoint point in pPoints)
+		{
+			this.mMin.X = Math.Min(this.mMin.X, point.X);
+			this.mMin.Y = Math.Min(this.mMin.Y, point.Y);
+			this.mMax.X = Math.Max(this.mMax.X, point.X);
+			this.mMax.Y = Math.Max(this.mMax.Y, point.Y);
+		}
+	}
+
 	#region Constant
 	protected int STICH_RATIO = 10;
 	public const int FEED_STICH = 120;

@@ -84,15 +84,7 @@ namespace SOLNEVEX.Data.Dxf
 
 		public override void DrawImage(Graphics pGraphics, PointF pCenter, float pDspRatio, DrawColor pColor)
 		{
-			PointF[] tDraw = new PointF[this.mPath.Count];
-			for (int i = 0; i < this.mPath.Count; i++)
-			{
-				tDraw[i] = new PointF(pCenter.X + this.mPath[i].X * pDspRatio, pCenter.Y - this.mPath[i].Y * pDspRatio);
-			}
-			if (1 < tDraw.Length)
-			{
-				pGraphics.DrawLines(getDrawPen(pColor), tDraw);
-			}
+			drawPoints(pGraphics, pCenter, pDspRatio, pColor, this.mPath);
 		}
 
 		public int PolylineFlag { get { return mPolylineFlag; } }
@@ -100,15 +92,7 @@ namespace SOLNEVEX.Data.Dxf
 
 		protected override void makeMinMax()
 		{
-			this.mMin = new DxfPoint(mPath[0].X, mPath[0].Y);
-			this.mMax = new DxfPoint(mPath[0].X, mPath[0].Y);
-			foreach (DxfPoint point in this.mPath)
-			{
-				this.mMin.X = Math.Min(this.mMin.X, point.X);
-				this.mMin.Y = Math.Min(this.mMin.Y, point.Y);
-				this.mMax.X = Math.Max(this.mMax.X, point.X);
-				this.mMax.Y = Math.Max(this.mMax.Y, point.Y);
-			}
+			makeMinMax(this.mPath);
 		}
 	}
 	#endregion

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 
@@ -68,15 +67,7 @@ namespace SOLNEVEX.Data.Dxf
 
 		public override void DrawImage(Graphics pGraphics, PointF pCenter, float pDspRatio, DrawColor pColor)
 		{
-			PointF[] tDraw = new PointF[this.mVertexes.Count];
-			for (int i = 0; i < this.mVertexes.Count; i++)
-			{
-				tDraw[i] = new PointF(pCenter.X + this.mVertexes[i].X * pDspRatio, pCenter.Y - this.mVertexes[i].Y * pDspRatio);
-			}
-			if (1 < tDraw.Length)
-			{
-				pGraphics.DrawLines(getDrawPen(pColor), tDraw);
-			}
+			drawPoints(pGraphics, pCenter, pDspRatio, pColor, this.mVertexes);
 		}
 
 		public int SplineFlag { get { return mSplineFlag; } }
@@ -90,15 +81,7 @@ namespace SOLNEVEX.Data.Dxf
 
 		protected override void makeMinMax()
 		{
-			this.mMin = new DxfPoint(mVertexes[0].X, mVertexes[0].Y);
-			this.mMax = new DxfPoint(mVertexes[0].X, mVertexes[0].Y);
-			foreach (DxfPoint point in this.mVertexes)
-			{
-				this.mMin.X = Math.Min(this.mMin.X, point.X);
-				this.mMin.Y = Math.Min(this.mMin.Y, point.Y);
-				this.mMax.X = Math.Max(this.mMax.X, point.X);
-				this.mMax.Y = Math.Max(this.mMax.Y, point.Y);
-			}
+			makeMinMax(this.mVertexes);
 		}
 
 		/// <summary>
