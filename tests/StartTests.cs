@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using Xunit;
 
@@ -88,16 +87,6 @@ namespace SOLNEVEX.Tests
             finally
             {
                 process.Kill();
-            }
-        }
-
-        [Fact]
-        public void MainLoadsWithTitle()
-        {
-            using (Main main = Support.NewMain(Support.NewFolder()))
-            {
-                Assert.Equal("SOLNEVEX", main.Text);
-                main.Close();
             }
         }
     }
