@@ -97,7 +97,7 @@ namespace SOLNEVEX.Tests
 
                 steps.ClearSelection();
                 steps.Rows.Cast<DataGridViewRow>().First(r => "copy" == (string)r.Cells["mName"].Value).Selected = true;
-                Support.Menu(steps, "copy_menu");
+                steps.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "Copy (append)").PerformClick();
                 tree.SelectedNode = tree.Nodes[0];
                 Support.Menu(tree, "paste_menu");
                 Assert.True(File.Exists(Path.Combine(target, "copy.jtl")));

@@ -808,6 +808,11 @@ namespace SOLNEVEX.Step
 			KeyDown += new KeyEventHandler(this.keyDown);
 			CellDoubleClick += new DataGridViewCellEventHandler(this.cellDoubleClick);
 			CellMouseDown += new DataGridViewCellMouseEventHandler(this.cellMouseDown);
+			// Mono's DataGridView never shows a row's menu, so there the list itself carries it.
+			if (PlatformID.Unix == Environment.OSVersion.Platform)
+			{
+				this.ContextMenuStrip = this.makeRClickMenu();
+			}
 		}
 
 		private ContextMenuStrip makeRClickMenu()
