@@ -115,11 +115,8 @@ namespace SOLNEVEX.Tests
             string step = Path.Combine(desktop, "a.jst");
             File.WriteAllBytes(step, new byte[32]);
             string stepTool = Support.Tool(tools, "GARVETIX_STEP.exe");
-            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
-            new XmlManager().WriteToXmlData(new PathSetting() { DirectoryPath = desktop, JStepPath = stepTool }, Main.sPathSettingFileName);
-            using (Main main = new Main())
+            using (Main main = Support.NewMain(desktop, new PathSetting() { JStepPath = stepTool }))
             {
-                main.Show();
                 DataGridViewEx steps = Support.Get<DataGridViewEx>(main, "mStepView");
                 steps.Rows[0].Selected = true;
                 Support.Call(steps, "cellDoubleClick", steps, new DataGridViewCellEventArgs(1, 0));

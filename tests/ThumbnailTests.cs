@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -116,11 +115,8 @@ namespace SOLNEVEX.Tests
             string drawing = PatternTests.Dxf(desktop, "b.dxf", PatternTests.Shapes);
             string ptnjx = Support.Tool(tools, "PTNJX.exe");
             string dxf = Support.Tool(tools, "DxfConverter_J.exe");
-            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
-            new XmlManager().WriteToXmlData(new PathSetting() { DirectoryPath = desktop, PTNJXPath = ptnjx, DXFConverterJPath = dxf }, Main.sPathSettingFileName);
-            using (Main main = new Main())
+            using (Main main = Support.NewMain(desktop, new PathSetting() { PTNJXPath = ptnjx, DXFConverterJPath = dxf }))
             {
-                main.Show();
                 List<Thumbnail> tiles = PatternTests.Thumbnails(main);
                 press(tiles.OfType<PatternBlock>().Single(), "mClickMenuEdit");
                 Assert.Equal(pattern, Support.ToolArgs(ptnjx));

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -42,11 +41,8 @@ namespace SOLNEVEX.Tests
             string set = Support.Tool(tools, "GARVETIX_SET.exe");
             string gone = Path.Combine(tools, "gone", "GARVETIX_STEP.exe");
             string desktop = Support.NewFolder();
-            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
-            new XmlManager().WriteToXmlData(new PathSetting() { DirectoryPath = desktop, JStepPath = gone }, Main.sPathSettingFileName);
-            using (Main main = new Main())
+            using (Main main = Support.NewMain(desktop, new PathSetting() { JStepPath = gone }))
             {
-                main.Show();
                 Assert.Equal(new[] { "SOLNEVEX: The application was not found. Please choose it.", "Open", "SOLNEVEX: The chosen application does not have the expected file name." },
                     Support.Answer(() => click(main, "mJStep"), Support.Press("OK"), Support.Choose(wrong)));
                 Assert.Equal(gone, Support.Settings().JStepPath);
