@@ -84,6 +84,10 @@ namespace SOLNEVEX.Tests
                 Assert.Equal("new", row(steps, "new").Cells["mName"].Value);
                 Assert.Equal(new[] { "SOLNEVEX: The file name is not valid." }, rename("new", "a/b"));
                 Assert.True(File.Exists(Path.Combine(desktop, "new.jst")));
+                Assert.Empty(rename("new", ""));
+                Assert.True(File.Exists(Path.Combine(desktop, "new.jst")));
+                Assert.False(File.Exists(Path.Combine(desktop, ".jst")));
+                Assert.Equal("new", row(steps, "new").Cells["mName"].Value);
                 main.Close();
             }
         }

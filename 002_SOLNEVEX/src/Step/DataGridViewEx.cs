@@ -450,8 +450,8 @@ namespace SOLNEVEX.Step
 			if (dataGridView != null)
 			{
 				string text = dataGridView[e.ColumnIndex, e.RowIndex].Value as string;
-				// Clearing the cell leaves a null value, which is restored to the old name.
-				if (text == null)
+				// A cleared cell (null, or empty under Mono) is restored to the old name.
+				if (string.IsNullOrEmpty(text))
 				{
 					dataGridView[e.ColumnIndex, e.RowIndex].Value = this.mBeforeName;
 				}
