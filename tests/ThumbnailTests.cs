@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using SOLNEVEX.Data;
 using SOLNEVEX.Data.Dxf;
@@ -173,6 +174,25 @@ namespace SOLNEVEX.Tests
                 Assert.Equal(new[] { "SOLNEVEX: The files are already in this folder." }, drop(tree, tree.Nodes[0], PatternTests.Thumbnails(main)[0], false));
                 Assert.True(File.Exists(Path.Combine(desktop, "b.200.ptj")));
                 main.Close();
+            }
+        }
+
+        [Fact]
+        public void DragOfAControlWiderThanAnImageListStarts()
+        {
+            using (Form owner = new Form())
+            {
+                Panel wide = new Panel() { Size = new Size(300, 40) };
+                owner.Controls.Add(wide);
+                owner.Show();
+                ElveMex.DragDrop.DragDropSender sender = new ElveMex.DragDrop.DragDropSender(typeof(Panel), owner);
+                sender.Attach(wide);
+                // Mono's drag loop ends on Escape, which is waiting in the queue.
+                System.Type msg = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
+                typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(System.IntPtr), msg, typeof(System.IntPtr), typeof(System.IntPtr) }, null)
+                    .Invoke(null, new object[] { owner.Handle, System.Enum.ToObject(msg, 0x100), (System.IntPtr)27, System.IntPtr.Zero });
+                Support.Call(sender, "mouseDown", wide, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                Assert.Null(Record.Exception(() => Support.Call(sender, "mouseMove", wide, new MouseEventArgs(MouseButtons.Left, 0, 50, 5, 0))));
             }
         }
     }

@@ -215,15 +215,16 @@ namespace ElveMex.DragDrop
 				}else if(dragImage != null){
 					img = dragImage;
 				}
+				// An image list holds images of at most 256x256, so a larger image is scaled down.
 				ImageList il = new ImageList()
 				{
-					ImageSize = img.Size,
+					ImageSize = new Size(Math.Min(img.Width, 256), Math.Min(img.Height, 256)),
 				};
 				il.Images.Add(img);
 				
 				// The hotspot is the image centre, so the cursor sits in the middle of the drag
 				// image. For example, a 100x40 image gives a hotspot of (50,20).
-				Win32API.ImageList_BeginDrag(il.Handle, 0, img.Width / 2, img.Height / 2);
+				Win32API.ImageList_BeginDrag(il.Handle, 0, il.ImageSize.Width / 2, il.ImageSize.Height / 2);
 				IntPtr handle = Win32API.GetDesktopWindow(); // 作成したフォームのハンドル 
 				// The desktop window is the lock window, so the image coordinates are screen
 				// coordinates. This matches Cursor.Position and the DragMove calls in
@@ -242,6 +243,13 @@ namespace ElveMex.DragDrop
 				// ImageList_EndDrag must run after DoDragDrop returns, otherwise the drag image
 				// stays on screen.
 				Win32API.ImageList_EndDrag();
+				il.Dispose();
+				// Only the capture made above belongs to this drag; the other images stay with
+				// whoever gave them.
+				if (this.mDragImage == null && dragImage == null)
+				{
+					img.Dispose();
+				}
 				//ドロップされたのなら
 				if (effect != DragDropEffects.None)
 				{
