@@ -38,6 +38,7 @@ namespace SOLNEVEX.Tests
             File.WriteAllBytes(Path.Combine(desktop, "set.jtl"), set);
             File.WriteAllBytes(Path.Combine(desktop, "other.txt"), new byte[4]);
             File.WriteAllBytes(Path.Combine(desktop, "thirteenchars.jst"), step);
+            using (new FileStream(Path.Combine(desktop, "locked.jst"), FileMode.Create, FileAccess.ReadWrite, FileShare.None))
             using (Main main = Support.NewMain(desktop))
             {
                 DataGridViewEx steps = Support.Get<DataGridViewEx>(main, "mStepView");
@@ -71,7 +72,7 @@ namespace SOLNEVEX.Tests
                 Func<string, string, System.Collections.Generic.List<string>> rename = (from, to) => Support.Answer(() =>
                 {
                     steps.ClearSelection();
-                    row(steps, from).Selected = true;
+                    Support.Call(steps, "cellMouseDown", steps, new DataGridViewCellMouseEventArgs(1, row(steps, from).Index, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)));
                     Support.Menu(steps, "rename_menu");
                     steps.EditingControl.Text = to;
                     steps.EndEdit();
@@ -98,13 +99,16 @@ namespace SOLNEVEX.Tests
             string desktop = Support.NewFolder();
             File.WriteAllBytes(Path.Combine(desktop, "gone.jst"), new byte[32]);
             File.WriteAllBytes(Path.Combine(desktop, "kept.jtl"), new byte[32]);
+            File.WriteAllBytes(Path.Combine(desktop, "gone.v2.jst"), new byte[32]);
             using (Main main = Support.NewMain(desktop))
             {
                 DataGridViewEx steps = Support.Get<DataGridViewEx>(main, "mStepView");
                 steps.ClearSelection();
                 row(steps, "gone").Selected = true;
+                row(steps, "gone.v2").Selected = true;
                 Support.Call(steps, "keyDown", steps, new KeyEventArgs(Keys.Delete));
                 Assert.False(File.Exists(Path.Combine(desktop, "gone.jst")));
+                Assert.False(File.Exists(Path.Combine(desktop, "gone.v2.jst")));
                 Assert.True(File.Exists(Path.Combine(desktop, "kept.jtl")));
                 Assert.Equal(new[] { "kept" }, steps.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["mName"].Value));
                 main.Close();

@@ -31,11 +31,7 @@ public struct stEDataHead
     public ushort ushAki26;
     public ushort ushRateY;     //Ｙ倍率
     public ushort ushAki30;
-    /// <summary>
-    /// ByValTStr is applied to byte arrays here, so this field's marshalling follows that attribute
-    /// with SizeConst 8.
-    /// </summary>
-    [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
+    [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
     public byte[] bytFileName;       // パターンファイル名
 
     public ushort ushAki40;
@@ -54,6 +50,6 @@ public struct stEDataHead
     /// <summary>
     /// The version field is 8 bytes here, whereas JHEADER_VER_SIZE is 4.
     /// </summary>
-    [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
+    [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
     public byte[] bytVersion;    // バージョン
 };

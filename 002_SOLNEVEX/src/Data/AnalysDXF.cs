@@ -990,7 +990,8 @@ namespace SOLNEVEX.Data
                 if (true == insertFlg)
                 {
                     //一致したときにデータを読み込む
-                    switch (pDxfdata[i].Value)
+                    // Only a group-0 record starts an entity, as in the ENTITIES section.
+                    switch (0 == pDxfdata[i].Group ? pDxfdata[i].Value : "")
                     {
                         case "POINT":
                             datas.Add(createDot(pDxfdata, ref i, pLayerName, pos));
@@ -1123,7 +1124,7 @@ namespace SOLNEVEX.Data
                     }
                     // Reaching an entity or ENDBLK record ends the header search. If the name did
                     // not match by then, this BLOCK is skipped and the next BLOCK is watched for.
-                    switch (pDxfdata[i].Value)
+                    switch (0 == pDxfdata[i].Group ? pDxfdata[i].Value : "")
                     {
                         case "POINT":
                         case "LINE":

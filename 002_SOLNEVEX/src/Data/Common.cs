@@ -371,9 +371,9 @@ namespace SOLNEVEX.Data
 			pSHFile.lpszProgressTitle = "";
 
 			int pRet = Shell32.SHFileOperation(ref pSHFile);
-			// A nonzero result, including a cancel from the shell dialog, keeps the note and skips
-			// the tree refresh.
-			if( 0 != pRet )
+			// A nonzero result, or an operation the user declined in the shell dialog, keeps the
+			// note and skips the tree refresh.
+			if( 0 != pRet || pSHFile.fAnyOperationsAborted )
 			{
 				return;
 			}

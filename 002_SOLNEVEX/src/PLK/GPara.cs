@@ -205,9 +205,6 @@ namespace SOLNEVEX.PLK
             {
                 pPara.mktom = jyknGData.Command2;
                 pPara.mksti = jyknGData.Command3;
-                // For this kind Command3 goes into both mksti and mesti, so a reader of mesti sees
-                // the same stop value as for the press-and-pull-out kind.
-                pPara.mesti = jyknGData.Command3;
             }
             return pPara;
         }

@@ -236,15 +236,14 @@ namespace SOLNEVEX.PLK
 		public short XPos;	//Ｘ位置指令
 		public short YPos;	//Ｙ位置指令
 
-		//バイトデータ16バイトをＧＡ／ＧＢデータのＧＡデータの配列にいれて戻す。
+		//バイトデータ6バイトをＧＡ／ＧＢデータのＧＡデータの配列にいれて戻す。
 		public static GAData[] FromByteArray(byte[] pData)
 		{
-            // One record per 16 bytes; a trailing part of fewer than 16 bytes is dropped. Only the
-            // first 6 bytes of each record are read, so the index gets ahead of the record bounds
-            // after the first record.
-            GAData[] bytData = new GAData[(int)Math.Floor((double)(pData.Length / 16))];
+            // One record per 6 bytes, as the G header counts GA data; a trailing part of fewer
+            // than 6 bytes is dropped.
+            GAData[] bytData = new GAData[(int)Math.Floor((double)(pData.Length / 6))];
             int index = 0;
-			for (int i = 0; i < pData.Length / 16; i++)
+			for (int i = 0; i < pData.Length / 6; i++)
 			{
 				bytData[i].Control = (byte)pData[index++];
 				bytData[i].ZPos = (byte)pData[index++];
@@ -297,11 +296,10 @@ namespace SOLNEVEX.PLK
         /// <returns></returns>
 		public static GData[] FromByteArray(byte[] pData)
 		{
-            // One record per 16 bytes, but each record reads only 8, so record i reads bytes 8i to
-            // 8i+7 and the second half of the array is never read.
-            GData[] gData = new GData[(int)Math.Floor((double)(pData.Length / 16))];
+            // One record per 8 bytes; a trailing part of fewer than 8 bytes is dropped.
+            GData[] gData = new GData[(int)Math.Floor((double)(pData.Length / 8))];
             int index = 0;
-			for (int i = 0; i < pData.Length / 16; i++)
+			for (int i = 0; i < pData.Length / 8; i++)
 			{
 				gData[i].Command0 = (byte)pData[index++];
 				gData[i].Command1 = (byte)pData[index++];

@@ -97,11 +97,8 @@ namespace SOLNEVEX.Step
 			this.mViewFiles = null;
 			this.mCopyFiles?.Clear();
 			this.mCopyFiles = null;
-			// The field is cleared before the parent is disposed, because the parent disposes this
-			// grid again on the way.
-			Form parentForm = this.mParentForm;
+			// The parent form is not this grid's to dispose.
 			this.mParentForm = null;
-			parentForm?.Dispose();
 		}
 
 		public void UpdateView()
@@ -116,27 +113,28 @@ namespace SOLNEVEX.Step
 				return;
 			}
 			// Rows are cleared only after the folder has been read. If reading fails, the old list
-			// stays on screen.
+			// stays on screen. Each row's menu goes with its row.
+			foreach (DataGridViewRow oldRow in base.Rows)
+			{
+				oldRow.ContextMenuStrip?.Dispose();
+			}
 			base.Rows.Clear();
 			foreach (string text in files)
 			{
 				FileInfo fileInfo = new FileInfo(text);
 				string fileExtension = fileInfo.Extension.ToLower();
-				// Only the text before the first dot is kept as the row name. Open, rename and
-				// delete rebuild the path as this name + extension.
-				string[] nameParts = fileInfo.Name.Split(new char[]
-				{
-					'.'
-				});
+				// The name without its extension is the row name. Open, rename and delete rebuild
+				// the path as this name + extension.
+				string baseName = Path.GetFileNameWithoutExtension(fileInfo.Name);
 				if ("" != fileExtension)
 				{
 					if (this.mViewFiles.Contains(fileExtension))
 					{
-						if (nameParts[0].Length > 0)
+						if (baseName.Length > 0)
 						{
 							// Names longer than 12 characters are not listed. This matches the
 							// 12-character edit limit on the name column.
-							if (12 >= nameParts[0].Length)
+							if (12 >= baseName.Length)
 							{
 								FileAttributes attributes = File.GetAttributes(text);
 								// Hidden files are skipped.
@@ -145,14 +143,25 @@ namespace SOLNEVEX.Step
 									base.Rows.Add();
 									DataGridViewRow dataGridViewRow = base.Rows[base.Rows.Count - 1];
 									dataGridViewRow.Cells[this.mImage.Name].Value = Resources.bSET;
-									dataGridViewRow.Cells[this.mName.Name].Value = nameParts[0];
+									dataGridViewRow.Cells[this.mName.Name].Value = baseName;
 									dataGridViewRow.Cells[this.mKind.Name].Value = "";
 									dataGridViewRow.Cells[this.mDate.Name].Value = fileInfo.LastWriteTime.ToString("yyyy/MM/dd HH:mm:ss");
 									// Integer division rounds down. 1023 bytes shows "0k" and 1500
 									// bytes shows "1k".
 									dataGridViewRow.Cells[this.mSize.Name].Value = ((int)(fileInfo.Length / 1024L)).ToString() + "k";
 									dataGridViewRow.Cells[this.mAuthor.Name].Value = "";
-									FileStream fileStream = new FileStream(text, FileMode.Open, FileAccess.Read);
+									FileStream fileStream;
+									try
+									{
+										fileStream = new FileStream(text, FileMode.Open, FileAccess.Read);
+									}
+									catch (IOException)
+									{
+										// A file that another program holds open is left out, and
+										// the rest of the folder is still listed.
+										base.Rows.Remove(dataGridViewRow);
+										continue;
+									}
 									try
 									{
 										string value = "";
@@ -506,14 +515,26 @@ namespace SOLNEVEX.Step
 									}
 								}
 								// The companion file is renamed after the primary one. If this
-								// second step throws, the primary file is already renamed while
-								// the cell is reset to the old name.
+								// second step throws, the primary file gets its old name back, as
+								// the cell does.
 								if ("" != ext2)
 								{
 									string text5 = Path.Combine(this.mDirectoryPath, this.mBeforeName + ext2);
 									if (File.Exists(text5))
 									{
-										FileSystem.RenameFile(text5, text + ext2);
+										try
+										{
+											FileSystem.RenameFile(text5, text + ext2);
+										}
+										catch (Exception)
+										{
+											string renamed = Path.Combine(this.mDirectoryPath, text + ext1);
+											if ("" != ext1 && File.Exists(renamed))
+											{
+												FileSystem.RenameFile(renamed, this.mBeforeName + ext1);
+											}
+											throw;
+										}
 									}
 								}
 							}
@@ -635,8 +656,14 @@ namespace SOLNEVEX.Step
 			else
 			{
 				selectedRows = base.SelectedRows;
-				DataGridViewRow dataGridViewRow = selectedRows[0];
-				if (dataGridViewRow.Cells[this.mName.Name].Value as string != null)
+				// As in open_menu, the row under the last mouse press is renamed; the selection's
+				// first row is only a fallback.
+				DataGridViewRow dataGridViewRow = (0 < selectedRows.Count) ? selectedRows[0] : null;
+				if (0 <= this.editRow && base.Rows.Count > this.editRow)
+				{
+					dataGridViewRow = base.Rows[this.editRow];
+				}
+				if (dataGridViewRow != null && dataGridViewRow.Cells[this.mName.Name].Value as string != null)
 				{
 					this.CurrentCell = dataGridViewRow.Cells[this.mName.Name];
 					this.BeginEdit(false);
@@ -1004,7 +1031,7 @@ namespace SOLNEVEX.Step
 				int result = Shell32.SHFileOperation(ref shfileopstruct);
 				// If the shell reports failure or the user cancels, rows stay as they are and the
 				// tree is not refreshed.
-				if (0 != result)
+				if (0 != result || shfileopstruct.fAnyOperationsAborted)
 				{
 					return;
 				}

@@ -212,9 +212,8 @@ namespace SOLNEVEX.Tree
         }
 
         /// <summary>
-        /// Finds the node for a full path by matching one path segment per tree level below each
-        /// root. Searching starts at segment index 1, so the first segment, such as a drive letter,
-        /// is never compared with the root text.
+        /// Finds the node for a full path by matching one path segment per tree level below the
+        /// drive root whose name is the first segment, such as a drive letter, and a separator.
         /// </summary>
         public TreeNode getNodeFromPath(string pPath)
         {
@@ -224,6 +223,7 @@ namespace SOLNEVEX.Tree
             TreeNodeCollection tnc = Nodes;
             foreach (TreeNode tn in tnc)
             {
+                if (sSplitData[0] + Path.DirectorySeparatorChar != ((TreeNodeEx)tn).DirectoryName) continue;
                 node = nodeSarchFromPath(tn, sSplitData, 1);
                 if (node != null) break;
             }
@@ -1061,9 +1061,8 @@ namespace SOLNEVEX.Tree
                 }
                 catch
                 {
-                    // A directory lookup that fails ends the whole paste, and entries still to
-                    // come are not pasted.
-                    return;
+                    // A directory lookup that fails skips this entry; the others are still pasted.
+                    continue;
                 }
 
                 foreach (string file in fileList)

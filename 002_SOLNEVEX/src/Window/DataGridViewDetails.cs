@@ -176,6 +176,8 @@ namespace SOLNEVEX.Window
             // Both columns must be added before UpdateView, which looks cells up by these column
             // names.
             this.Columns.AddRange(this.mItem, this.mContent);
+            // No new-entry row, so every row UpdateView adds is the last one.
+            this.AllowUserToAddRows = false;
         }
 
         #endregion

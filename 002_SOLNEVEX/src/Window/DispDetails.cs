@@ -20,7 +20,6 @@ namespace SOLNEVEX.Window
             DataGridViewDetails tGrid = new DataGridViewDetails(
                 new PatternBlock(pPatternBlock.ID, pPatternBlock.FileName, pPatternBlock.Width, pPatternBlock.Height));
             tGrid.Dock = DockStyle.Fill;
-            tGrid.AllowUserToAddRows = false;
             tGrid.RowHeadersVisible = false;
             this.Controls.Add(tGrid);
             tGrid.UpdateView();

@@ -30,19 +30,24 @@ namespace SOLNEVEX.Xlm
             //カレントディレクトリ保存
             string tCurrentDirectory = Environment.CurrentDirectory;
             // The working directory is switched to the program folder while serializing and
-            // restored afterwards; an exception in between leaves it switched and the stream open.
+            // restored afterwards, as the stream is closed, even when serializing fails.
             Environment.CurrentDirectory = Application.StartupPath;
 
             Type tDataType = pDataSource.GetType();
             XmlSerializer tSerializer = new XmlSerializer(tDataType);
             FileStream tFileStream = new FileStream(pFileName, FileMode.Create, FileAccess.Write);
 
-            tSerializer.Serialize(tFileStream, pDataSource);
+            try
+            {
+                tSerializer.Serialize(tFileStream, pDataSource);
+            }
+            finally
+            {
+                tFileStream.Close();
+                tFileStream.Dispose();
 
-            tFileStream.Close();
-            tFileStream.Dispose();
-
-            Environment.CurrentDirectory = tCurrentDirectory;
+                Environment.CurrentDirectory = tCurrentDirectory;
+            }
         }
 
         // データ読み込み

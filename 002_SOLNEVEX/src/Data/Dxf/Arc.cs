@@ -183,10 +183,9 @@ namespace SOLNEVEX.Data.Dxf {
                 try {
                     pGraphics.DrawArc(getDrawPen(pColor), vCartRect, vAngleStart, vAngleBase);
                 }catch {
-                    // Fallback path of two segments through the control points, using their
-                    // unscaled DXF coordinates.
-                    pGraphics.DrawLine(    getDrawPen(pColor), mBegin.X, mBegin.Y, mInput1.X, mInput1.Y);
-                    pGraphics.DrawLine(    getDrawPen(pColor), mInput1.X, mInput1.Y, mInput2.X, mInput2.Y);
+                    // Fallback path of two segments through the control points, mapped to the
+                    // image as the arc is.
+                    drawPoints(pGraphics, pCenter, pDspRatio, pColor, new System.Collections.Generic.List<DxfPoint> { mBegin, mInput1, mInput2 });
                 }
             }
         }

@@ -240,6 +240,7 @@ namespace SOLNEVEX.Data.Dxf
 							graphics.DrawRectangle(Pens.Black, new Rectangle(0, 0, mImage.Width - 1, mImage.Height - 1));
 							Font serif = new Font("MS UI Gothic", 10, FontStyle.Bold);
 							graphics.DrawString(mNumber.ToString(), serif, Brushes.Red, 2f, 2f);
+							serif.Dispose();
 						}
 					}
 				}
@@ -258,6 +259,7 @@ namespace SOLNEVEX.Data.Dxf
 					{
 						Font serif = new Font("MS UI Gothic", 5);
 						graphics.DrawString("NO IMAGE", serif, Brushes.Red, 0f, 0f);
+						serif.Dispose();
 						graphics.DrawRectangle(Pens.Black, new Rectangle(0, 0, mImage.Width - 1, mImage.Height - 1));
 					}
 				}
@@ -270,6 +272,7 @@ namespace SOLNEVEX.Data.Dxf
 						// The selection frame uses the control's size, not the bitmap's.
 						Rectangle rectangle = new Rectangle(1, 1, Width-2, Height-2);
 						graphics.DrawRectangle(pen, rectangle);
+						pen.Dispose();
 					}
 				}
 			}
@@ -349,6 +352,7 @@ namespace SOLNEVEX.Data.Dxf
 					{
 						Font serif = new Font("MS UI Gothic", 5);
 						graphics.DrawString("NO IMAGE", serif, Brushes.Red, 0f, 0f);
+						serif.Dispose();
 						graphics.DrawRectangle(Pens.Black, new Rectangle(0, 0, mImage.Width - 1, mImage.Height - 1));
 					}
 				}

@@ -276,7 +276,7 @@ namespace SOLNEVEX.Data.Dxf
 	/// </summary>
 	protected Pen getDrawPen(DrawColor pColor)
 	{
-		Pen result = new Pen(Color.Black);
+		Pen result = null;
 
 		switch (pColor)
 		{
@@ -290,7 +290,7 @@ namespace SOLNEVEX.Data.Dxf
 			result = new Pen(Color.FromArgb(255, 0, 162, 232), 2);
 			break;
 		}
-		return result;
+		return result ?? new Pen(Color.Black);
 	}
 
 	protected Brush getDrawBrush(DrawColor pColor)

@@ -246,6 +246,7 @@ namespace SOLNEVEX.Data.Pattern
             DispDetails form = new DispDetails(this);
             DialogResult ret;
             ret = form.ShowDialog();
+            form.Dispose();
         }
 
         #region
@@ -708,7 +709,7 @@ namespace SOLNEVEX.Data.Pattern
                     using (var g = Graphics.FromImage(imageTemp))
                     {
                         g.Clear(Color.Transparent);
-                        drawOrgBlock(tempGraphics, polyLinePointsList[0][0]);
+                        drawOrgBlock(g, polyLinePointsList[0][0]);
 
                         drawNeedles(g, polyLinePointsList, isSewingList, needlePointList, j, pDrawNeedle, j);
                     }
@@ -767,6 +768,7 @@ namespace SOLNEVEX.Data.Pattern
                 pGraphics.DrawLines(drawPen, linePoints);
                 currentPointNo += linePoints.Length - 1;
             }
+            drawPen.Dispose();
 
             if (true != pDrawNeedle)
             {
@@ -798,6 +800,10 @@ namespace SOLNEVEX.Data.Pattern
                                            pNeedles[i].Rect.Width, pNeedles[i].Rect.Height);
                 }
             }
+            drawBrush.Dispose();
+            selectedDrawBrush.Dispose();
+            undecidedDrawBrush.Dispose();
+            backTackingBrush.Dispose();
             drawCodes(pGraphics, pNeedles, pNeedleOffset);
         }
 
@@ -836,6 +842,7 @@ namespace SOLNEVEX.Data.Pattern
                                                             DSPCODE_POINT, DSPCODE_POINT);
                                 var codePen = new Pen(DSPCODE_COLOR, 1);
                                 pGraphics.DrawEllipse(codePen, drawRect.Left, drawRect.Top, drawRect.Width, drawRect.Height);
+                                codePen.Dispose();
                                 break;
                             }
                     }
@@ -851,6 +858,7 @@ namespace SOLNEVEX.Data.Pattern
                                         pOrgPoint.X + NEEDLE_POINT * 2, pOrgPoint.Y);
             pGraphics.DrawLine(orgPen, pOrgPoint.X, pOrgPoint.Y - NEEDLE_POINT * 2,
                                         pOrgPoint.X, pOrgPoint.Y + NEEDLE_POINT * 2);
+            orgPen.Dispose();
             if (mIsBoxed)
             {
                 pGraphics.DrawRectangle(Pens.Black, new Rectangle(0, 0, mImage.Width - 1, mImage.Height - 1));
@@ -1659,7 +1667,9 @@ namespace SOLNEVEX.Data.Pattern
             List<byte> tempGDataBuffer = pGDataBuffer.ToList();
 
             // JDataの個数を取得
-            int iGdataItemSize = ((pGDataBuffer[4] << 0) + (pGDataBuffer[5] << 8) + (pGDataBuffer[6] << 16) + (pGDataBuffer[7] << 24)) / 16;
+            // The size is the G header's big-endian 16-bit byte count at 4-5, the same field that
+            // is written back below, and each record is 8 bytes.
+            int iGdataItemSize = ((pGDataBuffer[4] << 8) + (pGDataBuffer[5] << 0)) / 8;
 
             for (int i = 0; i < iGdataItemSize; i++)
             {
@@ -1831,9 +1841,9 @@ namespace SOLNEVEX.Data.Pattern
             header.ushAki18 = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
             header.ushUPCount = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
             header.ushAki22 = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
-            header.ushUPCount = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
+            header.ushRateX = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
             header.ushAki26 = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
-            header.ushUPCount = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
+            header.ushRateY = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
             header.ushAki30 = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
             header.bytFileName = br.ReadBytes(header.bytFileName.Length);
             header.ushAki40 = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));

@@ -181,6 +181,9 @@ namespace SOLNEVEX.Data.Pattern {
                             ++vBlockCount;
                         }
                     }
+                    // A block that is not shown is not kept either.
+                    if(!mPatternBlockList.Contains(vPatBlk))
+                        vPatBlk.Dispose();
                     #endregion
 
                     #region DXF
@@ -322,7 +325,7 @@ namespace SOLNEVEX.Data.Pattern {
             int vSelectID = -1;
             // After the loop, vSelectID and vSelectThumbnail hold the last selected block in list
             // order.
-            Thumbnail vSelectThumbnail = new Thumbnail();
+            Thumbnail vSelectThumbnail = null;
 
             foreach(Thumbnail blk in mPatternBlockList) {
                 if(SystemColors.ControlDark == blk.BackColor) {
@@ -509,9 +512,8 @@ namespace SOLNEVEX.Data.Pattern {
                     // $ACADVER is only looked for after a group-2 HEADER entry has been seen.
                     if(IsVersionFind) {
                         if(9 == vResult[i].Group && "$ACADVER" == vResult[i].Value) {
-                            // This reads the entry after $ACADVER; a file ending right after that
-                            // entry would index past the list.
-                            if(1 == vResult[i+1].Group) {
+                            // This reads the entry after $ACADVER, when the file goes on after it.
+                            if(i + 1 < vResult.Count && 1 == vResult[i+1].Group) {
                                 version = vResult[i+1].Value;
                                 break;
                             }
