@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using SOLNEVEX.Step;
-using SOLNEVEX.Xlm;
+using SOLNEVEX.Xml;
 using Xunit;
 
 namespace SOLNEVEX.Tests

@@ -9,7 +9,7 @@ using SOLNEVEX.Data.Dxf;
 using SOLNEVEX.Data.Pattern;
 using SOLNEVEX.Tree;
 using SOLNEVEX.Window;
-using SOLNEVEX.Xlm;
+using SOLNEVEX.Xml;
 using Xunit;
 
 namespace SOLNEVEX.Tests

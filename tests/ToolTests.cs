@@ -1,7 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using SOLNEVEX.Xlm;
+using SOLNEVEX.Xml;
 using Xunit;
 
 namespace SOLNEVEX.Tests

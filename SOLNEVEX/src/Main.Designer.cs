@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using SOLNEVEX.Xlm;                    // XMLマネージャー
+using SOLNEVEX.Xml;                    // XMLマネージャー
 using SOLNEVEX.Tree;                   // ビットマップ列・ツリー構造
 using SOLNEVEX.Step;                   // ステップ設定値
 using SOLNEVEX.Data.Pattern;

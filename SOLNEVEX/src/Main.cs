@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using SOLNEVEX.Xlm;
+using SOLNEVEX.Xml;
 using SOLNEVEX.Step;
 using System.Diagnostics;
 using SOLNEVEX.Data.Pattern;
@@ -737,7 +737,7 @@ namespace SOLNEVEX
         /// </summary>
         /// <param name="sender">呼出し元</param>
         /// <param name="e">イベント情報</param>
-        private void mDisplayColumn_TextChanged(object sender, EventArgs e)
+        private void mViewColumn_SelectedIndexChanged(object sender, EventArgs e)
         {
             int iVal;
             // mViewColumn is a DropDownList holding 2 to 6, so TryParse normally succeeds. Text
@@ -794,7 +794,6 @@ namespace SOLNEVEX
             {
                 dlgFileChoice.InitialDirectory = pExePath;
             }
-            string sInitDir = dlgFileChoice.InitialDirectory;
 
             dlgFileChoice.Filter = "EXE Files(*.exe)|*.exe";
             // The expected executable name is pre-filled, so the user only has to find its folder.
@@ -903,7 +902,7 @@ namespace SOLNEVEX
             this.mViewColumn.Items.AddRange(new object[] { "2", "3", "4", "5", "6" });
             // The handler is attached before the initial "4" is set, so that value reaches
             // mPatternView.ViewColumn through it.
-            this.mViewColumn.SelectedIndexChanged += new System.EventHandler(this.mDisplayColumn_TextChanged);
+            this.mViewColumn.SelectedIndexChanged += new System.EventHandler(this.mViewColumn_SelectedIndexChanged);
             this.mViewColumn.Text = "4";      //初期値の設定
             #endregion
             ///--------------------------------------
@@ -969,7 +968,7 @@ namespace SOLNEVEX
             }
 
             //パターン表示
-            this.mDisplayColumn_TextChanged(new Object(), new EventArgs());
+            this.mViewColumn_SelectedIndexChanged(new Object(), new EventArgs());
         }
 
         /// <summary>
@@ -1837,7 +1836,6 @@ namespace SOLNEVEX
         {
             //ヘルプファイル名称を作成
             string ExePath = Application.StartupPath;
-            bool jpFont = false;
 
             // The help PDF is looked for beside the executable and opened through its shell file
             // association. A missing file, or no associated viewer, ends in Error021.

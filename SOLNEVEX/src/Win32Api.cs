@@ -16,7 +16,7 @@ namespace SOLNEVEX
         public const int Win32False = 0;
         public const int Win32True = 1;
 
-        public const int SRCCOPY = (int)13369376;
+        public const int SRCCOPY = 13369376;
 
         #endregion
 
@@ -148,7 +148,7 @@ namespace SOLNEVEX
             // marshalled size, not the managed one.
             tInfo.cbSize = Convert.ToUInt32(Marshal.SizeOf(tInfo));
             tInfo.hwnd   = hWnd;
-            tInfo.dwFlags = (UInt32)Win32Api.FLASHW_CAPTION;
+            tInfo.dwFlags = Win32Api.FLASHW_CAPTION;
             // Flashes the caption three times; dwTimeout 0 uses the system cursor blink rate.
             tInfo.uCount = 3;
             tInfo.dwTimeout = 0;

@@ -2,7 +2,7 @@ using System;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 
-namespace SOLNEVEX.Xlm
+namespace SOLNEVEX.Xml
 {
     /// <summary>
     /// Folder settings saved as XML; XmlSerializer needs the public parameterless constructor and

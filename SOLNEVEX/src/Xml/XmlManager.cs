@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 using System.Windows.Forms;
 
 
-namespace SOLNEVEX.Xlm
+namespace SOLNEVEX.Xml
 {
     /// <summary>
     /// Saves and loads objects as XML under the user's roaming AppData SOLNEVEX folder; file names
@@ -21,10 +21,10 @@ namespace SOLNEVEX.Xlm
             pFileName = GetPathXmlData() + pFileName;
 
             //ファイルパスが無い場合追加
-            string tDerectoryPath = pFileName.Remove(pFileName.LastIndexOf(@"\"));
-            if(!Directory.Exists(tDerectoryPath))
+            string tDirectoryPath = pFileName.Remove(pFileName.LastIndexOf(@"\"));
+            if(!Directory.Exists(tDirectoryPath))
             {
-                Directory.CreateDirectory(tDerectoryPath);
+                Directory.CreateDirectory(tDirectoryPath);
             }
 
             //カレントディレクトリ保存
@@ -33,8 +33,7 @@ namespace SOLNEVEX.Xlm
             // restored afterwards, as the stream is closed, even when serializing fails.
             Environment.CurrentDirectory = Application.StartupPath;
 
-            Type tDataType = pDataSource.GetType();
-            XmlSerializer tSerializer = new XmlSerializer(tDataType);
+            XmlSerializer tSerializer = new XmlSerializer(pDataSource.GetType());
             FileStream tFileStream = new FileStream(pFileName, FileMode.Create, FileAccess.Write);
 
             try
@@ -59,18 +58,17 @@ namespace SOLNEVEX.Xlm
             pFileName = GetPathXmlData() + pFileName;
 
             //ファイルパスが無い場合追加
-            string tDerectoryPath = pFileName.Remove(pFileName.LastIndexOf(@"\"));
-            if (!Directory.Exists(tDerectoryPath))
+            string tDirectoryPath = pFileName.Remove(pFileName.LastIndexOf(@"\"));
+            if (!Directory.Exists(tDirectoryPath))
             {
-                Directory.CreateDirectory(tDerectoryPath);
+                Directory.CreateDirectory(tDirectoryPath);
             }
 
             //カレントディレクトリ保存
             string tCurrentDirectory = Environment.CurrentDirectory;
             Environment.CurrentDirectory = Application.StartupPath;
 
-            Type tTargetType = pTargetObject.GetType();
-            XmlSerializer tSerializer = new XmlSerializer(tTargetType);
+            XmlSerializer tSerializer = new XmlSerializer(pTargetObject.GetType());
             try
             {
                 FileStream tFileStream = new FileStream(pFileName, FileMode.Open,
@@ -99,8 +97,7 @@ namespace SOLNEVEX.Xlm
         /// </summary>
         public string GetPathXmlData()
         {
-            string retVal = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\SOLNEVEX\";
-            return retVal;
+            return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\SOLNEVEX\";
         }
     }
 }
