@@ -51,7 +51,7 @@ namespace SOLNEVEX.Tests
                 PatternBlock block = (PatternBlock)Thumbnails(main).Single();
                 Assert.Equal("square.100.ptj", block.mFullFileName);
                 Assert.Equal("square", block.mPatternName);
-                Assert.Equal("100", block.mPattenNo);
+                Assert.Equal("100", block.mPatternNo);
                 Assert.Equal("7 stitches", block.mTotalStitches);
                 Assert.Equal("4 stitches", block.mActualStitches);
                 Assert.Equal("X199", block.mDataVer);

@@ -79,7 +79,7 @@ namespace SOLNEVEX.Window
             this.Rows.Add();
             DataGridViewRow tRow = this.Rows[this.Rows.Count - 1];
             tRow.Cells[this.mItem.Name].Value    = Resources.Text_PatternDetailed_PatternNo;
-            tRow.Cells[this.mContent.Name].Value = this.mPatternBlock.mPattenNo;
+            tRow.Cells[this.mContent.Name].Value = this.mPatternBlock.mPatternNo;
 
             //パターン名称の表示
             this.Rows.Add();

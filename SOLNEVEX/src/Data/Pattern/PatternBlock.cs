@@ -54,7 +54,7 @@ namespace SOLNEVEX.Data.Pattern
         private bool mIsBoxed;
         private PatternDataType mPatDataType;
 
-        public string mPattenNo = null;
+        public string mPatternNo = null;
         public string mPatternName = null;
         public string mTotalStitches = null;
         public string mActualStitches = null;
@@ -110,7 +110,7 @@ namespace SOLNEVEX.Data.Pattern
 
                 updateText();
 
-                mStitchDatas = new JAData[20000];
+                mStitchDatas = new JAData[GarveTix1.MAX_JASTITCHDATA_SIZE];
                 mMin = new PointF();     // 初期化
                 mMax = new PointF();     // 初期化
                 mZoomRate = 1;          // 初期化
@@ -174,7 +174,7 @@ namespace SOLNEVEX.Data.Pattern
                 thisZoomRate = thisZoomRate * 0.9f;
             }
 
-            thisZoomRate = getImageFitZoomRate(pWidth, pHeight) * 0.9f; ;
+            thisZoomRate = getImageFitZoomRate(pWidth, pHeight) * 0.9f;
 
             using (var g = Graphics.FromImage(mImage))
             {
@@ -244,8 +244,7 @@ namespace SOLNEVEX.Data.Pattern
         private void mPatternInfo_Click(object sender, EventArgs e)
         {
             DispDetails form = new DispDetails(this);
-            DialogResult ret;
-            ret = form.ShowDialog();
+            form.ShowDialog();
             form.Dispose();
         }
 
@@ -703,7 +702,7 @@ namespace SOLNEVEX.Data.Pattern
                 using (var imageTemp = DxfBitmap.GetBitmap(pWidth, pHeight))
                 {
                     float actX, actY;
-                    float lineWidth, lineHeight;
+                    float offsetY, offsetX;
                     float drawZoomRate;
 
                     using (var g = Graphics.FromImage(imageTemp))
@@ -716,8 +715,8 @@ namespace SOLNEVEX.Data.Pattern
 
                     actX = imageTemp.Width;
                     actY = imageTemp.Height;
-                    lineWidth = (this.Height - actY) / 2;
-                    lineHeight = (this.Width - actX) / 2;
+                    offsetY = (this.Height - actY) / 2;
+                    offsetX = (this.Width - actX) / 2;
                     drawZoomRate = 1;
                     if (this.Width < actX || this.Height < actY)
                     {
@@ -732,10 +731,10 @@ namespace SOLNEVEX.Data.Pattern
                         actX *= drawZoomRate;
                         actY *= drawZoomRate;
 
-                        lineWidth = (this.Height - actY) / 2;
-                        lineHeight = (this.Width - actX) / 2;
+                        offsetY = (this.Height - actY) / 2;
+                        offsetX = (this.Width - actX) / 2;
                     }
-                    tempGraphics.DrawImage(imageTemp, lineHeight, lineWidth, actX, actY);
+                    tempGraphics.DrawImage(imageTemp, offsetX, offsetY, actX, actY);
                 }
             }
             if (mIsBoxed)
@@ -912,7 +911,7 @@ namespace SOLNEVEX.Data.Pattern
             mCenter = new PointF((mMin.X + ((mMax.X - mMin.X) / 2)), (mMin.Y + ((mMax.Y - mMin.Y) / 2)));
         }
 
-        #region fResize()
+        #region getImageFitZoomRate()
         private float getImageFitZoomRate(float pWidth, float pHeight)
         {
             float zoomRateW = (float)mImage.Width / pWidth;
@@ -1013,10 +1012,10 @@ namespace SOLNEVEX.Data.Pattern
                 mCTitleSewingNo.Text = SOLNEVEX.Properties.Resources.Text_PatternDisp_ActualStitches;
                 mCTitleNote.Text = SOLNEVEX.Properties.Resources.Text_PatternDisp_Note;
 
-                mCPatternNo.Text = mPattenNo = System.Convert.ToString(patternNo);
+                mCPatternNo.Text = mPatternNo = System.Convert.ToString(patternNo);
                 if ((mType != "BA") && (mType != "A"))
                 {
-                    mTotalStitches = getTotalJACount(ref mStitchDatas).ToString() + SOLNEVEX.Properties.Resources.Text_PatternDetailed_UnitStitches; ;
+                    mTotalStitches = getTotalJACount(ref mStitchDatas).ToString() + SOLNEVEX.Properties.Resources.Text_PatternDetailed_UnitStitches;
                     mCTotalStitch.Text = mTotalStitches;
                 }
 
@@ -1045,10 +1044,10 @@ namespace SOLNEVEX.Data.Pattern
             int res;
             int result = 0;
 
-            JAData[] gad = new JAData[20000];
-            TaiouJData[] shrJAT = new TaiouJData[20000];
-            JData[] jda = new JData[20000];
-            InPos[] ChoP = new InPos[300];
+            JAData[] gad = new JAData[GarveTix1.MAX_JASTITCHDATA_SIZE];
+            TaiouJData[] shrJAT = new TaiouJData[GarveTix1.MAX_JASTITCHDATA_SIZE];
+            JData[] jda = new JData[GarveTix1.MAX_JBLOCKDATA_SIZE];
+            InPos[] ChoP = new InPos[GarveTix1.MAX_INPOS_SIZE];
             StrJDll yjd;
             yjd = new StrJDll();
 
@@ -1067,7 +1066,7 @@ namespace SOLNEVEX.Data.Pattern
             }
 
             // ヘッダからサイズチェック
-            if (80 > fsTarget.Length)
+            if (GarveTix1.J_HEADER_SIZE > fsTarget.Length)
             {
                 result = -1;
             }
@@ -1084,13 +1083,13 @@ namespace SOLNEVEX.Data.Pattern
 
                         mTableNo = (_stHead.ushtTableNo + 1).ToString();
 
-                        uint size = 80 + (_stHead.uinJSize + ((_stHead.uinJADataSize / 16) * 4) + _stHead.uinJADataSize);
+                        uint size = GarveTix1.J_HEADER_SIZE + (_stHead.uinJSize + ((_stHead.uinJADataSize / GarveTix1.JA_DATA_SIZE) * GarveTix1.J_TAIOU_DATA_SIZE) + _stHead.uinJADataSize);
                         if (fsTarget.Length == (size))
                         {
                             hoge = new byte[_stHead.uinJSize];
                             Array.Clear(hoge, 0, hoge.Length);
 
-                            fsTarget.Seek(80, System.IO.SeekOrigin.Begin);
+                            fsTarget.Seek(GarveTix1.J_HEADER_SIZE, System.IO.SeekOrigin.Begin);
                             fsTarget.Read(hoge, 0, (int)_stHead.uinJSize);
                         }
                         else
@@ -1114,7 +1113,7 @@ namespace SOLNEVEX.Data.Pattern
             {
                 if (result == 0)
                 {
-                    gBufToJdata(hoge, ref jda, 20000);
+                    gBufToJdata(hoge, ref jda, GarveTix1.MAX_JBLOCKDATA_SIZE);
 
                     byte[] b = new byte[4];
                     b[0] = (byte)'X';
@@ -1149,10 +1148,10 @@ namespace SOLNEVEX.Data.Pattern
 
                     if (result == 0)
                     {
-                        res = yjd.J_DATA_CNT * 16;
+                        res = yjd.J_DATA_CNT * GarveTix1.J_DATA_SIZE;
                         mGDataSize = res.ToString() + SOLNEVEX.Properties.Resources.Text_PatternDetailed_UnitByte;
 
-                        res = yjd.TECADD * 16;
+                        res = yjd.TECADD * GarveTix1.JA_DATA_SIZE;
                         mADataSize = res.ToString() + SOLNEVEX.Properties.Resources.Text_PatternDetailed_UnitByte;
 
                         mThickness = "-";
@@ -1183,10 +1182,10 @@ namespace SOLNEVEX.Data.Pattern
 
             byte[] b = new byte[8];
       
-            JAData[] gad = new JAData[20000];
-            TaiouJData[] shrJAT = new TaiouJData[20000];
-            JData[] jda = new JData[20000];
-            InPos[] ChoP = new InPos[300];
+            JAData[] gad = new JAData[GarveTix1.MAX_JASTITCHDATA_SIZE];
+            TaiouJData[] shrJAT = new TaiouJData[GarveTix1.MAX_JASTITCHDATA_SIZE];
+            JData[] jda = new JData[GarveTix1.MAX_JBLOCKDATA_SIZE];
+            InPos[] ChoP = new InPos[GarveTix1.MAX_INPOS_SIZE];
             StrJDll yjd;
             yjd = new StrJDll();
 
@@ -1194,7 +1193,7 @@ namespace SOLNEVEX.Data.Pattern
 
             stHead_G _stHead;
 
-            long ckum = 0;
+            long allByteCnt = 0;
             FileStream fsTarget = null;
             int res;
 
@@ -1209,7 +1208,7 @@ namespace SOLNEVEX.Data.Pattern
             }
 
             // ヘッダからサイズチェック
-            if (64 > fsTarget.Length)
+            if (GarveTix1.G_HEADER_SIZE > fsTarget.Length)
             {
                 result = -1;
             }
@@ -1225,7 +1224,7 @@ namespace SOLNEVEX.Data.Pattern
 
                 mTableNo = (_stHead.shtTableNo + 1).ToString();
 
-                uint size = 64u + ((_stHead.ushGSize)) + ((_stHead.uinGADataSize / 6) * 2) + _stHead.uinGADataSize;
+                uint size = 64u + ((_stHead.ushGSize)) + ((_stHead.uinGADataSize / GarveTix1.GA_DATA_SIZE) * GarveTix1.G_TAIOU_DATA_SIZE) + _stHead.uinGADataSize;
                 if (fsTarget.Length == (size))
                 {
                     try
@@ -1259,10 +1258,10 @@ namespace SOLNEVEX.Data.Pattern
                     mDataVer = System.Text.Encoding.ASCII.GetString(btemp);
 
                     b.CopyTo(b2, 0);
-                    result = GarveTix1.pd_gg2jj_byte(ref (gad[0]), ref (shrJAT[0]), ref (jda[0]), ref (ChoP[0]), ref yjd, ref (b2[0]), ref ckum);
+                    result = GarveTix1.pd_gg2jj_byte(ref (gad[0]), ref (shrJAT[0]), ref (jda[0]), ref (ChoP[0]), ref yjd, ref (b2[0]), ref allByteCnt);
                     if (result == 0)
                     {
-                        res = yjd.J_DATA_CNT * 16;
+                        res = yjd.J_DATA_CNT * GarveTix1.J_DATA_SIZE;
                         Array.Resize(ref b, res);
                         Array.Copy(b2, 0x10 * 5, b, 0x00, res);
 
@@ -1272,14 +1271,14 @@ namespace SOLNEVEX.Data.Pattern
                         }
                         else
                         {
-                            result = ConversionBlockData2StitchData(b, ref gad, ref shrJAT, ref jda, ref ChoP, ref yjd, ref b2, ref pJAData, ref ckum);
+                            result = ConversionBlockData2StitchData(b, ref gad, ref shrJAT, ref jda, ref ChoP, ref yjd, ref b2, ref pJAData, ref allByteCnt);
 
                             if (result == 0)
                             {
-                                res = yjd.J_DATA_CNT * 8;
+                                res = yjd.J_DATA_CNT * GarveTix1.G_DATA_SIZE;
                                 mGDataSize = res.ToString() + SOLNEVEX.Properties.Resources.Text_PatternDetailed_UnitByte;
 
-                                res = yjd.TECADD * 6;
+                                res = yjd.TECADD * GarveTix1.GA_DATA_SIZE;
                                 mADataSize = res.ToString() + SOLNEVEX.Properties.Resources.Text_PatternDetailed_UnitByte;
                             }
                         }
@@ -1304,19 +1303,19 @@ namespace SOLNEVEX.Data.Pattern
         {
             byte[] b = new byte[8];
       
-            int ching = 0;
-            JAData[] gad = new JAData[20000];
-            TaiouJData[] shrJAT = new TaiouJData[20000];
-            JData[] jda = new JData[20000];
-            InPos[] ChoP = new InPos[300];
+            int result = 0;
+            JAData[] gad = new JAData[GarveTix1.MAX_JASTITCHDATA_SIZE];
+            TaiouJData[] shrJAT = new TaiouJData[GarveTix1.MAX_JASTITCHDATA_SIZE];
+            JData[] jda = new JData[GarveTix1.MAX_JBLOCKDATA_SIZE];
+            InPos[] ChoP = new InPos[GarveTix1.MAX_INPOS_SIZE];
             StrJDll yjd;
             yjd = new StrJDll();
 
             byte[] b2 = new byte[720080];
 
-            stEDataHead _stEdataHead; ;
+            stEDataHead _stEdataHead;
 
-            long ckum = 0;
+            long allByteCnt = 0;
             int res;
 
             FileStream fsTarget = null;
@@ -1326,38 +1325,38 @@ namespace SOLNEVEX.Data.Pattern
             }
             catch (System.Exception)  // ファイルが存在しない場合
             {
-                ching = -1;
-                return ching;
+                result = -1;
+                return result;
             }
 
             // ヘッダからサイズチェック
-            if (64 > fsTarget.Length)
+            if (GarveTix1.EB_HEADER_SIZE > fsTarget.Length)
             {
-                ching = -1;
+                result = -1;
             }
 
-            if (ching == 0)
+            if (result == 0)
             {
-                _stEdataHead = eDaraHeadGet(fsTarget);
+                _stEdataHead = eDataHeadGet(fsTarget);
 
                 mTableNo = (_stEdataHead.shtTableNo + 1).ToString();
 
-                uint size = 64 + (_stEdataHead.ushBSize + ((_stEdataHead.uinADataSize / 4) * 2) + _stEdataHead.uinADataSize);
+                uint size = GarveTix1.EB_HEADER_SIZE + (_stEdataHead.ushBSize + ((_stEdataHead.uinADataSize / GarveTix1.EBA_DATA_SIZE) * GarveTix1.EB_TAIOU_DATA_SIZE) + _stEdataHead.uinADataSize);
                 if (fsTarget.Length == (size))
                 {
                     try
                     {
                         Array.Resize(ref b, 8);
-                        ching = ReadBinaryFile(pFileName, ref b);
+                        result = ReadBinaryFile(pFileName, ref b);
                     }
                     catch (System.Exception)
                     {
-                        ching = -1;
+                        result = -1;
                     }
                 }
                 else
                 {
-                    ching = -1;
+                    result = -1;
                 }
             }
 
@@ -1366,7 +1365,7 @@ namespace SOLNEVEX.Data.Pattern
 
             try
             {
-                if (ching == 0)
+                if (result == 0)
                 {
                     byte[] btemp = new byte[4];
                     btemp[0] = b[60];
@@ -1376,27 +1375,27 @@ namespace SOLNEVEX.Data.Pattern
                     mDataVer = System.Text.Encoding.ASCII.GetString(btemp);
 
                     b.CopyTo(b2, 0);
-                    ching = GarveTix1.pd_eb2jj_byte(ref (gad[0]), ref (shrJAT[0]), ref (jda[0]), ref (ChoP[0]), ref yjd, ref (b2[0]), ref ckum);
-                    if (ching == 0)
+                    result = GarveTix1.pd_eb2jj_byte(ref (gad[0]), ref (shrJAT[0]), ref (jda[0]), ref (ChoP[0]), ref yjd, ref (b2[0]), ref allByteCnt);
+                    if (result == 0)
                     {
-                        res = yjd.J_DATA_CNT * 16;
+                        res = yjd.J_DATA_CNT * GarveTix1.J_DATA_SIZE;
                         Array.Resize(ref b, res);
                         Array.Copy(b2, 0x10 * 5, b, 0x00, res);
 
                         if (b == null)
                         {
-                            ching = -1;
+                            result = -1;
                         }
                         else
                         {
-                            ching = ConversionBlockData2StitchData(b, ref gad, ref shrJAT, ref jda, ref ChoP, ref yjd, ref b2, ref pJAData, ref ckum);
+                            result = ConversionBlockData2StitchData(b, ref gad, ref shrJAT, ref jda, ref ChoP, ref yjd, ref b2, ref pJAData, ref allByteCnt);
 
-                            if (ching == 0)
+                            if (result == 0)
                             {
-                                res = yjd.J_DATA_CNT * 8;
+                                res = yjd.J_DATA_CNT * GarveTix1.EB_DATA_SIZE;
                                 mGDataSize = res.ToString() + SOLNEVEX.Properties.Resources.Text_PatternDetailed_UnitByte;
 
-                                res = yjd.TECADD * 4;
+                                res = yjd.TECADD * GarveTix1.EBA_DATA_SIZE;
                                 mADataSize = res.ToString() + SOLNEVEX.Properties.Resources.Text_PatternDetailed_UnitByte;
                             }
 
@@ -1404,15 +1403,15 @@ namespace SOLNEVEX.Data.Pattern
                     }
                     else
                     {
-                        ching = -1;
+                        result = -1;
                     }
                 }
             }
             catch (System.Exception)
             {
-                ching = -1;
+                result = -1;
             }
-            return ching;
+            return result;
         }
         #endregion
 
@@ -1428,7 +1427,7 @@ namespace SOLNEVEX.Data.Pattern
                 // 0x02のJDataが存在していても処理できるようにする
                 pBuf = DeleteNonsupportedCode(pBuf);
 
-                gBufToJdata(pBuf, ref stJData, 20000);
+                gBufToJdata(pBuf, ref stJData, GarveTix1.MAX_JBLOCKDATA_SIZE);
 
                 byte[] pbytJDataCode = new byte[4];
                 pbytJDataCode[0] = (byte)'X';
@@ -1746,9 +1745,9 @@ namespace SOLNEVEX.Data.Pattern
             stHead_J header;
             header = default(stHead_J);
 
-            header.bytPatNo = new byte[4];
+            header.bytPatNo = new byte[GarveTix1.JHEADER_PATNO_SIZE];
             header.bytNone2 = new byte[8];
-            header.bytVersion = new byte[4];
+            header.bytVersion = new byte[GarveTix1.JHEADER_VER_SIZE];
             header.bytFileName = new byte[16];
             
             header.bytPatNo = br.ReadBytes(header.bytPatNo.Length);
@@ -1805,7 +1804,7 @@ namespace SOLNEVEX.Data.Pattern
             header.intNowUpCount = ByteOrder.LittleToBigInt(br.ReadBytes(4));
             header.bytFileName = br.ReadBytes(header.bytFileName.Length);
             header.ush2hpPoint = ByteOrder.LittleToBigUSht(br.ReadBytes(2));
-            header.shtTableNo = ByteOrder.LittleToBigSht(br.ReadBytes(2)); ;
+            header.shtTableNo = ByteOrder.LittleToBigSht(br.ReadBytes(2));
             header.ushGADataCount = ByteOrder.LittleToBigUSht(br.ReadBytes(2));
             header.ushGASewCount = ByteOrder.LittleToBigUSht(br.ReadBytes(2));
             header.ushGAMaxPitch = ByteOrder.LittleToBigUSht(br.ReadBytes(2));
@@ -1819,7 +1818,7 @@ namespace SOLNEVEX.Data.Pattern
         }
         #endregion
         #region  eDataHeadGet()
-        private stEDataHead eDaraHeadGet(FileStream fs)
+        private stEDataHead eDataHeadGet(FileStream fs)
         {
             BinaryReader br = new BinaryReader(fs);
 
@@ -1871,8 +1870,7 @@ namespace SOLNEVEX.Data.Pattern
             size = TextRenderer.MeasureText(mCSafeFileName.Text, mCSafeFileName.Font);
             mCSafeFileName.Size = new Size(size.Width, MARGIN);
             mCSafeFileName.Location = new System.Drawing.Point(5, 5);
-            var str = Convert.ToInt16(mHeader.ushGADataCount).ToString();
-            mCTotalStitch.Text = str + SOLNEVEX.Properties.Resources.Text_PatternDetailed_UnitStitches;
+            mCTotalStitch.Text = Convert.ToInt16(mHeader.ushGADataCount).ToString() + SOLNEVEX.Properties.Resources.Text_PatternDetailed_UnitStitches;
             size = TextRenderer.MeasureText(mCTotalStitch.Text, mCTotalStitch.Font);
             mCTotalStitch.Size = new Size(size.Width, MARGIN);
             mCTotalStitch.Location = new System.Drawing.Point(this.Width - 5 - mCTotalStitch.Width, 5);
@@ -1898,15 +1896,15 @@ namespace SOLNEVEX.Data.Pattern
         {
             Size size;
 
-            int LabelHeigth = 18;
+            int LabelHeight = 18;
             int LabelMargin = 1;
 
             size = TextRenderer.MeasureText(mCSafeFileName.Text, mCSafeFileName.Font);
-            mCSafeFileName.Size = new Size(size.Width, LabelHeigth);
+            mCSafeFileName.Size = new Size(size.Width, LabelHeight);
             mCSafeFileName.Location = new System.Drawing.Point(5, LabelMargin);
 
             size = TextRenderer.MeasureText(mCTotalStitch.Text, mCTotalStitch.Font);
-            mCTotalStitch.Size = new Size(size.Width, LabelHeigth);
+            mCTotalStitch.Size = new Size(size.Width, LabelHeight);
             mCTotalStitch.Location = new System.Drawing.Point(this.Width - 5 - mCTotalStitch.Width, LabelMargin);
 
             mClickMenu.Size = new System.Drawing.Size(80, MARGIN);
@@ -1915,40 +1913,40 @@ namespace SOLNEVEX.Data.Pattern
             mDrawArea.Size = new System.Drawing.Size((this.Width - 10), (this.Width - 10) * 3 / 4);
             mDrawArea.Location = new System.Drawing.Point(5, mCSafeFileName.Location.Y + mCSafeFileName.Height + 1);
 
-            int testMarginBase = 10;
-            int testMarginVariable = 10;
-            int testLabel = this.Width / 2 - testMarginBase + testMarginVariable;
-            int testSecondLabel = this.Width / 2 - testMarginBase - testMarginVariable;
+            int marginBase = 10;
+            int marginVariable = 10;
+            int titleLabelWidth = this.Width / 2 - marginBase + marginVariable;
+            int valueLabelWidth = this.Width / 2 - marginBase - marginVariable;
 
             #region
-            mCTitlePatternNo.Size = new Size(testLabel, LabelHeigth);
+            mCTitlePatternNo.Size = new Size(titleLabelWidth, LabelHeight);
             mCTitlePatternNo.Location = new System.Drawing.Point(5, mDrawArea.Location.Y + mDrawArea.Height + LabelMargin);
 
-            mCTitleFileName.Size = new Size(testLabel, LabelHeigth);
+            mCTitleFileName.Size = new Size(titleLabelWidth, LabelHeight);
             mCTitleFileName.Location = new System.Drawing.Point(5, mCTitlePatternNo.Location.Y + mCTitlePatternNo.Height + LabelMargin);
 
-            mCTitleDataType.Size = new Size(testLabel, LabelHeigth);
+            mCTitleDataType.Size = new Size(titleLabelWidth, LabelHeight);
             mCTitleDataType.Location = new System.Drawing.Point(5, mCTitleFileName.Location.Y + mCTitleFileName.Height + LabelMargin);
 
-            mCTitleSewingNo.Size = new Size(testLabel, LabelHeigth);
+            mCTitleSewingNo.Size = new Size(titleLabelWidth, LabelHeight);
             mCTitleSewingNo.Location = new System.Drawing.Point(5, mCTitleDataType.Location.Y + mCTitleDataType.Height + LabelMargin);
 
-            mCTitleNote.Size = new Size(testLabel, LabelHeigth);
+            mCTitleNote.Size = new Size(titleLabelWidth, LabelHeight);
             mCTitleNote.Location = new System.Drawing.Point(5, mCTitleSewingNo.Location.Y + mCTitleSewingNo.Height + LabelMargin);
 
-            mCPatternNo.Size = new Size(testSecondLabel, LabelHeigth);
+            mCPatternNo.Size = new Size(valueLabelWidth, LabelHeight);
             mCPatternNo.Location = new System.Drawing.Point(this.Width / 2 + 5, mDrawArea.Location.Y + mDrawArea.Height + LabelMargin);
 
-            mCFileName.Size = new Size(testSecondLabel, LabelHeigth);
+            mCFileName.Size = new Size(valueLabelWidth, LabelHeight);
             mCFileName.Location = new System.Drawing.Point(this.Width / 2 + 5, mCPatternNo.Location.Y + mCPatternNo.Height + LabelMargin);
 
-            mCDataType.Size = new Size(testSecondLabel, LabelHeigth);
+            mCDataType.Size = new Size(valueLabelWidth, LabelHeight);
             mCDataType.Location = new System.Drawing.Point(this.Width / 2 + 5, mCFileName.Location.Y + mCFileName.Height + LabelMargin);
 
-            mCSewingNo.Size = new Size(testSecondLabel, LabelHeigth);
+            mCSewingNo.Size = new Size(valueLabelWidth, LabelHeight);
             mCSewingNo.Location = new System.Drawing.Point(this.Width / 2 + 5, mCDataType.Location.Y + mCDataType.Height + LabelMargin);
 
-            mCNote.Size = new Size(this.Width - MARGIN, LabelHeigth + LabelHeigth);
+            mCNote.Size = new Size(this.Width - MARGIN, LabelHeight + LabelHeight);
             mCNote.Location = new System.Drawing.Point(15, mCTitleNote.Location.Y + mCTitleNote.Height + LabelMargin);
             #endregion
         }
@@ -2010,23 +2008,23 @@ namespace SOLNEVEX.Data.Pattern
 
             mb = Properties.Resources.b16_Rem;
             mb.MakeTransparent(Color.FromArgb(mb.GetPixel(0, 0).ToArgb()));
-            var retVal = contextMenu.Items.Add(SOLNEVEX.Properties.Resources.Text_PatternDispToolChip_Note, mb, mInputNote_Click);
+            contextMenu.Items.Add(SOLNEVEX.Properties.Resources.Text_PatternDispToolChip_Note, mb, mInputNote_Click);
 
             mb = Properties.Resources.b16_Edit;
             mb.MakeTransparent(Color.FromArgb(mb.GetPixel(0, 0).ToArgb()));
-            retVal = contextMenu.Items.Add(SOLNEVEX.Properties.Resources.Text_PatternDispToolChip_Edit, mb, mClickMenuEditPattern_Click);
+            contextMenu.Items.Add(SOLNEVEX.Properties.Resources.Text_PatternDispToolChip_Edit, mb, mClickMenuEditPattern_Click);
 
             mb = Properties.Resources.b16_DELETE;
             mb.MakeTransparent(Color.FromArgb(mb.GetPixel(0, 0).ToArgb()));
-            retVal = contextMenu.Items.Add(SOLNEVEX.Properties.Resources.Text_PatternDispToolChip_Delete, mb, mClickMenuDelete_Click);
+            contextMenu.Items.Add(SOLNEVEX.Properties.Resources.Text_PatternDispToolChip_Delete, mb, mClickMenuDelete_Click);
 
             mb = Properties.Resources.b16_RENAME;
             mb.MakeTransparent(Color.FromArgb(mb.GetPixel(0, 0).ToArgb()));
-            retVal = contextMenu.Items.Add(SOLNEVEX.Properties.Resources.Text_PatternDispToolChip_Rename, mb, mClickMenuRename_Click);
+            contextMenu.Items.Add(SOLNEVEX.Properties.Resources.Text_PatternDispToolChip_Rename, mb, mClickMenuRename_Click);
 
             mb = Properties.Resources.b16_Details2;
             mb.MakeTransparent(Color.FromArgb(mb.GetPixel(0, 0).ToArgb()));
-            retVal = contextMenu.Items.Add(SOLNEVEX.Properties.Resources.Text_PatternDispToolChip_Detailed, mb, mPatternInfo_Click);
+            contextMenu.Items.Add(SOLNEVEX.Properties.Resources.Text_PatternDispToolChip_Detailed, mb, mPatternInfo_Click);
 
             return contextMenu;
         }
