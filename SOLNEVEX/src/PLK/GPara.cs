@@ -262,7 +262,7 @@ namespace SOLNEVEX.PLK
         private static GPara pbwkicdg(GPara pPara, GData jyknGData)
         {
             // 加工区分設定代入
-            if (64 == (byte)(jyknGData.Command0 & 0x40))
+            if (GarveTix1.CDSTT == (byte)(jyknGData.Command0 & GarveTix1.CDSF_BIT))
             {
                 pPara.mincd = 0x40;
             }
@@ -272,15 +272,15 @@ namespace SOLNEVEX.PLK
             }
 
             // ミシン運針数設定代入
-            pPara.minme = (byte)(jyknGData.Command0 & 60);
+            pPara.minme = (byte)(jyknGData.Command0 & GarveTix1.CDME_BIT);
             // 座標平面設定代入
-            pPara.mzgzg = (byte)(jyknGData.Command0 & 2);
+            pPara.mzgzg = (byte)(jyknGData.Command0 & GarveTix1.CDZG_BIT);
             // つなぎ直線設定代入
-            pPara.mtunagi = (byte)(jyknGData.Command1 & 128);
+            pPara.mtunagi = (byte)(jyknGData.Command1 & GarveTix1.CDT1TNG_BIT);
             // オフセット無視設定代入
-            pPara.mtjof = (byte)(jyknGData.Command1 & 120);
+            pPara.mtjof = (byte)(jyknGData.Command1 & GarveTix1.CDT1_BIT);
             // 座標位置補正設定代入
-            pPara.mmecs = (byte)(jyknGData.Command1 & 7);
+            pPara.mmecs = (byte)(jyknGData.Command1 & GarveTix1.CDCS_BIT);
 
             return pPara;
         }
@@ -336,7 +336,7 @@ namespace SOLNEVEX.PLK
             {
                 // Command0 values other than 1 without bit 7 set fall through undecoded and come
                 // back as 0x20 in mincd.
-                if ((windt.Command0 & 0x80) == 0x80)//送り,・・
+                if ((windt.Command0 & GarveTix1.CDID_BIT) == GarveTix1.CDIDO)//送り,・・
                 {
                     irtn = 0;
                     pPara = pbwkidgt(pPara, jyknGData);

@@ -47,8 +47,8 @@ namespace SOLNEVEX.PLK
         public const int G_HEADER_SIZE = 64;
 
         /// <summary>
-        /// EB records are half the size of G records (8 against 16 for J), and EB and G headers are
-        /// both 64 bytes.
+        /// EB records are the size of G records, half of J's 16, and EB and G headers are both 64
+        /// bytes.
         /// </summary>
         public const int EB_DATA_SIZE = 8;
         public const int EBA_DATA_SIZE = 4;
@@ -57,7 +57,7 @@ namespace SOLNEVEX.PLK
 
         public const int OLD_A_DATA_SIZE = 4;
         public const int DEF_StitchLength_MAX = 200;
-        public const int FEED_STICH = 120;
+        public const int FEED_STITCH = 120;
 
         /// <summary>
         /// The code mask takes bits 0 to 4 and the speed mask takes bits 5 and 6. The two masks do

@@ -21,7 +21,7 @@ namespace SOLNEVEX.PLK
 		public int intNowUpCount;		// ７．上運針率設定値
 		public byte[] bytNone2;		// ８．NONE
 		public ushort ush2hpPoint;		// ９．２ｈｐ点数
-		public ushort ushtTableNo;		// １０．テーブル番号
+		public ushort ushTableNo;		// １０．テーブル番号
 		public ushort ushGADataCount;		// １２．ＧＡデータ数
 		public ushort ushGASewCount;	// １３．ＧＡデータ縫製数
 		public ushort ushGAMaxPitch;		// １４．ＧＡデータ最大ピッチ
@@ -46,7 +46,7 @@ namespace SOLNEVEX.PLK
 			{
 				return;
 			}
-			else if (80 > pData.Length)
+			else if (GarveTix1.J_HEADER_SIZE > pData.Length)
 			{
                 return;
             }
@@ -56,7 +56,7 @@ namespace SOLNEVEX.PLK
                 // arrays and they are overwritten.
                 if (this.bytPatNo==null)
                 {
-                    this.bytPatNo = new byte[4];
+                    this.bytPatNo = new byte[GarveTix1.JHEADER_PATNO_SIZE];
                 }
                 if (this.bytNone2 == null)
                 {
@@ -68,17 +68,17 @@ namespace SOLNEVEX.PLK
                 }
                 if (this.bytVersion==null)
                 {
-                    this.bytVersion = new byte[4];
+                    this.bytVersion = new byte[GarveTix1.JHEADER_VER_SIZE];
                 }
                 int index = 0;
 				//Patban
-				this.bytPatNo[0] = (byte)pData[index];
+				this.bytPatNo[0] = pData[index];
 				index++;
-				this.bytPatNo[1] = (byte)pData[index];
+				this.bytPatNo[1] = pData[index];
 				index++;
-				this.bytPatNo[2] = (byte)pData[index];
+				this.bytPatNo[2] = pData[index];
 				index++;
-				this.bytPatNo[3] = (byte)pData[index];
+				this.bytPatNo[3] = pData[index];
 				index++;
 
 				// Little-endian: the first byte is the lowest. Example: 0x10,0x00,0x00,0x00 gives
@@ -106,9 +106,9 @@ namespace SOLNEVEX.PLK
 				index++;
 				this.sbyDataStatus = (sbyte)(pData[index]);
 				index++;
-				this.ubyNone1 = (byte)(pData[index]);
+				this.ubyNone1 = pData[index];
 				index++;
-				this.ubyZthk = (byte)(pData[index]);
+				this.ubyZthk = pData[index];
 				index++;
 
 				this.intDownCount = (int)(pData[index]);
@@ -150,21 +150,21 @@ namespace SOLNEVEX.PLK
 				index++;
 
                 //NONE
-                this.bytNone2[0] = (byte)pData[index];
+                this.bytNone2[0] = pData[index];
 				index++;
-                this.bytNone2[1] = (byte)pData[index];
+                this.bytNone2[1] = pData[index];
 				index++;
-                this.bytNone2[2] = (byte)pData[index];
+                this.bytNone2[2] = pData[index];
 				index++;
-                this.bytNone2[3] = (byte)pData[index];
+                this.bytNone2[3] = pData[index];
 				index++;
-                this.bytNone2[4] = (byte)pData[index];
+                this.bytNone2[4] = pData[index];
 				index++;
-                this.bytNone2[5] = (byte)pData[index];
+                this.bytNone2[5] = pData[index];
 				index++;
-                this.bytNone2[6] = (byte)pData[index];
+                this.bytNone2[6] = pData[index];
 				index++;
-                this.bytNone2[7] = (byte)pData[index];
+                this.bytNone2[7] = pData[index];
 				index++;
 
                 this.ush2hpPoint = (ushort)(pData[index]);
@@ -172,9 +172,9 @@ namespace SOLNEVEX.PLK
                 this.ush2hpPoint += (ushort)(pData[index] << 8);
 				index++;
 
-                this.ushtTableNo = (ushort)(pData[index]);
+                this.ushTableNo = (ushort)(pData[index]);
 				index++;
-                this.ushtTableNo += (ushort)(pData[index] << 8);
+                this.ushTableNo += (ushort)(pData[index] << 8);
 				index++;
 
                 this.ushGADataCount = (ushort)(pData[index]);
@@ -219,46 +219,46 @@ namespace SOLNEVEX.PLK
                 this.shtYMinusMax += (short)(pData[index] << 8);
 				index++;
                 
-                this.bytVersion[0] = (byte)pData[index];
+                this.bytVersion[0] = pData[index];
 				index++;
-                this.bytVersion[1] = (byte)pData[index];
+                this.bytVersion[1] = pData[index];
 				index++;
-                this.bytVersion[2] = (byte)pData[index];
+                this.bytVersion[2] = pData[index];
 				index++;
-                this.bytVersion[3] = (byte)pData[index];
+                this.bytVersion[3] = pData[index];
 				index++;
 
-                this.bytFileName[0] = (byte)pData[index];
+                this.bytFileName[0] = pData[index];
 				index++;
-                this.bytFileName[1] = (byte)pData[index];
+                this.bytFileName[1] = pData[index];
 				index++;
-                this.bytFileName[2] = (byte)pData[index];
+                this.bytFileName[2] = pData[index];
 				index++;
-                this.bytFileName[3] = (byte)pData[index];
+                this.bytFileName[3] = pData[index];
 				index++;
-                this.bytFileName[4] = (byte)pData[index];
+                this.bytFileName[4] = pData[index];
 				index++;
-                this.bytFileName[5] = (byte)pData[index];
+                this.bytFileName[5] = pData[index];
 				index++;
-                this.bytFileName[6] = (byte)pData[index];
+                this.bytFileName[6] = pData[index];
 				index++;
-                this.bytFileName[7] = (byte)pData[index];
+                this.bytFileName[7] = pData[index];
 				index++;
-                this.bytFileName[8] = (byte)pData[index];
+                this.bytFileName[8] = pData[index];
 				index++;
-                this.bytFileName[9] = (byte)pData[index];
+                this.bytFileName[9] = pData[index];
 				index++;
-                this.bytFileName[10] = (byte)pData[index];
+                this.bytFileName[10] = pData[index];
 				index++;
-                this.bytFileName[11] = (byte)pData[index];
+                this.bytFileName[11] = pData[index];
 				index++;
-                this.bytFileName[12] = (byte)pData[index];
+                this.bytFileName[12] = pData[index];
 				index++;
-                this.bytFileName[13] = (byte)pData[index];
+                this.bytFileName[13] = pData[index];
 				index++;
-                this.bytFileName[14] = (byte)pData[index];
+                this.bytFileName[14] = pData[index];
 				index++;
-                this.bytFileName[15] = (byte)pData[index];
+                this.bytFileName[15] = pData[index];
 				index++;
 			}
 		}
@@ -274,8 +274,8 @@ namespace SOLNEVEX.PLK
 		public short YPos;	//Ｙ位置指令
 		public byte ZHeightValue;	//Ｚ高さ値
 		public byte ZStrokeValue;	//Ｚ線速
-		public byte ZstrokeTorqueCode;	//Ｚ線速トルクコード
-		public byte ZtorqueValue;	//Ｚトルク値
+		public byte ZStrokeTorqueCode;	//Ｚ線速トルクコード
+		public byte ZTorqueValue;	//Ｚトルク値
 		public byte OtherTensionCode;	//他テンションコード
 		public byte TensionValue; //テンション
 		public byte XYun;	//Ｘ移送率
@@ -287,24 +287,24 @@ namespace SOLNEVEX.PLK
 		{
             // One record per 16 bytes, and every record reads exactly 16, so the index stays
             // aligned with the records. A trailing part of fewer than 16 bytes is dropped.
-            JAData[] jaData = new JAData[(int)Math.Floor((double)(pData.Length / 16))];
+            JAData[] jaData = new JAData[pData.Length / GarveTix1.JA_DATA_SIZE];
             int index = 0;
-            for (int i = 0; i < pData.Length / 16; i++)
+            for (int i = 0; i < pData.Length / GarveTix1.JA_DATA_SIZE; i++)
 			{
-				jaData[i].Control = (byte)pData[index++];
-				jaData[i].ExtensionCode = (byte)pData[index++];
+				jaData[i].Control = pData[index++];
+				jaData[i].ExtensionCode = pData[index++];
 				// Little-endian here, the opposite of the G file's GAData.
 				jaData[i].ZPos = (short)((pData[index++]) + (pData[index++] << 8));
 				jaData[i].XPos = (short)((pData[index++]) + (pData[index++] << 8));
 				jaData[i].YPos = (short)((pData[index++]) + (pData[index++] << 8));
-				jaData[i].ZHeightValue = (byte)pData[index++];
-				jaData[i].ZStrokeValue = (byte)pData[index++];
-				jaData[i].ZstrokeTorqueCode = (byte)pData[index++];
-				jaData[i].ZtorqueValue = (byte)pData[index++];
-				jaData[i].OtherTensionCode = (byte)pData[index++];
-				jaData[i].TensionValue = (byte)pData[index++];
-				jaData[i].XYun = (byte)pData[index++];
-				jaData[i].YYun = (byte)pData[index++];
+				jaData[i].ZHeightValue = pData[index++];
+				jaData[i].ZStrokeValue = pData[index++];
+				jaData[i].ZStrokeTorqueCode = pData[index++];
+				jaData[i].ZTorqueValue = pData[index++];
+				jaData[i].OtherTensionCode = pData[index++];
+				jaData[i].TensionValue = pData[index++];
+				jaData[i].XYun = pData[index++];
+				jaData[i].YYun = pData[index++];
 			}
 			return jaData;
 		}
@@ -364,69 +364,69 @@ namespace SOLNEVEX.PLK
 		//バイトデータから定義データに変換　定義データをＧＡ／ＧＢコードへ
 		public static JData[] FromByteArray(byte[] pData)
 		{
-            JData[] gData = new JData[(int)Math.Floor((double)(pData.Length / 16))];
+            JData[] jData = new JData[pData.Length / GarveTix1.J_DATA_SIZE];
             int index = 0;
-            for (int i = 0; i < pData.Length / 16; i++)
+            for (int i = 0; i < pData.Length / GarveTix1.J_DATA_SIZE; i++)
 			{
-                gData[i].Command0 = (byte)pData[index++];
-				gData[i].Command1 = (byte)pData[index++];
+                jData[i].Command0 = pData[index++];
+				jData[i].Command1 = pData[index++];
                 
 				// All three branches read bytes 2 to 15 in the same order, unlike GData, where the
 				// byte order depends on the command.
-				if ((gData[i].Command0 == 1) && (gData[i].Command1 == 0x20))
+				if ((jData[i].Command0 == 1) && (jData[i].Command1 == 0x20))
 				{
-					gData[i].Command2 = (byte)pData[index++];
-					gData[i].Command3 = (byte)pData[index++];
-					gData[i].Command4 = (byte)pData[index++];
-					gData[i].Command5 = (byte)pData[index++];
-					gData[i].Command6 = (byte)pData[index++];
-					gData[i].Command7 = (byte)pData[index++];
-					gData[i].Command8 = (byte)pData[index++];
-					gData[i].Command9 = (byte)pData[index++];
-					gData[i].Command10 = (byte)pData[index++];
-					gData[i].Command11 = (byte)pData[index++];
-					gData[i].Command12 = (byte)pData[index++];
-					gData[i].Command13 = (byte)pData[index++];
-					gData[i].Command14 = (byte)pData[index++];
-					gData[i].Command15 = (byte)pData[index++];
+					jData[i].Command2 = pData[index++];
+					jData[i].Command3 = pData[index++];
+					jData[i].Command4 = pData[index++];
+					jData[i].Command5 = pData[index++];
+					jData[i].Command6 = pData[index++];
+					jData[i].Command7 = pData[index++];
+					jData[i].Command8 = pData[index++];
+					jData[i].Command9 = pData[index++];
+					jData[i].Command10 = pData[index++];
+					jData[i].Command11 = pData[index++];
+					jData[i].Command12 = pData[index++];
+					jData[i].Command13 = pData[index++];
+					jData[i].Command14 = pData[index++];
+					jData[i].Command15 = pData[index++];
 				}
-				else if ((gData[i].Command0 == 1) && (gData[i].Command1 == 0x1C || gData[i].Command1 == 0x19))
+				else if ((jData[i].Command0 == 1) && (jData[i].Command1 == 0x1C || jData[i].Command1 == 0x19))
 				{
-					gData[i].Command2 = (byte)pData[index++];
-					gData[i].Command3 = (byte)pData[index++];
-					gData[i].Command4 = (byte)pData[index++];
-					gData[i].Command5 = (byte)pData[index++];
-					gData[i].Command6 = (byte)pData[index++];
-					gData[i].Command7 = (byte)pData[index++];
-					gData[i].Command8 = (byte)pData[index++];
-					gData[i].Command9 = (byte)pData[index++];
-					gData[i].Command10 = (byte)pData[index++];
-					gData[i].Command11 = (byte)pData[index++];
-					gData[i].Command12 = (byte)pData[index++];
-					gData[i].Command13 = (byte)pData[index++];
-					gData[i].Command14 = (byte)pData[index++];
-					gData[i].Command15 = (byte)pData[index++];
+					jData[i].Command2 = pData[index++];
+					jData[i].Command3 = pData[index++];
+					jData[i].Command4 = pData[index++];
+					jData[i].Command5 = pData[index++];
+					jData[i].Command6 = pData[index++];
+					jData[i].Command7 = pData[index++];
+					jData[i].Command8 = pData[index++];
+					jData[i].Command9 = pData[index++];
+					jData[i].Command10 = pData[index++];
+					jData[i].Command11 = pData[index++];
+					jData[i].Command12 = pData[index++];
+					jData[i].Command13 = pData[index++];
+					jData[i].Command14 = pData[index++];
+					jData[i].Command15 = pData[index++];
                 }
 				else
 				{
-					gData[i].Command2 = (byte)pData[index++];
-					gData[i].Command3 = (byte)pData[index++];
-					gData[i].Command4 = (byte)pData[index++];
-					gData[i].Command5 = (byte)pData[index++];
-					gData[i].Command6 = (byte)pData[index++];
-					gData[i].Command7 = (byte)pData[index++];
-					gData[i].Command8 = (byte)pData[index++];
-					gData[i].Command9 = (byte)pData[index++];
-					gData[i].Command10 = (byte)pData[index++];
-					gData[i].Command11 = (byte)pData[index++];
-					gData[i].Command12 = (byte)pData[index++];
-					gData[i].Command13 = (byte)pData[index++];
-					gData[i].Command14 = (byte)pData[index++];
-					gData[i].Command15 = (byte)pData[index++];
+					jData[i].Command2 = pData[index++];
+					jData[i].Command3 = pData[index++];
+					jData[i].Command4 = pData[index++];
+					jData[i].Command5 = pData[index++];
+					jData[i].Command6 = pData[index++];
+					jData[i].Command7 = pData[index++];
+					jData[i].Command8 = pData[index++];
+					jData[i].Command9 = pData[index++];
+					jData[i].Command10 = pData[index++];
+					jData[i].Command11 = pData[index++];
+					jData[i].Command12 = pData[index++];
+					jData[i].Command13 = pData[index++];
+					jData[i].Command14 = pData[index++];
+					jData[i].Command15 = pData[index++];
 				}
                 
 			}
-			return gData;
+			return jData;
 		}
 
 		//unsigned Code
@@ -448,11 +448,11 @@ namespace SOLNEVEX.PLK
 		{
 			get
 			{
-				return (byte)(Command2);
+				return Command2;
 			}
 			set
 			{
-				Command2 = (byte)value;
+				Command2 = value;
 			}
 		}
 
@@ -461,11 +461,11 @@ namespace SOLNEVEX.PLK
 		{
 			get
 			{
-				return (byte)(Command3);
+				return Command3;
 			}
 			set
 			{
-				Command3 = (byte)value;
+				Command3 = value;
 			}
 		}
 
@@ -506,11 +506,11 @@ namespace SOLNEVEX.PLK
 		{
 			get
 			{
-				return (byte)(Command8);
+				return Command8;
 			}
 			set
 			{
-				Command8 = (byte)value;
+				Command8 = value;
 			}
 		}
 
@@ -522,11 +522,11 @@ namespace SOLNEVEX.PLK
 		{
 			get
 			{
-				return (byte)(Command9);
+				return Command9;
 			}
 			set
 			{
-				Command9 = (byte)value;
+				Command9 = value;
 			}
 		}
 		//unsigned ZStrokeTorqueCode
@@ -537,11 +537,11 @@ namespace SOLNEVEX.PLK
 		{
 			get
 			{
-				return (byte)(Command10);
+				return Command10;
 			}
 			set
 			{
-				Command10 = (byte)value;
+				Command10 = value;
 			}
 		}
 		//unsigned ZTorqueValue
@@ -552,11 +552,11 @@ namespace SOLNEVEX.PLK
 		{
 			get
 			{
-				return (byte)(Command11);
+				return Command11;
 			}
 			set
 			{
-				Command11 = (byte)value;
+				Command11 = value;
 			}
 		}
 
@@ -568,11 +568,11 @@ namespace SOLNEVEX.PLK
 		{
 			get
 			{
-				return (byte)(Command12);
+				return Command12;
 			}
 			set
 			{
-				Command12 = (byte)value;
+				Command12 = value;
 			}
 		}
 
@@ -584,11 +584,11 @@ namespace SOLNEVEX.PLK
 		{
 			get
 			{
-				return (byte)(Command13);
+				return Command13;
 			}
 			set
 			{
-				Command13 = (byte)value;
+				Command13 = value;
 			}
 		}
 		//unsigned XYun
@@ -599,11 +599,11 @@ namespace SOLNEVEX.PLK
 		{
 			get
 			{
-				return (byte)(Command14);
+				return Command14;
 			}
 			set
 			{
-				Command14 = (byte)value;
+				Command14 = value;
 			}
 		}
 		//unsigned YYun
@@ -614,11 +614,11 @@ namespace SOLNEVEX.PLK
 		{
 			get
 			{
-				return (byte)(Command15);
+				return Command15;
 			}
 			set
 			{
-				Command15 = (byte)value;
+				Command15 = value;
 			}
 		}
 	}

@@ -48,7 +48,7 @@ namespace SOLNEVEX.PLK
 			{
 				return;
 			}
-			else if(64>pData.Length)
+			else if(GarveTix1.G_HEADER_SIZE>pData.Length)
 			{
                 return;
             }
@@ -71,13 +71,13 @@ namespace SOLNEVEX.PLK
 				int index = 0;
 				//Patban
                
-                this.bytPatNo[0] = (byte)pData[index];
+                this.bytPatNo[0] = pData[index];
 				index++;
-                this.bytPatNo[1] = (byte)pData[index];
+                this.bytPatNo[1] = pData[index];
 				index++;
-                this.bytPatNo[2] = (byte)pData[index];
+                this.bytPatNo[2] = pData[index];
 				index++;
-                this.bytPatNo[3] = (byte)pData[index];
+                this.bytPatNo[3] = pData[index];
 				index++;
 
                 this.ushGSize = (ushort)(pData[index] << 8);
@@ -147,21 +147,21 @@ namespace SOLNEVEX.PLK
 				index++;
 
                 //FileName
-                this.bytFileName[0] = (byte)pData[index];
+                this.bytFileName[0] = pData[index];
 				index++;
-                this.bytFileName[1] = (byte)pData[index];
+                this.bytFileName[1] = pData[index];
 				index++;
-                this.bytFileName[2] = (byte)pData[index];
+                this.bytFileName[2] = pData[index];
 				index++;
-                this.bytFileName[3] = (byte)pData[index];
+                this.bytFileName[3] = pData[index];
 				index++;
-                this.bytFileName[4] = (byte)pData[index];
+                this.bytFileName[4] = pData[index];
 				index++;
-                this.bytFileName[5] = (byte)pData[index];
+                this.bytFileName[5] = pData[index];
 				index++;
-                this.bytFileName[6] = (byte)pData[index];
+                this.bytFileName[6] = pData[index];
 				index++;
-                this.bytFileName[7] = (byte)pData[index];
+                this.bytFileName[7] = pData[index];
 				index++;
 
                 this.ush2hpPoint = (ushort)(pData[index] << 8);
@@ -216,13 +216,13 @@ namespace SOLNEVEX.PLK
                 this.shtYMinusMax += (short)pData[index];
 				index++;
                 
-                this.bytVersion[0] = (byte)pData[index];
+                this.bytVersion[0] = pData[index];
 				index++;
-                this.bytVersion[1] = (byte)pData[index];
+                this.bytVersion[1] = pData[index];
 				index++;
-                this.bytVersion[2] = (byte)pData[index];
+                this.bytVersion[2] = pData[index];
 				index++;
-                this.bytVersion[3] = (byte)pData[index];
+                this.bytVersion[3] = pData[index];
 				index++;
 			}
 		}
@@ -241,17 +241,17 @@ namespace SOLNEVEX.PLK
 		{
             // One record per 6 bytes, as the G header counts GA data; a trailing part of fewer
             // than 6 bytes is dropped.
-            GAData[] bytData = new GAData[(int)Math.Floor((double)(pData.Length / 6))];
+            GAData[] gaData = new GAData[pData.Length / GarveTix1.GA_DATA_SIZE];
             int index = 0;
-			for (int i = 0; i < pData.Length / 6; i++)
+			for (int i = 0; i < pData.Length / GarveTix1.GA_DATA_SIZE; i++)
 			{
-				bytData[i].Control = (byte)pData[index++];
-				bytData[i].ZPos = (byte)pData[index++];
+				gaData[i].Control = pData[index++];
+				gaData[i].ZPos = pData[index++];
 				// Big-endian: the first byte is the high byte.
-				bytData[i].XPos = (short)((pData[index++] << 8) + pData[index++]);
-				bytData[i].YPos = (short)((pData[index++] << 8) + pData[index++]);
+				gaData[i].XPos = (short)((pData[index++] << 8) + pData[index++]);
+				gaData[i].YPos = (short)((pData[index++] << 8) + pData[index++]);
 			}
-			return bytData;
+			return gaData;
 		}
 	}
 
@@ -297,42 +297,42 @@ namespace SOLNEVEX.PLK
 		public static GData[] FromByteArray(byte[] pData)
 		{
             // One record per 8 bytes; a trailing part of fewer than 8 bytes is dropped.
-            GData[] gData = new GData[(int)Math.Floor((double)(pData.Length / 8))];
+            GData[] gData = new GData[pData.Length / GarveTix1.G_DATA_SIZE];
             int index = 0;
-			for (int i = 0; i < pData.Length / 8; i++)
+			for (int i = 0; i < pData.Length / GarveTix1.G_DATA_SIZE; i++)
 			{
-				gData[i].Command0 = (byte)pData[index++];
-				gData[i].Command1 = (byte)pData[index++];
+				gData[i].Command0 = pData[index++];
+				gData[i].Command1 = pData[index++];
 
 				// The byte order depends on the command. For table command 0x0120, Command3 comes
 				// before Command2. For 0x011C and 0x0119 the Y bytes are swapped. Any other record
 				// swaps both the X and the Y pairs.
 				if ((gData[i].Command0 == 1) && (gData[i].Command1 == (byte)0x20))
 				{
-					gData[i].Command3 = (byte)pData[index++];
-					gData[i].Command2 = (byte)pData[index++];
-					gData[i].Command4 = (byte)pData[index++];
-					gData[i].Command5 = (byte)pData[index++];
-					gData[i].Command6 = (byte)pData[index++];
-					gData[i].Command7 = (byte)pData[index++];
+					gData[i].Command3 = pData[index++];
+					gData[i].Command2 = pData[index++];
+					gData[i].Command4 = pData[index++];
+					gData[i].Command5 = pData[index++];
+					gData[i].Command6 = pData[index++];
+					gData[i].Command7 = pData[index++];
 				}
 				else if ((gData[i].Command0 == 1) && (gData[i].Command1 == 0x1C || gData[i].Command1 == 0x19))
 				{
-					gData[i].Command2 = (byte)pData[index++];
-					gData[i].Command3 = (byte)pData[index++];
-					gData[i].Command4 = (byte)pData[index++];
-					gData[i].Command5 = (byte)pData[index++];
-					gData[i].Command7 = (byte)pData[index++];
-					gData[i].Command6 = (byte)pData[index++];
+					gData[i].Command2 = pData[index++];
+					gData[i].Command3 = pData[index++];
+					gData[i].Command4 = pData[index++];
+					gData[i].Command5 = pData[index++];
+					gData[i].Command7 = pData[index++];
+					gData[i].Command6 = pData[index++];
 				}
 				else
 				{
-					gData[i].Command2 = (byte)pData[index++];
-					gData[i].Command3 = (byte)pData[index++];
-					gData[i].Command5 = (byte)pData[index++];
-					gData[i].Command4 = (byte)pData[index++];
-					gData[i].Command7 = (byte)pData[index++];
-					gData[i].Command6 = (byte)pData[index++];
+					gData[i].Command2 = pData[index++];
+					gData[i].Command3 = pData[index++];
+					gData[i].Command5 = pData[index++];
+					gData[i].Command4 = pData[index++];
+					gData[i].Command7 = pData[index++];
+					gData[i].Command6 = pData[index++];
 				}
 			}
 
@@ -358,11 +358,11 @@ namespace SOLNEVEX.PLK
 		{
 			get
 			{
-				return (byte)(Command2);
+				return Command2;
 			}
 			set
 			{
-				Command2 = (byte)value;
+				Command2 = value;
 			}
 		}
 
@@ -371,11 +371,11 @@ namespace SOLNEVEX.PLK
 		{
 			get
 			{
-				return (byte)(Command3);
+				return Command3;
 			}
 			set
 			{
-				Command3 = (byte)value;
+				Command3 = value;
 			}
 		}
 

@@ -9,16 +9,16 @@ namespace SOLNEVEX.PLK
 		//バイトデータ2バイトを対応データの配列にいれて戻す。
 		public static TaiouData[] FromByteArray(byte[] pData)
 		{
-            TaiouData[] bytData = new TaiouData[pData.Length / 2];
+            TaiouData[] taiouData = new TaiouData[pData.Length / 2];
             int index = 0;
 			for (int i = 0; i < pData.Length / 2; i++)
 			{
 				// The first byte of each pair goes into Command1, which FullValue uses as the high
 				// byte, so the pair is read big-endian.
-				bytData[i].Command1 = (byte)pData[index++];
-				bytData[i].Command0 = (byte)pData[index++];
+				taiouData[i].Command1 = pData[index++];
+				taiouData[i].Command0 = pData[index++];
 			}
-			return bytData;
+			return taiouData;
 		}
 
 		//unsigned FullValue
@@ -38,7 +38,7 @@ namespace SOLNEVEX.PLK
 				ushort tmp = (ushort)(Command1 << 8 | Command0);
 				// The top two bits are cleared, so Value ranges 0 to 16383. Example: 0xC005 gives
 				// 5.
-				tmp = (ushort)((ushort)(tmp) & 0x3fff);
+				tmp = (ushort)(tmp & 0x3fff);
 				return tmp;
 			}
 		}

@@ -12,12 +12,12 @@ namespace SOLNEVEX.PLK
 		public static TaiouJData[] FromByteArray(byte[] pData)
 		{
             // One entry per 4 bytes; one to three trailing bytes are dropped.
-            TaiouJData[] taiouData = new TaiouJData[(int)Math.Floor((double)(pData.Length / 4))];
+            TaiouJData[] taiouData = new TaiouJData[pData.Length / GarveTix1.J_TAIOU_DATA_SIZE];
             int index = 0;
-            for (int i = 0; i < pData.Length / 4; i++)
+            for (int i = 0; i < pData.Length / GarveTix1.J_TAIOU_DATA_SIZE; i++)
 			{
-				taiouData[i].ubyTome = (byte)pData[index++];
-				taiouData[i].ubyNone = (byte)pData[index++];
+				taiouData[i].ubyTome = pData[index++];
+				taiouData[i].ubyNone = pData[index++];
                 // Little-endian: the third byte is low and the fourth high. Example: 0x05,0x01
                 // gives 261.
                 taiouData[i].shtTaiouNo = (short)(pData[index++] + (pData[index++]<<8));

@@ -348,8 +348,8 @@ namespace SOLNEVEX.Data.Dxf
 	}
 
 	#region Constant
-	protected int STICH_RATIO = 10;
-	public const int FEED_STICH = 120;
+	protected int STITCH_RATIO = 10;
+	public const int FEED_STITCH = 120;
 
 	protected int INPUT_MAX = 299;
 	protected float BULGING_MIN = 0.1f;

@@ -1081,7 +1081,7 @@ namespace SOLNEVEX.Data.Pattern
 
                         mDataVer = System.Text.Encoding.ASCII.GetString(_stHead.bytVersion);
 
-                        mTableNo = (_stHead.ushtTableNo + 1).ToString();
+                        mTableNo = (_stHead.ushTableNo + 1).ToString();
 
                         uint size = GarveTix1.J_HEADER_SIZE + (_stHead.uinJSize + ((_stHead.uinJADataSize / GarveTix1.JA_DATA_SIZE) * GarveTix1.J_TAIOU_DATA_SIZE) + _stHead.uinJADataSize);
                         if (fsTarget.Length == (size))
@@ -1137,8 +1137,8 @@ namespace SOLNEVEX.Data.Pattern
                             pJAData[i].YPos = gad[i].YPos;
                             pJAData[i].ZHeightValue = gad[i].ZHeightValue;
                             pJAData[i].ZStrokeValue = gad[i].ZStrokeValue;
-                            pJAData[i].ZstrokeTorqueCode = gad[i].ZstrokeTorqueCode;
-                            pJAData[i].ZtorqueValue = gad[i].ZtorqueValue;
+                            pJAData[i].ZStrokeTorqueCode = gad[i].ZStrokeTorqueCode;
+                            pJAData[i].ZTorqueValue = gad[i].ZTorqueValue;
                             pJAData[i].OtherTensionCode = gad[i].OtherTensionCode;
                             pJAData[i].TensionValue = gad[i].TensionValue;
                             pJAData[i].XYun = gad[i].XYun;
@@ -1453,8 +1453,8 @@ namespace SOLNEVEX.Data.Pattern
                         pJAData[i].YPos = stJAData[i].YPos;
                         pJAData[i].ZHeightValue = stJAData[i].ZHeightValue;
                         pJAData[i].ZStrokeValue = stJAData[i].ZStrokeValue;
-                        pJAData[i].ZstrokeTorqueCode = stJAData[i].ZstrokeTorqueCode;
-                        pJAData[i].ZtorqueValue = stJAData[i].ZtorqueValue;
+                        pJAData[i].ZStrokeTorqueCode = stJAData[i].ZStrokeTorqueCode;
+                        pJAData[i].ZTorqueValue = stJAData[i].ZTorqueValue;
                         pJAData[i].OtherTensionCode = stJAData[i].OtherTensionCode;
                         pJAData[i].TensionValue = stJAData[i].TensionValue;
                         pJAData[i].XYun = stJAData[i].XYun;
@@ -1763,7 +1763,7 @@ namespace SOLNEVEX.Data.Pattern
             header.intNowUpCount = br.ReadInt32();
             header.bytNone2 = br.ReadBytes(header.bytNone2.Length);
             header.ush2hpPoint = br.ReadUInt16();
-            header.ushtTableNo = br.ReadUInt16();
+            header.ushTableNo = br.ReadUInt16();
             header.ushGADataCount = br.ReadUInt16();
             header.ushGASewCount = br.ReadUInt16();
             header.ushGAMaxPitch = br.ReadUInt16();

@@ -35,7 +35,7 @@ namespace SOLNEVEX.Data.Pattern {
         /// <summary>サムネイルの上余白</summary>
         public const int UPPER_MARGIN_HEIGHT = 10;
         /// <summary>サムネイルのラベル高さ</summary>
-        public const int THUMNAIL_LABEL_HEIGHT = 150;
+        public const int THUMBNAIL_LABEL_HEIGHT = 150;
         /// <summary>模様保有配列チェックレベル(値が大きいほどチェックが厳しくなる)</summary>
         private const int POSITION_CHECK_LEVEL = 2;
         /// <summary>パターンの最大数</summary>
@@ -320,7 +320,6 @@ namespace SOLNEVEX.Data.Pattern {
             //--------------------------------------------------
             // 背景色が黒になっている(選択されている)ブロックを探す
             //--------------------------------------------------
-            int vCount = PatternCount;
             int vIndexCount = 0;
             int vSelectID = -1;
             // After the loop, vSelectID and vSelectThumbnail hold the last selected block in list
@@ -440,7 +439,7 @@ namespace SOLNEVEX.Data.Pattern {
             if(1 > vWidth) vWidth = 1;
             // Image area is 3:4 of the width plus the fixed label height: width 113 gives 84 + 150
             // = 234.
-            int vHeight = (int)(vWidth * 3.0 / 4.0) + THUMNAIL_LABEL_HEIGHT;
+            int vHeight = (int)(vWidth * 3.0 / 4.0) + THUMBNAIL_LABEL_HEIGHT;
 
             vResult.Width = vWidth;
             vResult.Height = vHeight;

@@ -84,7 +84,7 @@ namespace SOLNEVEX.Data.Pattern {
             PointF vResult = new PointF();
             // Inverse of PLKToDraw: 10 drawing units become 25 data units.
             vResult.X = pPoint.X * Unit.PlkRatioF / Unit.DrawRatioF;
-            vResult.Y = pPoint.Y * Unit.PlkRatioF / Unit.DrawRatioF; ;
+            vResult.Y = pPoint.Y * Unit.PlkRatioF / Unit.DrawRatioF;
             return vResult;
         }
     }
