@@ -35,7 +35,7 @@ namespace ElveMex.DragDrop
 		{
 			this.mAttachControls = new List<Control>();
 			this.mDragItemType = pDragItemType;
-			mDorppedEvent = null;
+			mDroppedEvent = null;
 		}
 		/// <summary>
 		/// ドロップを受け入れるコントロールを追加します
@@ -68,14 +68,14 @@ namespace ElveMex.DragDrop
 			}
 		}
 
-		private DropedEventHandler mDorppedEvent;
+		private DropedEventHandler mDroppedEvent;
 		/// <summary>
 		/// ドロップされた時のイベントです
 		/// </summary>
 		public event DropedEventHandler Droped
 		{
-			add{mDorppedEvent += value;}
-			remove{mDorppedEvent -= value;}
+			add{mDroppedEvent += value;}
+			remove{mDroppedEvent -= value;}
 		}
 		
 		/// <summary>
@@ -134,12 +134,12 @@ namespace ElveMex.DragDrop
 				if (ctls == null){
 					return;
 				}
-				if (this.mDorppedEvent != null){
+				if (this.mDroppedEvent != null){
 					Control ctl = (Control)sender;
 					Point pos= ctl.PointToClient(new Point(e.X, e.Y));
 					DragDropedEventArgs arg = new DragDropedEventArgs(pos, ctls, e.Effect);
                     // The handler's int return value is ignored.
-                    mDorppedEvent(sender,arg);
+                    mDroppedEvent(sender,arg);
                 }
 			}
 		}

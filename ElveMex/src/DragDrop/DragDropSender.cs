@@ -179,7 +179,6 @@ namespace ElveMex.DragDrop
 				Control ctl = (Control)sender;
 				
 				//ここからドロップ
-				Type type = ctl.GetType();//Drop可能かの種類チェック用
 				List<Control> ctls = null;//送られるオブジェクト
 				Bitmap dragImage = null;//通知される画像
 				if(this.mBeginDragEvent != null){
@@ -295,10 +294,9 @@ namespace ElveMex.DragDrop
 				e.Action = DragAction.Cancel;
 			}
 			
-			Point p = Cursor.Position;
 			// The image follows the cursor on every continue-drag query, because the desktop lock
 			// makes it use screen coordinates.
-			Win32API.ImageList_DragMove(p.X, Cursor.Position.Y);
+			Win32API.ImageList_DragMove(Cursor.Position.X, Cursor.Position.Y);
 		}
 
 		private BeginDragEventHandler mBeginDragEvent;

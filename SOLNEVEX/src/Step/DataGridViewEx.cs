@@ -119,9 +119,9 @@ namespace SOLNEVEX.Step
 				oldRow.ContextMenuStrip?.Dispose();
 			}
 			base.Rows.Clear();
-			foreach (string text in files)
+			foreach (string filePath in files)
 			{
-				FileInfo fileInfo = new FileInfo(text);
+				FileInfo fileInfo = new FileInfo(filePath);
 				string fileExtension = fileInfo.Extension.ToLower();
 				// The name without its extension is the row name. Open, rename and delete rebuild
 				// the path as this name + extension.
@@ -136,7 +136,7 @@ namespace SOLNEVEX.Step
 							// 12-character edit limit on the name column.
 							if (12 >= baseName.Length)
 							{
-								FileAttributes attributes = File.GetAttributes(text);
+								FileAttributes attributes = File.GetAttributes(filePath);
 								// Hidden files are skipped.
 								if (FileAttributes.Hidden != (attributes & FileAttributes.Hidden))
 								{
@@ -153,7 +153,7 @@ namespace SOLNEVEX.Step
 									FileStream fileStream;
 									try
 									{
-										fileStream = new FileStream(text, FileMode.Open, FileAccess.Read);
+										fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
 									}
 									catch (IOException)
 									{
@@ -190,17 +190,17 @@ namespace SOLNEVEX.Step
 											icon = Resources.GARVETIX_SET;
 											icon.MakeTransparent(Color.White);
 											dataGridViewRow.Cells[this.mImage.Name].Value = icon;
-											buffer = new byte[16];
+											buffer = new byte[JSetLenVer];
 											// For ".jtl", bytes 16–31 hold the version and bytes
 											// 0–15 hold the model. Both are read as UTF-8, with no
 											// trimming of padding.
-											reader.BaseStream.Position = 16L;
-											buffer = reader.ReadBytes(16);
+											reader.BaseStream.Position = JSetStartVer;
+											buffer = reader.ReadBytes(JSetLenVer);
 											value = Encoding.UTF8.GetString(buffer);
 											dataGridViewRow.Cells[this.mVersion.Name].Value = value;
-											buffer = new byte[16];
-											reader.BaseStream.Position = 0L;
-											buffer = reader.ReadBytes(16);
+											buffer = new byte[JSetLenKisyu];
+											reader.BaseStream.Position = JSetStartKisyu;
+											buffer = reader.ReadBytes(JSetLenKisyu);
 											value = Encoding.UTF8.GetString(buffer);
 											dataGridViewRow.Cells[this.mModel.Name].Value = value;
 											dataGridViewRow.Cells[this.mAuthor.Name].Value = this.getAuthor(reader, fileExtension);
@@ -229,13 +229,11 @@ namespace SOLNEVEX.Step
 		{
 			// The cast assumes ParentForm was set to a Main before any file is opened.
 			Main main = (Main)this.mParentForm;
-			string fullFnameEStep = main.FullFnameEStep;
 			// If the tool path is missing, the Main menu handler is called with 0 and the path is
 			// checked again. If it is still missing, the method returns without a message.
 			if (!File.Exists(main.FullFnameEStep))
 			{
-				int num = 0;
-				main.passEStep_menu(num);
+				main.passEStep_menu(0);
 				if (!File.Exists(main.FullFnameEStep))
 				{
 					return;
@@ -260,11 +258,9 @@ namespace SOLNEVEX.Step
 		public void RunGStep(string pFileName)
 		{
 			Main main = (Main)this.mParentForm;
-			string fullFnameGStep = main.FullFnameGStep;
 			if (!File.Exists(main.FullFnameGStep))
 			{
-				int num = 0;
-				main.passGStep_menu(num);
+				main.passGStep_menu(0);
 				if (!File.Exists(main.FullFnameGStep))
 				{
 					return;
@@ -287,11 +283,9 @@ namespace SOLNEVEX.Step
 		public void RunJStep(string pFileName)
 		{
 			Main main = (Main)this.mParentForm;
-			string fullFnameJStep = main.FullFnameJStep;
 			if (!File.Exists(main.FullFnameJStep))
 			{
-				int num = 0;
-				main.passJStep_menu(num);
+				main.passJStep_menu(0);
 				if (!File.Exists(main.FullFnameJStep))
 				{
 					return;
@@ -314,11 +308,9 @@ namespace SOLNEVEX.Step
 		public void RunESet(string pFileName)
 		{
 			Main main = (Main)this.mParentForm;
-			string fullFnameESet = main.FullFnameESet;
 			if (!File.Exists(main.FullFnameESet))
 			{
-				int num = 0;
-				main.passESet_menu(num);
+				main.passESet_menu(0);
 				if (!File.Exists(main.FullFnameESet))
 				{
 					return;
@@ -341,11 +333,9 @@ namespace SOLNEVEX.Step
 		public void RunGSet(string pFileName)
 		{
 			Main main = (Main)this.mParentForm;
-			string fullFnameGSet = main.FullFnameGSet;
 			if (!File.Exists(main.FullFnameGSet))
 			{
-				int num = 0;
-				main.passGSet_menu(num);
+				main.passGSet_menu(0);
 				if (!File.Exists(main.FullFnameGSet))
 				{
 					return;
@@ -368,11 +358,9 @@ namespace SOLNEVEX.Step
 		public void RunJSet(string pFileName)
 		{
 			Main main = (Main)this.mParentForm;
-			string fullFnameJSet = main.FullFnameJSet;
 			if (!File.Exists(main.FullFnameJSet))
 			{
-				int num = 0;
-				main.passJSet_menu(num);
+				main.passJSet_menu(0);
 				if (!File.Exists(main.FullFnameJSet))
 				{
 					return;
@@ -458,16 +446,16 @@ namespace SOLNEVEX.Step
 			DataGridView dataGridView = sender as DataGridView;
 			if (dataGridView != null)
 			{
-				string text = dataGridView[e.ColumnIndex, e.RowIndex].Value as string;
+				string newName = dataGridView[e.ColumnIndex, e.RowIndex].Value as string;
 				// A cleared cell (null, or empty under Mono) is restored to the old name.
-				if (string.IsNullOrEmpty(text))
+				if (string.IsNullOrEmpty(newName))
 				{
 					dataGridView[e.ColumnIndex, e.RowIndex].Value = this.mBeforeName;
 				}
-				else if (this.mBeforeName != text)
+				else if (this.mBeforeName != newName)
 				{
 					char[] invalidFileNameChars = Path.GetInvalidFileNameChars();
-					if (0 <= text.IndexOfAny(invalidFileNameChars))
+					if (0 <= newName.IndexOfAny(invalidFileNameChars))
 					{
 						MessageBox.Show(Resources.Text_Msg_Error008, "SOLNEVEX", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 						dataGridView[e.ColumnIndex, e.RowIndex].Value = this.mBeforeName;
@@ -477,14 +465,14 @@ namespace SOLNEVEX.Step
 						try
 						{
 							DataGridViewRow dataGridViewRow = base.Rows[e.RowIndex];
-							string text2 = dataGridViewRow.Cells[this.mKind.Name].Value as string;
+							string kind = dataGridViewRow.Cells[this.mKind.Name].Value as string;
 							string ext1 = "";
 							string ext2 = "";
-							this.getExtension(text2, ref ext1, ref ext2);
-							string text3 = Path.Combine(this.mDirectoryPath, text + ext1);
+							this.getExtension(kind, ref ext1, ref ext2);
+							string newPath = Path.Combine(this.mDirectoryPath, newName + ext1);
 							// The rename is refused if a file with the new name and the primary
 							// extension already exists.
-							if (File.Exists(text3))
+							if (File.Exists(newPath))
 							{
 								MessageBox.Show(Resources.Text_Msg_Error025, "SOLNEVEX", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 								dataGridView[e.ColumnIndex, e.RowIndex].Value = this.mBeforeName;
@@ -494,10 +482,10 @@ namespace SOLNEVEX.Step
 								// A leftover companion file under the new name is deleted before
 								// renaming. Its read-only flag is cleared first so the delete can
 								// go ahead.
-								text3 = Path.Combine(this.mDirectoryPath, text + ext2);
-								if (File.Exists(text3))
+								newPath = Path.Combine(this.mDirectoryPath, newName + ext2);
+								if (File.Exists(newPath))
 								{
-									FileInfo fileInfo = new FileInfo(text3);
+									FileInfo fileInfo = new FileInfo(newPath);
 									if (FileAttributes.ReadOnly == (FileAttributes.ReadOnly & fileInfo.Attributes))
 									{
 										fileInfo.Attributes = FileAttributes.Normal;
@@ -506,12 +494,12 @@ namespace SOLNEVEX.Step
 								}
 								if ("" != ext1)
 								{
-									string text4 = Path.Combine(this.mDirectoryPath, this.mBeforeName + ext1);
-									if (File.Exists(text4))
+									string oldPath1 = Path.Combine(this.mDirectoryPath, this.mBeforeName + ext1);
+									if (File.Exists(oldPath1))
 									{
 										// RenameFile takes only the new file name, not a full
 										// path. The file stays in the same folder.
-										FileSystem.RenameFile(text4, text + ext1);
+										FileSystem.RenameFile(oldPath1, newName + ext1);
 									}
 								}
 								// The companion file is renamed after the primary one. If this
@@ -519,16 +507,16 @@ namespace SOLNEVEX.Step
 								// the cell does.
 								if ("" != ext2)
 								{
-									string text5 = Path.Combine(this.mDirectoryPath, this.mBeforeName + ext2);
-									if (File.Exists(text5))
+									string oldPath2 = Path.Combine(this.mDirectoryPath, this.mBeforeName + ext2);
+									if (File.Exists(oldPath2))
 									{
 										try
 										{
-											FileSystem.RenameFile(text5, text + ext2);
+											FileSystem.RenameFile(oldPath2, newName + ext2);
 										}
 										catch (Exception)
 										{
-											string renamed = Path.Combine(this.mDirectoryPath, text + ext1);
+											string renamed = Path.Combine(this.mDirectoryPath, newName + ext1);
 											if ("" != ext1 && File.Exists(renamed))
 											{
 												FileSystem.RenameFile(renamed, this.mBeforeName + ext1);
@@ -567,39 +555,39 @@ namespace SOLNEVEX.Step
 					{
 						dataGridViewRow = base.Rows[this.editRow];
 					}
-					string text = dataGridViewRow.Cells[this.mName.Name].Value as string;
-					if (text != null)
+					string name = dataGridViewRow.Cells[this.mName.Name].Value as string;
+					if (name != null)
 					{
-						string text2 = dataGridViewRow.Cells[this.mKind.Name].Value as string;
+						string kind = dataGridViewRow.Cells[this.mKind.Name].Value as string;
 						string ext1 = "";
 						string ext2 = "";
-						this.getExtension(text2, ref ext1, ref ext2);
+						this.getExtension(kind, ref ext1, ref ext2);
 						if ("" != ext1)
 						{
-							string text3 = Path.Combine(this.mDirectoryPath, text + ext1);
-							if (File.Exists(text3))
+							string path = Path.Combine(this.mDirectoryPath, name + ext1);
+							if (File.Exists(path))
 							{
-								switch (text2)
+								switch (kind)
 								{
 								case EStepFileType:
-									this.RunEStep(text3);
+									this.RunEStep(path);
 									break;
 								case GStepFileType:
-									this.RunGStep(text3);
+									this.RunGStep(path);
 									break;
 								case JStepFileType:
-									this.RunJStep(text3);
+									this.RunJStep(path);
 									break;
 								// Both "E Maker SET" and "E SET" open in the same tool.
 								case EMakerSetFileType:
 								case ESetFileType:
-									this.RunESet(text3);
+									this.RunESet(path);
 									break;
 								case GSetFileType:
-									this.RunGSet(text3);
+									this.RunGSet(path);
 									break;
 								case JSetFileType:
-									this.RunJSet(text3);
+									this.RunJSet(path);
 									break;
 								}
 							}
@@ -861,60 +849,59 @@ namespace SOLNEVEX.Step
 		private string getAuthor(BinaryReader br, string ext)
 		{
 			string result = "";
-			byte[] authorBytes = new byte[16];
-			byte[] keyBytes = new byte[4];
+			byte[] authorBytes = new byte[StepLenAuthor];
+			byte[] keyBytes = new byte[StepLenAngo];
 			long position = 0L;
 			long position2 = 0L;
-			string extension = ext;
 			// Each extension picks its own pair of offsets: author bytes first, then the 4 key
 			// bytes. UpdateView only passes ".jst" and ".jtl". Any extension not listed here
 			// returns "---" without reading.
-			if (!(extension == ".jtl"))
+			if (!(ext == ".jtl"))
 			{
-				if (!(extension == ".dsg"))
+				if (!(ext == ".dsg"))
 				{
-					if (!(extension == ".jst") && !(extension == ".pgs"))
+					if (!(ext == ".jst") && !(ext == ".pgs"))
 					{
-						if (!(extension == ".stp"))
+						if (!(ext == ".stp"))
 						{
 							return "---";
 						}
-						position = 8156L;
-						position2 = 8172L;
+						position = EStepStartAuthor;
+						position2 = EStepStartAngo;
 					}
 					else
 					{
-						position = 4L;
-						position2 = 20L;
+						position = GStepStartAuthor;
+						position2 = GStepStartAngo;
 					}
 				}
 				else
 				{
-					position = 4031L;
-					position2 = 4047L;
+					position = GSetStartAuthor;
+					position2 = GSetStartAngo;
 				}
 			}
 			else
 			{
-				position = 28176L;
-				position2 = 28192L;
+				position = JSetStartAuthor;
+				position2 = JSetStartAngo;
 			}
 			br.BaseStream.Position = position;
 			// If the file ends before offset + 16, ReadBytes returns fewer bytes. The indexing
 			// below then throws, and UpdateView's empty catch leaves the author cell as it already
 			// was.
-			authorBytes = br.ReadBytes(16);
+			authorBytes = br.ReadBytes(StepLenAuthor);
 			br.BaseStream.Position = position2;
-			keyBytes = br.ReadBytes(4);
+			keyBytes = br.ReadBytes(StepLenAngo);
 
 			int key = 0;
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < StepLenAngo; i++)
 			{
 				// The key is the sum of (245 - b - 48) over the four key bytes. For example, four
 				// bytes of 48 give 149 each, so the key is 596.
-				key += Convert.ToInt32((char)(245 - (int)keyBytes[i] - 48));
+				key += Convert.ToInt32((char)(StepAngoKey - (int)keyBytes[i] - 48));
 			}
-			for (int i = 0; i < 16; i++)
+			for (int i = 0; i < StepLenAuthor; i++)
 			{
 				// Decoding stops at the first zero byte. The bytes after it stay as read, so the
 				// decoded text can end in NUL characters.
@@ -924,7 +911,7 @@ namespace SOLNEVEX.Step
 				}
 				// Each author byte becomes 242 - (b - key), keeping only the low 8 bits. With key
 				// 596, a byte of 65 gives 773, which is stored as 5.
-				authorBytes[i] = (byte)(242 - ((int)authorBytes[i] - key));
+				authorBytes[i] = (byte)(StepAuthorKey - ((int)authorBytes[i] - key));
 			}
 			// Code page 932 is used for the decoded author text.
 			result = Encoding.GetEncoding(932).GetString(authorBytes);
@@ -934,9 +921,9 @@ namespace SOLNEVEX.Step
 		private string getStepVer(BinaryReader br)
 		{
 			string result = "";
-			byte[] bytes = new byte[4];
-			br.BaseStream.Position = 0L;
-			bytes = br.ReadBytes(4);
+			byte[] bytes = new byte[StepLenVer];
+			br.BaseStream.Position = StepStartVer;
+			bytes = br.ReadBytes(StepLenVer);
 			// The first 4 bytes of a ".jst" file are shown as its version, decoded with code page
 			// 932.
 			result = Encoding.GetEncoding(932).GetString(bytes);
@@ -972,55 +959,55 @@ namespace SOLNEVEX.Step
 
 		private void deleteFiles(DataGridViewSelectedRowCollection pRows)
 		{
-			List<string> list2 = new List<string>();
+			List<string> paths = new List<string>();
 			foreach (object obj in pRows)
 			{
 				DataGridViewRow dataGridViewRow = (DataGridViewRow)obj;
-				string text = dataGridViewRow.Cells[this.mName.Name].Value as string;
-				if (text != null)
+				string name = dataGridViewRow.Cells[this.mName.Name].Value as string;
+				if (name != null)
 				{
-					ReadOnlyCollection<string> readOnlyCollection = null;
-					ReadOnlyCollection<string> readOnlyCollection2 = null;
-					string text2 = dataGridViewRow.Cells[this.mKind.Name].Value as string;
-					string text3 = "";
-					string text4 = "";
-					this.getExtension(text2, ref text3, ref text4);
+					ReadOnlyCollection<string> files1 = null;
+					ReadOnlyCollection<string> files2 = null;
+					string kind = dataGridViewRow.Cells[this.mKind.Name].Value as string;
+					string ext1 = "";
+					string ext2 = "";
+					this.getExtension(kind, ref ext1, ref ext2);
 					// With an empty second extension, the pattern is the bare name. It then
 					// matches only a file that has no extension.
-					readOnlyCollection = FileSystem.GetFiles(this.mDirectoryPath, Microsoft.VisualBasic.FileIO.SearchOption.SearchTopLevelOnly, new string[]
+					files1 = FileSystem.GetFiles(this.mDirectoryPath, Microsoft.VisualBasic.FileIO.SearchOption.SearchTopLevelOnly, new string[]
 					{
-						text + text3
+						name + ext1
 					});
-					readOnlyCollection2 = FileSystem.GetFiles(this.mDirectoryPath, Microsoft.VisualBasic.FileIO.SearchOption.SearchTopLevelOnly, new string[]
+					files2 = FileSystem.GetFiles(this.mDirectoryPath, Microsoft.VisualBasic.FileIO.SearchOption.SearchTopLevelOnly, new string[]
 					{
-						text + text4
+						name + ext2
 					});
-					if (readOnlyCollection != null && 0 != readOnlyCollection.Count)
+					if (files1 != null && 0 != files1.Count)
 					{
-						list2.Add(readOnlyCollection[0]);
+						paths.Add(files1[0]);
 					}
-					if (readOnlyCollection2 != null && 0 != readOnlyCollection2.Count)
+					if (files2 != null && 0 != files2.Count)
 					{
-						list2.Add(readOnlyCollection2[0]);
+						paths.Add(files2[0]);
 					}
 				}
 			}
-			string text5 = "";
-			int num = 0;
-			foreach (string text6 in list2)
+			string fromList = "";
+			int count = 0;
+			foreach (string path in paths)
 			{
 				// SHFileOperation expects each path to end in NUL and the whole list to end in a
 				// second NUL.
-				text5 = text5 + text6 + "\0";
-				num++;
+				fromList = fromList + path + "\0";
+				count++;
 			}
-			text5 += "\0";
-			if (0 < num)
+			fromList += "\0";
+			if (0 < count)
 			{
 				Shell32.SHFILEOPSTRUCT shfileopstruct = default(Shell32.SHFILEOPSTRUCT);
 				shfileopstruct.hwnd = this.Handle;
 				shfileopstruct.wFunc = Shell32.FOFunc.FO_DELETE;
-				shfileopstruct.pFrom = text5;
+				shfileopstruct.pFrom = fromList;
 				shfileopstruct.pTo = null;
 				// FOF_ALLOWUNDO sends the files to the recycle bin rather than deleting them
 				// outright.
@@ -1036,10 +1023,10 @@ namespace SOLNEVEX.Step
 					return;
 				}
 				// All passed rows are removed, including ones with no name that matched no file.
-				foreach (object obj2 in pRows)
+				foreach (object obj in pRows)
 				{
-					DataGridViewRow dataGridViewRow2 = (DataGridViewRow)obj2;
-					base.Rows.Remove(dataGridViewRow2);
+					DataGridViewRow dataGridViewRow = (DataGridViewRow)obj;
+					base.Rows.Remove(dataGridViewRow);
 				}
 				Main main = (Main)this.mParentForm;
 				main.TreeView.setImageSpecialNode(this.mDirectoryPath);
@@ -1051,16 +1038,16 @@ namespace SOLNEVEX.Step
 			foreach (object obj in pRows)
 			{
 				DataGridViewRow dataGridViewRow = (DataGridViewRow)obj;
-				string text = dataGridViewRow.Cells[this.mName.Name].Value as string;
-				if (text != null)
+				string name = dataGridViewRow.Cells[this.mName.Name].Value as string;
+				if (name != null)
 				{
-					string text2 = dataGridViewRow.Cells[this.mKind.Name].Value as string;
-					if (text != null)
+					string kind = dataGridViewRow.Cells[this.mKind.Name].Value as string;
+					if (name != null)
 					{
 						CopyFileInfo item = default(CopyFileInfo);
-						item.FileName = text;
+						item.FileName = name;
 						item.Directory = this.mDirectoryPath;
-						item.Type = text2;
+						item.Type = kind;
 						// CopyFileInfo is a struct, so Contains compares field values. The same
 						// file selected twice is stored once.
 						if (!this.mCopyFiles.Contains(item))
@@ -1132,16 +1119,10 @@ namespace SOLNEVEX.Step
 
 		private const int GStepStartAngo = 20;
 
-		/// <summary>
-		/// These offsets match the ones getAuthor uses for ".stp" files.
-		/// </summary>
 		private const int EStepStartAuthor = 8156;
 
 		private const int EStepStartAngo = 8172;
 
-		/// <summary>
-		/// getAuthor uses 245 and 242 as literal numbers rather than these constants.
-		/// </summary>
 		private const byte StepAngoKey = 245;
 
 		private const byte StepAuthorKey = 242;
@@ -1174,9 +1155,6 @@ namespace SOLNEVEX.Step
 
 		private const int JSetStartKisyu = 0;
 
-		/// <summary>
-		/// These offsets match the ones getAuthor uses for ".jtl" files.
-		/// </summary>
 		private const int JSetStartAuthor = 28176;
 
 		private const int JSetStartAngo = 28192;

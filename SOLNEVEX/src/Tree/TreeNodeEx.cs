@@ -24,7 +24,7 @@ namespace SOLNEVEX.Tree
         /// Starts false; set to true once subfolders are loaded so a repeated expand does not add
         /// them twice.
         /// </summary>
-        public bool IsSubDirectoiesAdded
+        public bool IsSubDirectoriesAdded
         {
             get { return mIsSubDirectoriesAdded; }
             set { mIsSubDirectoriesAdded = value; }

@@ -17,7 +17,7 @@ namespace SOLNEVEX.Tree
         private string mBeforeName = "";
         private List<CopyFileInfo> mCopyFiles = null;
         private CopyStatus mCopyStatus = CopyStatus.None;
-        private bool mDroping = false;
+        private bool mDropping = false;
 
         private TreeNode mBeforeSelectedNode = null;
         private TreeNode mAfterSelectedNode = null;
@@ -77,7 +77,7 @@ namespace SOLNEVEX.Tree
             mDropReceiver = null;
             mCopyStatus = CopyStatus.None;
             mCopyFiles = null;
-            mDroping = false;
+            mDropping = false;
             mBeforeSelectedNode = null;
             mAfterSelectedNode = null;
             addUserEvent();
@@ -110,7 +110,7 @@ namespace SOLNEVEX.Tree
             TreeNodeEx node = e.Node as TreeNodeEx;
             if (node == null) return;
 
-            if (mDroping) return;
+            if (mDropping) return;
 
             string path = getPathFromNode(node);
             if (NodeSelected != null) NodeSelected(path);
@@ -171,8 +171,8 @@ namespace SOLNEVEX.Tree
                     {
                         // For a mapped network drive the label is replaced by its provider name,
                         // the remote share path. If the WMI query fails, the volume label is kept.
-                        string caption = "Win32_LogicalDisk=\"" + sSplitData[0] + "\"";
-                        System.Management.ManagementObject wmi = new System.Management.ManagementObject(caption);
+                        string wmiPath = "Win32_LogicalDisk=\"" + sSplitData[0] + "\"";
+                        System.Management.ManagementObject wmi = new System.Management.ManagementObject(wmiPath);
                         sVolumeLabel = wmi.Properties["ProviderName"].Value.ToString();
                     }
                     catch
@@ -220,17 +220,16 @@ namespace SOLNEVEX.Tree
             TreeNode node = null;
             string[] sSplitData = pPath.Split(Path.DirectorySeparatorChar);
 
-            TreeNodeCollection tnc = Nodes;
-            foreach (TreeNode tn in tnc)
+            foreach (TreeNode tn in Nodes)
             {
                 if (sSplitData[0] + Path.DirectorySeparatorChar != ((TreeNodeEx)tn).DirectoryName) continue;
-                node = nodeSarchFromPath(tn, sSplitData, 1);
+                node = nodeSearchFromPath(tn, sSplitData, 1);
                 if (node != null) break;
             }
             return node;
         }
 
-        private TreeNode nodeSarchFromPath(TreeNode pNode ,string[] sSplitData, int pNo)
+        private TreeNode nodeSearchFromPath(TreeNode pNode ,string[] sSplitData, int pNo)
         {
             TreeNode get = null;
             foreach (TreeNode node in pNode.Nodes)
@@ -241,7 +240,7 @@ namespace SOLNEVEX.Tree
                     // leaves an empty last segment that matches no node.
                     if (sSplitData.Length - 1 <= pNo) return node;
 
-                    get = nodeSarchFromPath(node, sSplitData, pNo + 1);
+                    get = nodeSearchFromPath(node, sSplitData, pNo + 1);
                     // Node texts are unique among siblings, so the search stops at the first
                     // matching name.
                     break;
@@ -325,8 +324,7 @@ namespace SOLNEVEX.Tree
                 }
                 // A root that is not the desktop is cast directly, so every root node must be a
                 // TreeNodeEx.
-                TreeNodeEx nodeEx = (TreeNodeEx)node;
-                return nodeEx.DirectoryName;
+                return ((TreeNodeEx)node).DirectoryName;
             }
             else return Path.Combine(getPathFromNode(node.Parent), node.Text);
         }
@@ -398,8 +396,7 @@ namespace SOLNEVEX.Tree
 
                 changeMenuEnable(node);
 
-                TreeNodeEx pos = tv.GetNodeAt(e.Location) as TreeNodeEx;
-                tv.SelectedNode = pos;
+                tv.SelectedNode = tv.GetNodeAt(e.Location) as TreeNodeEx;
             }
 
             Cursor.Current = System.Windows.Forms.Cursors.Default;
@@ -453,7 +450,7 @@ namespace SOLNEVEX.Tree
             if (tv == null) return -1;
 
             // Cleared first so the later changes of selection raise NodeSelected again.
-            mDroping = false;
+            mDropping = false;
 
             foreach (Control ctrl in e.DropedItem)
             {
@@ -465,19 +462,17 @@ namespace SOLNEVEX.Tree
                 if (thumbnail == null) continue;
 
                 string srcFileName = thumbnail.FileName;
-                // Despite its name, srcPath is the destination: the target folder joined with the
-                // source file name.
-                string srcPath = Path.Combine(getPathFromNode(tv.SelectedNode), Path.GetFileName(srcFileName));
+                string dstPath = Path.Combine(getPathFromNode(tv.SelectedNode), Path.GetFileName(srcFileName));
 
                 string srcNoteName = Path.GetFileName(Data.Thumbnail.getNoteName(srcFileName));
-                string srcNoteFileName = srcNoteName;
+                string dstNoteFileName = srcNoteName;
                 srcNoteName = Path.Combine(Path.GetDirectoryName(srcFileName), srcNoteName);
-                srcNoteFileName = Path.Combine(Path.GetDirectoryName(srcPath), srcNoteFileName);
+                dstNoteFileName = Path.Combine(Path.GetDirectoryName(dstPath), dstNoteFileName);
                 
                 // Matching note paths mean the source and target folders are the same. The whole
                 // drop is then refused with an error, and any files already handled in this loop
                 // stay where they were put.
-                if (srcNoteName == srcNoteFileName)
+                if (srcNoteName == dstNoteFileName)
                 {
                     MessageBox.Show(Properties.Resources.Text_Msg_Error022, "SOLNEVEX", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return 0;
@@ -485,25 +480,25 @@ namespace SOLNEVEX.Tree
 
                 if (DragDropEffects.Copy == e.Effects)
                 {
-                    Microsoft.VisualBasic.FileIO.FileSystem.CopyFile(srcFileName, srcPath,
+                    Microsoft.VisualBasic.FileIO.FileSystem.CopyFile(srcFileName, dstPath,
                                 Microsoft.VisualBasic.FileIO.UIOption.AllDialogs,
                                 Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
 
                     if (File.Exists(srcNoteName))
                     {
-                        Microsoft.VisualBasic.FileIO.FileSystem.CopyFile(srcNoteName, srcNoteFileName,
+                        Microsoft.VisualBasic.FileIO.FileSystem.CopyFile(srcNoteName, dstNoteFileName,
                                 Microsoft.VisualBasic.FileIO.UIOption.AllDialogs,
                                 Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
                     }
                 }
                 else if (DragDropEffects.Move == e.Effects)
                 {
-                    Microsoft.VisualBasic.FileIO.FileSystem.MoveFile(srcFileName, srcPath,
+                    Microsoft.VisualBasic.FileIO.FileSystem.MoveFile(srcFileName, dstPath,
                                 Microsoft.VisualBasic.FileIO.UIOption.AllDialogs,
                                 Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
                     if (File.Exists(srcNoteName))
                     {
-                        Microsoft.VisualBasic.FileIO.FileSystem.MoveFile(srcNoteName, srcNoteFileName,
+                        Microsoft.VisualBasic.FileIO.FileSystem.MoveFile(srcNoteName, dstNoteFileName,
                                 Microsoft.VisualBasic.FileIO.UIOption.AllDialogs,
                                 Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
                     }
@@ -518,7 +513,7 @@ namespace SOLNEVEX.Tree
         }
 
         /// <summary>
-        /// While dragging, the node under the cursor becomes selected to show the target. mDroping
+        /// While dragging, the node under the cursor becomes selected to show the target. mDropping
         /// keeps selectNode from raising NodeSelected on each of these passing selections.
         /// </summary>
         private void mDropReceiver_DragOver(object sender, Point e)
@@ -531,7 +526,7 @@ namespace SOLNEVEX.Tree
             TreeNodeEx node = tv.GetNodeAt(e) as TreeNodeEx;
             if (node == null) return;
 
-            mDroping = true;
+            mDropping = true;
 
             tv.SelectedNode = node;
         }
@@ -679,7 +674,7 @@ namespace SOLNEVEX.Tree
             if (tv == null) return;
 
             tv.SelectedNode = mBeforeSelectedNode;
-            mDroping = false;
+            mDropping = false;
         }
 
         private void rename_menu(object sender, EventArgs e)
@@ -713,8 +708,7 @@ namespace SOLNEVEX.Tree
         
         private void makeChildNodesFromNode(TreeNodeEx pParent)
         {
-            string sPass = getPathFromNode(pParent);
-            makeChildNodesFromPath(pParent, sPass, false);
+            makeChildNodesFromPath(pParent, getPathFromNode(pParent), false);
         }
 
         /// <summary>
@@ -726,7 +720,7 @@ namespace SOLNEVEX.Tree
             if (!blAdd)
             {
                 //既に子Nodeを追加していたら終了
-                if (pParent.IsSubDirectoiesAdded) return;
+                if (pParent.IsSubDirectoriesAdded) return;
             }
 
             FileAttributes attributes;
@@ -762,7 +756,7 @@ namespace SOLNEVEX.Tree
             }
 
             // 子Nodeを追加したので、フラグを立てておく
-            pParent.IsSubDirectoiesAdded = true;
+            pParent.IsSubDirectoriesAdded = true;
         }
 
         /// <summary>
@@ -1091,8 +1085,7 @@ namespace SOLNEVEX.Tree
                 // step file in a move.
                 foreach (string file in fileList)
                 {
-                    string xmlPath = System.IO.Path.GetDirectoryName(file);
-                    setImageSpecialNode(xmlPath);
+                    setImageSpecialNode(System.IO.Path.GetDirectoryName(file));
                 }
                 setImageSelectNode(NodeState.Select);
             }
