@@ -225,7 +225,7 @@ namespace SOLNEVEX.Data
 
                 // Block numbers start at 1 and go up by one for each contour in creation order,
                 // across all layers.
-                Block bloc = new Block(70, 70, layerCnt++);
+                Block bloc = new Block(Block.BLOCK_WIDTH, Block.BLOCK_HEIGHT, layerCnt++);
                 bloc.AddData(dxfbase);
                 bloc.Layer = dxfbase.Layer;
                 blocks.Add(bloc);
@@ -371,12 +371,12 @@ namespace SOLNEVEX.Data
             
             foreach (string layer in blockLayer)
             {
-                int layerMetOff = 0;
+                int layerBlockCount = 0;
                 foreach (Block block in blocks)
                 {
                     if (layer == block.Layer)
                     {
-                        ++layerMetOff;
+                        ++layerBlockCount;
                     }
 
                 }
@@ -563,7 +563,7 @@ namespace SOLNEVEX.Data
         {
             float x = 0.0F, y = 0.0F;
             float longradian_x = 0.0F, longradian_y = 0.0F;
-            float longradian = 0.0F, raito = 0.0F, angle = 0.0F;
+            float ratio = 0.0F, beginParam = 0.0F, finishParam = 0.0F;
             string layer = "";
             for (int i = pIndex + 1; i < pDxfdata.Count; i++)
             {
@@ -590,13 +590,13 @@ namespace SOLNEVEX.Data
                         longradian_y = (float)Convert.ToDouble(pDxfdata[i].Value);
                         break;
                     case 40:
-                        longradian = (float)Convert.ToDouble(pDxfdata[i].Value);
+                        ratio = (float)Convert.ToDouble(pDxfdata[i].Value);
                         break;
                     case 41:
-                        raito = (float)Convert.ToDouble(pDxfdata[i].Value);
+                        beginParam = (float)Convert.ToDouble(pDxfdata[i].Value);
                         break;
                     case 42:
-                        angle = (float)Convert.ToDouble(pDxfdata[i].Value);
+                        finishParam = (float)Convert.ToDouble(pDxfdata[i].Value);
                         break;
                 }
             }
@@ -605,7 +605,7 @@ namespace SOLNEVEX.Data
                 layer = pLayerName;
             }
 
-            return new Ellipse(new DxfPoint(x, y), new DxfPoint(longradian_x, longradian_y), longradian, raito, angle, 36, layer);
+            return new Ellipse(new DxfPoint(x, y), new DxfPoint(longradian_x, longradian_y), ratio, beginParam, finishParam, 36, layer);
         }
 
         /// <summary>
@@ -618,11 +618,11 @@ namespace SOLNEVEX.Data
         private LWPolyline createLwPolyline(List<DxfData> pDxfdata, ref int pIndex, string pLayerName, DxfPoint pInsert, ref int pError)
         {
             int v_num = 0;
-            bool IsOcculusion = false;
+            bool isClosed = false;
             float x = 0.0F, y = 0.0F;
             List<Vertex> vlist = new List<Vertex>();
             bool isVertexX = false;
-            float buldge = 0.0F;
+            float bulge = 0.0F;
             string layer = "";
 
             #region データ格納処理
@@ -644,7 +644,7 @@ namespace SOLNEVEX.Data
                     case 70:
                         if (1 == (1 & Convert.ToInt32(pDxfdata[i].Value)))
                         {
-                            IsOcculusion = true;
+                            isClosed = true;
                         }
                         break;
                     case 10:
@@ -654,10 +654,10 @@ namespace SOLNEVEX.Data
                         // vertex at (0, 0).
                         if (true == isVertexX)
                         {
-                            vlist.Add(new Vertex(new DxfPoint(x, y), buldge, 0));
+                            vlist.Add(new Vertex(new DxfPoint(x, y), bulge, 0));
                             x = 0;
                             y = 0;
-                            buldge = 0;
+                            bulge = 0;
                         }
                         x = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.X);
                         isVertexX = true;
@@ -666,11 +666,11 @@ namespace SOLNEVEX.Data
                         y = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.Y);
                         break;
                     case 42:
-                        buldge = (float)Convert.ToDouble(pDxfdata[i].Value);
+                        bulge = (float)Convert.ToDouble(pDxfdata[i].Value);
                         break;
                 }
             }
-            vlist.Add(new Vertex(new DxfPoint(x, y), buldge, 0));
+            vlist.Add(new Vertex(new DxfPoint(x, y), bulge, 0));
             #endregion
 
             #region 図形を面で認識して長さを計算する処理
@@ -688,7 +688,7 @@ namespace SOLNEVEX.Data
                 layer = pLayerName;
             }
 
-            return new LWPolyline(v_num, IsOcculusion, vlist, layer);
+            return new LWPolyline(v_num, isClosed, vlist, layer);
         }
 
         /// <summary>
@@ -700,9 +700,9 @@ namespace SOLNEVEX.Data
         /// <returns>作成したデータ</returns>
         private Polyline createPolyline(List<DxfData> pDxfdata, ref int pIndex, string pLayerName, DxfPoint pInsert, ref int pError)
         {
-            int v_num = 0;
+            int polylineFlag = 0;
             float x = 0.0F, y = 0.0F;
-            float buldge = 0.0F;
+            float bulge = 0.0F;
             int v_mark = 0;
             List<Vertex> vlist = new List<Vertex>();
             string layer = "";
@@ -722,7 +722,7 @@ namespace SOLNEVEX.Data
                 switch (pDxfdata[i].Group)
                 {
                     case 70:
-                        v_num = Convert.ToInt32(pDxfdata[i].Value);
+                        polylineFlag = Convert.ToInt32(pDxfdata[i].Value);
                         break;
                 }
             }
@@ -737,10 +737,10 @@ namespace SOLNEVEX.Data
                 // values at the end of the list.
                 if (0 == pDxfdata[i].Group)
                 {
-                    vlist.Add(new Vertex(new DxfPoint(x, y), buldge, v_mark));
+                    vlist.Add(new Vertex(new DxfPoint(x, y), bulge, v_mark));
                     x = 0.0F;
                     y = 0.0F;
-                    buldge = 0.0F;
+                    bulge = 0.0F;
                     v_mark = 0;
                     // The current group-0 record also falls through to the switch below, which is
                     // harmless since group 0 matches no case.
@@ -762,7 +762,7 @@ namespace SOLNEVEX.Data
                         y = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.Y);
                         break;
                     case 42:
-                        buldge = (float)Convert.ToDouble(pDxfdata[i].Value);
+                        bulge = (float)Convert.ToDouble(pDxfdata[i].Value);
                         break;
                     case 70:
                         v_mark = Convert.ToInt32(pDxfdata[i].Value);
@@ -785,7 +785,7 @@ namespace SOLNEVEX.Data
                 layer = pLayerName;
             }
 
-            return new Polyline(v_num, vlist, layer);
+            return new Polyline(polylineFlag, vlist, layer);
         }
 
         /// <summary>

@@ -354,7 +354,6 @@ namespace SOLNEVEX.Data
 		/// <param name="e"></param>
 		protected void mClickMenuDelete_Click(object sender, EventArgs e)
 		{
-			List<string>		pList = new List<string>();
 			Shell32.SHFILEOPSTRUCT		pSHFile;
 
 			pSHFile = new Shell32.SHFILEOPSTRUCT();
@@ -408,7 +407,6 @@ namespace SOLNEVEX.Data
 		/// <param name="e"></param>
 		protected void mClickMenuRename_Click(object sender, EventArgs e)
 		{
-			List<string>		pList = new List<string>();
 			Window.ReNameBox	pReName = new Window.ReNameBox(mFullFileName);
 			DialogResult		pRet;
 

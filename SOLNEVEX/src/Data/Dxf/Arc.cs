@@ -154,8 +154,8 @@ namespace SOLNEVEX.Data.Dxf {
             vCartPoint.Y -= mCenter.Y * pDspRatio;
             vCartPoint.X -= mRadius * pDspRatio;
             vCartPoint.Y -= mRadius * pDspRatio;
-            SizeF vCartSize = new SizeF((float)(mRadius * 2.0f * pDspRatio),            //円のサイズ
-                                       (float)(mRadius * 2.0f * pDspRatio));
+            SizeF vCartSize = new SizeF(mRadius * 2.0f * pDspRatio,            //円のサイズ
+                                       mRadius * 2.0f * pDspRatio);
             float vAngleStart = 0.0f;                                       //開始角
             float vAngleBase = 0.0f;                                        //通過角
             RectangleF vCartRect = new RectangleF(vCartPoint, vCartSize);
@@ -166,15 +166,15 @@ namespace SOLNEVEX.Data.Dxf {
                 // DrawArc measures angles clockwise on screen, so starting at 360 minus the finish
                 // angle and sweeping to the begin angle draws the same counter-clockwise DXF arc:
                 // 30 to 90 starts at 270 and sweeps 60.
-                vAngleStart = (float)(360.0f - mFinishAngle);
-                vAngleBase = (float)(mFinishAngle - mBeginAngle);
+                vAngleStart = 360.0f - mFinishAngle;
+                vAngleBase = mFinishAngle - mBeginAngle;
             }else if(mBeginAngle == mFinishAngle) { // 開始角度と終了角度が同じ場合
-                vAngleStart = (float)(mBeginAngle);
+                vAngleStart = mBeginAngle;
                 vAngleBase = 360.0f;
             }else {                                 // ０度を跨いで動いて行く場合
-                vAngleStart = (float)(360.0f - mFinishAngle);
+                vAngleStart = 360.0f - mFinishAngle;
                 // Across 0 the sweep adds 360: 300 to 60 sweeps 120, starting at 300.
-                vAngleBase = (float)(360.0f + mFinishAngle - mBeginAngle);
+                vAngleBase = 360.0f + mFinishAngle - mBeginAngle;
             }
             //--------------------------------------------------
             // 弧の描画

@@ -115,7 +115,7 @@ namespace SOLNEVEX.Data.Dxf
 		/// </summary>
 		public void DrawBlockImage(float pWidth, float pHeight)
 		{
-			PointF	cedter = new PointF();
+			PointF	center = new PointF();
 
 			float	width = 0;
 			float	height = 0;
@@ -141,12 +141,6 @@ namespace SOLNEVEX.Data.Dxf
 			}
 			else
             {
-				float	allWidth;
-				float	allHeight;
-
-				allWidth = mMax.X - mMin.X;
-				allHeight = mMax.Y - mMin.Y;
-
 				width = mMax.X - mMin.X;
 				height = mMax.Y - mMin.Y;
 
@@ -221,14 +215,14 @@ namespace SOLNEVEX.Data.Dxf
 							}
 							mImage = DxfBitmap.GetBitmap(pWidth, pHeight);
 						}
-						cedter.X = (orgImage.Width / 2) - (mCenter.X * ratio);
+						center.X = (orgImage.Width / 2) - (mCenter.X * ratio);
 						// Y is added because the drawing's Y axis points up and the bitmap's
 						// points down.
-						cedter.Y = (orgImage.Height / 2) + (mCenter.Y * ratio);
+						center.Y = (orgImage.Height / 2) + (mCenter.Y * ratio);
 
 						using (Graphics orgGraphics = Graphics.FromImage(orgImage))
 						{
-							drawBlockImage(orgGraphics, cedter, ratio, DrawColor.Normal);
+							drawBlockImage(orgGraphics, center, ratio, DrawColor.Normal);
 						}
 
 						using (Graphics graphics = Graphics.FromImage(mImage))
@@ -284,7 +278,7 @@ namespace SOLNEVEX.Data.Dxf
 		/// </summary>
 		public void DrawBlockImage(float pWidth, float pHeight, float pDspRatio, DrawColor pColor)
 		{
-			PointF	cedter = new PointF();
+			PointF	center = new PointF();
 
 			float	width = 0;
 			float	height = 0;
@@ -317,8 +311,8 @@ namespace SOLNEVEX.Data.Dxf
 					mImage = DxfBitmap.GetBitmap(pWidth, pHeight);
 				}
 
-				cedter.X = (pWidth / 2) - (mCenter.X * (pDspRatio));
-				cedter.Y = (pHeight / 2) + (mCenter.Y * (pDspRatio));
+				center.X = (pWidth / 2) - (mCenter.X * (pDspRatio));
+				center.Y = (pHeight / 2) + (mCenter.Y * (pDspRatio));
 
 				using (Graphics graphics = Graphics.FromImage(mImage))
 				{
@@ -327,11 +321,11 @@ namespace SOLNEVEX.Data.Dxf
 
 					if (mIsSelected)
 					{
-						drawBlockImage(graphics, cedter, pDspRatio, DrawColor.Selected);
+						drawBlockImage(graphics, center, pDspRatio, DrawColor.Selected);
 					}
 					else
 					{
-						drawBlockImage(graphics, cedter, pDspRatio, DrawColor.Normal);
+						drawBlockImage(graphics, center, pDspRatio, DrawColor.Normal);
 					}
 				}
 			}
@@ -444,10 +438,10 @@ namespace SOLNEVEX.Data.Dxf
 				{
 					Spline _pData = (Spline)pData;
 
-					List<float> notVector = new List<float>();
-					foreach (var vector in _pData.NotVector)
+					List<float> knotVector = new List<float>();
+					foreach (var vector in _pData.KnotVector)
 					{
-						notVector.Add(vector);
+						knotVector.Add(vector);
 					}
 
 					var controlPoint = new List<DxfPoint>();
@@ -461,7 +455,7 @@ namespace SOLNEVEX.Data.Dxf
 						fitPoint.Add(new DxfPoint(point.X, point.Y));
 					}
 
-					data = new Spline(_pData.SplineFlag, _pData.NotVectorNum, _pData.ControlPointNum, _pData.FitPointNum, notVector, controlPoint, fitPoint, _pData.Division, pData.Layer);
+					data = new Spline(_pData.SplineFlag, _pData.KnotVectorNum, _pData.ControlPointNum, _pData.FitPointNum, knotVector, controlPoint, fitPoint, _pData.Division, pData.Layer);
 				}
 
 				// The reversal flag is not a constructor argument, so it is copied here before
@@ -602,10 +596,9 @@ namespace SOLNEVEX.Data.Dxf
 		{
 			base.OnPaint(e);
 
-			Graphics graphics = e.Graphics;
 			// Paints only the cached bitmap, so a DrawBlockImage overload must run before the
 			// control is shown.
-			graphics.DrawImage(mImage, 0, 0);
+			e.Graphics.DrawImage(mImage, 0, 0);
 		}
 #endregion
 #region User Event

@@ -128,7 +128,7 @@ namespace SOLNEVEX.Data.Dxf
 		double			halfLength = 0;		// 1/2の距離
 		double			circleRadius = 0;	// 円の半径
 		double			middleLength = 0;	// 中心と中点の距離
-		double			lengthdifferent = 0;// 円の半径と中心と中点の距離の差
+		double			lengthDifference = 0;// 円の半径と中心と中点の距離の差
 
 		double			bulgingPointX = 0;
 		double			bulgingPointY = 0;
@@ -140,11 +140,11 @@ namespace SOLNEVEX.Data.Dxf
 		halfLength = Math.Sqrt((bulgingPointX * bulgingPointX) + (bulgingPointY * bulgingPointY)) / 2;
 		circleRadius = Math.Abs(halfLength / Math.Sin(angle / 2));
 
-		middlePoint.X = (float)((after.X + before.X) / 2);
-		middlePoint.Y = (float)((after.Y + before.Y) / 2);
+		middlePoint.X = (after.X + before.X) / 2;
+		middlePoint.Y = (after.Y + before.Y) / 2;
 
 		middleLength = Math.Sqrt((circleRadius * circleRadius) - (halfLength * halfLength));
-		lengthdifferent = circleRadius - middleLength;
+		lengthDifference = circleRadius - middleLength;
 
 		vector.X = middlePoint.X - before.X;
 		vector.Y = middlePoint.Y - before.Y;
@@ -153,13 +153,13 @@ namespace SOLNEVEX.Data.Dxf
 		// sagitta.
 		if (Math.Abs(angle) <= Math.PI)
 		{
-			bulgingPoint.X = (float)(((lengthdifferent) / halfLength) * ((bulging / Math.Abs(bulging)) * vector.Y));
-			bulgingPoint.Y = (float)(((lengthdifferent) / halfLength) * ((-bulging / Math.Abs(bulging)) * vector.X));
+			bulgingPoint.X = (float)(((lengthDifference) / halfLength) * ((bulging / Math.Abs(bulging)) * vector.Y));
+			bulgingPoint.Y = (float)(((lengthDifference) / halfLength) * ((-bulging / Math.Abs(bulging)) * vector.X));
 		}
 		else
 		{
-			bulgingPoint.X = (float)(((circleRadius * 2 - (lengthdifferent)) / halfLength) * ((bulging / Math.Abs(bulging)) * vector.Y));
-			bulgingPoint.Y = (float)(((circleRadius * 2 - (lengthdifferent)) / halfLength) * ((-bulging / Math.Abs(bulging)) * vector.X));
+			bulgingPoint.X = (float)(((circleRadius * 2 - (lengthDifference)) / halfLength) * ((bulging / Math.Abs(bulging)) * vector.Y));
+			bulgingPoint.Y = (float)(((circleRadius * 2 - (lengthDifference)) / halfLength) * ((-bulging / Math.Abs(bulging)) * vector.X));
 		}
 
 		result = new DxfPoint();
@@ -184,7 +184,7 @@ namespace SOLNEVEX.Data.Dxf
 		double			halfLength = 0;		// 1/2の距離
 		double			circleRadius = 0;	// 円の半径
 		double			middleLength = 0;	// 中心と中点の距離
-		double			lengthdifferent = 0;// 円の半径と中心と中点の距離の差
+		double			lengthDifference = 0;// 円の半径と中心と中点の距離の差
 
 		double			bulgingPointX = 0;
 		double			bulgingPointY = 0;
@@ -196,11 +196,11 @@ namespace SOLNEVEX.Data.Dxf
 		halfLength = Math.Sqrt((bulgingPointX * bulgingPointX) + (bulgingPointY * bulgingPointY)) / 2;
 		circleRadius = Math.Abs(halfLength / Math.Sin(angle / 2));
 
-		middlePoint.X = (float)((after.X + before.X) / 2);
-		middlePoint.Y = (float)((after.Y + before.Y) / 2);
+		middlePoint.X = (after.X + before.X) / 2;
+		middlePoint.Y = (after.Y + before.Y) / 2;
 
 		middleLength = Math.Sqrt((circleRadius * circleRadius) - (halfLength * halfLength));
-		lengthdifferent = circleRadius - middleLength;
+		lengthDifference = circleRadius - middleLength;
 
 		vector.X = middlePoint.X - before.X;
 		vector.Y = middlePoint.Y - before.Y;

@@ -131,8 +131,8 @@ namespace SOLNEVEX.Data.Dxf {
       // would fail on mImage.
       foreach (Block tBlock in mBlocks) {
         PointF tSetPoint = new PointF(mImage.Width / 2, mImage.Height / 2);
-        tSetPoint.X += tBlock.Center.X * 4F * tDspRatio;
-        tSetPoint.Y -= tBlock.Center.Y * 4F * tDspRatio;
+        tSetPoint.X += tBlock.Center.X * Unit.DrawRatioF * tDspRatio;
+        tSetPoint.Y -= tBlock.Center.Y * Unit.DrawRatioF * tDspRatio;
 
         tSetPoint.X -= tBlock.Width / 2;
         tSetPoint.Y -= tBlock.Height / 2;
@@ -315,8 +315,8 @@ namespace SOLNEVEX.Data.Dxf {
       float tHeight = (float)System.Math.Round(pBlk.Max.Y - pBlk.Min.Y);
       // Drawing units map to pixels as 4 x fit ratio x display ratio; the same factor must be used
       // for the offsets below or blocks drift off their shapes.
-      tWidth = tWidth * 4F * pWindowPatternSizeRatio * pDspRatio;
-      tHeight = tHeight * 4F * pWindowPatternSizeRatio * pDspRatio;
+      tWidth = tWidth * Unit.DrawRatioF * pWindowPatternSizeRatio * pDspRatio;
+      tHeight = tHeight * Unit.DrawRatioF * pWindowPatternSizeRatio * pDspRatio;
 
       // Adds 10 px to each side so strokes on the bounding box are not cut off at the block's
       // edges.
@@ -331,9 +331,9 @@ namespace SOLNEVEX.Data.Dxf {
       PointF tSetPoint = new PointF(mImage.Width / 2, mImage.Height / 2);
       tSetPoint.X += tWidthGap;
       tSetPoint.Y += tHeightGap;
-      tSetPoint.X += (pBlk.Center.X - pPatCenter.X) * 4F * pWindowPatternSizeRatio * pDspRatio;
+      tSetPoint.X += (pBlk.Center.X - pPatCenter.X) * Unit.DrawRatioF * pWindowPatternSizeRatio * pDspRatio;
       // Screen Y grows downward while drawing Y grows upward, so the Y offset is subtracted.
-      tSetPoint.Y -= (pBlk.Center.Y - pPatCenter.Y) * 4F * pWindowPatternSizeRatio * pDspRatio;
+      tSetPoint.Y -= (pBlk.Center.Y - pPatCenter.Y) * Unit.DrawRatioF * pWindowPatternSizeRatio * pDspRatio;
       // Location is the top-left corner, so half the block size is taken off the centred point.
       tSetPoint.X -= tWidth / 2F;
       tSetPoint.Y -= tHeight / 2F;
@@ -342,7 +342,7 @@ namespace SOLNEVEX.Data.Dxf {
       pBlk.Location = new Point((int)System.Math.Round(tSetPoint.X), (int)System.Math.Round(tSetPoint.Y));
       pBlk.Width = (int)System.Math.Round(tWidth);
       pBlk.Height = (int)System.Math.Round(tHeight);
-      pBlk.DrawBlockImage(tWidth, tHeight, (4F * pWindowPatternSizeRatio), DrawColor.Normal);
+      pBlk.DrawBlockImage(tWidth, tHeight, (Unit.DrawRatioF * pWindowPatternSizeRatio), DrawColor.Normal);
     }
 
     /// <summary>
@@ -354,30 +354,30 @@ namespace SOLNEVEX.Data.Dxf {
     private void getDxfCenterPosition(System.Collections.Generic.List<Block> pBlocks, ref PointF pPatCenter, ref float pSizeRatio) {
       float tDivision;
       PointF tWidth = new PointF();
-      PointF tLongSide = new PointF();
-      PointF tShortSide = new PointF();
+      PointF tMax = new PointF();
+      PointF tMin = new PointF();
       // Takes the union of all block bounds: the first block seeds it, the rest only widen it.
       // With an empty list both corners stay at 0 and the centre is (0,0).
       for (int i = 0; i < pBlocks.Count; i++) {
         if (i == 0) {
-          tLongSide.X = (float)pBlocks[i].Max.X;
-          tLongSide.Y = (float)pBlocks[i].Max.Y;
-          tShortSide.X = (float)pBlocks[i].Min.X;
-          tShortSide.Y = (float)pBlocks[i].Min.Y;
+          tMax.X = pBlocks[i].Max.X;
+          tMax.Y = pBlocks[i].Max.Y;
+          tMin.X = pBlocks[i].Min.X;
+          tMin.Y = pBlocks[i].Min.Y;
         }
         else {
-          tLongSide.X = (tLongSide.X < pBlocks[i].Max.X) ? (float)pBlocks[i].Max.X : tLongSide.X;
-          tLongSide.Y = (tLongSide.Y < pBlocks[i].Max.Y) ? (float)pBlocks[i].Max.Y : tLongSide.Y;
-          tShortSide.X = (tShortSide.X > pBlocks[i].Min.X) ? (float)pBlocks[i].Min.X : tShortSide.X;
-          tShortSide.Y = (tShortSide.Y > pBlocks[i].Min.Y) ? (float)pBlocks[i].Min.Y : tShortSide.Y;
+          tMax.X = (tMax.X < pBlocks[i].Max.X) ? pBlocks[i].Max.X : tMax.X;
+          tMax.Y = (tMax.Y < pBlocks[i].Max.Y) ? pBlocks[i].Max.Y : tMax.Y;
+          tMin.X = (tMin.X > pBlocks[i].Min.X) ? pBlocks[i].Min.X : tMin.X;
+          tMin.Y = (tMin.Y > pBlocks[i].Min.Y) ? pBlocks[i].Min.Y : tMin.Y;
         }
       }
 
-      pPatCenter.X = (tLongSide.X + tShortSide.X) / 2;
-      pPatCenter.Y = (tLongSide.Y + tShortSide.Y) / 2;
+      pPatCenter.X = (tMax.X + tMin.X) / 2;
+      pPatCenter.Y = (tMax.Y + tMin.Y) / 2;
 
-      float tWidthX = (float)(tLongSide.X - tShortSide.X);
-      float tHeightY = (float)(tLongSide.Y - tShortSide.Y);
+      float tWidthX = tMax.X - tMin.X;
+      float tHeightY = tMax.Y - tMin.Y;
       // A flat outline (all points on one line) would divide by zero; a span of 1 is used instead,
       // so the other axis decides the fit.
       if (0 == tWidthX) {
@@ -441,8 +441,7 @@ namespace SOLNEVEX.Data.Dxf {
     /// </summary>
     private void updateText() {
       //パスを抜いたファイル名へ変更
-      string tTemp = mFilePathName.Remove(0, mFilePathName.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
-      mCSafeFileName.Text = mFullFileName = tTemp;
+      mCSafeFileName.Text = mFullFileName = mFilePathName.Remove(0, mFilePathName.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
 
       //データバージョン
       mCTitleDataVer.Text = Properties.Resources.Text_PatternDetailed_DataVer;

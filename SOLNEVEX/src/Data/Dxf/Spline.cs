@@ -11,34 +11,34 @@ namespace SOLNEVEX.Data.Dxf
 	class Spline : DxfBase, IGetData
 	{
 		private int				mSplineFlag;
-		private int				mNotVectorNum;
+		private int				mKnotVectorNum;
 		private int				mControlPointNum;
 		private int				mFitPointNum;
-		private List<float>		mNotVector;
+		private List<float>		mKnotVector;
 		private List<DxfPoint>	mControlPoint;
 		private List<DxfPoint>	mFitPoint;
 		private int				mDivision;
 		private List<DxfPoint>	mVertexes;
 
-		public Spline(int pSplineFlag, int pNotVectorNum, int pControlPointNum, int pFitPointNum, List<float> pNotVector,
+		public Spline(int pSplineFlag, int pKnotVectorNum, int pControlPointNum, int pFitPointNum, List<float> pKnotVector,
 					List<DxfPoint> pControlPoint, List<DxfPoint> pFitPoint, int pDivision, string pLayer)
 		{
 			this.mSplineFlag = pSplineFlag;
-			this.mNotVectorNum = pNotVectorNum;
+			this.mKnotVectorNum = pKnotVectorNum;
 			this.mControlPointNum = pControlPointNum;
 			this.mFitPointNum = pFitPointNum;
-			this.mNotVector = pNotVector;
+			this.mKnotVector = pKnotVector;
 			this.mControlPoint = pControlPoint;
 			this.mFitPoint = pFitPoint;
 			this.mDivision = pDivision;
 			this.mLayer = pLayer;
 
-			int degree = pNotVector.Count - pControlPoint.Count - 1;
+			int degree = pKnotVector.Count - pControlPoint.Count - 1;
 			this.mVertexes = new List<DxfPoint>();
 			if (0 < pControlPoint.Count && 0 < degree && 0 < pDivision)
 			{
-				float first = pNotVector[degree];
-				float last = pNotVector[pControlPoint.Count];
+				float first = pKnotVector[degree];
+				float last = pKnotVector[pControlPoint.Count];
 				for (int i = 0; i <= pDivision; i++)
 				{
 					this.mVertexes.Add(deBoor(degree, first + (last - first) * i / pDivision));
@@ -71,10 +71,10 @@ namespace SOLNEVEX.Data.Dxf
 		}
 
 		public int SplineFlag { get { return mSplineFlag; } }
-		public int NotVectorNum { get { return mNotVectorNum; } }
+		public int KnotVectorNum { get { return mKnotVectorNum; } }
 		public int ControlPointNum { get { return mControlPointNum; } }
 		public int FitPointNum { get { return mFitPointNum; } }
-		public List<float> NotVector { get { return mNotVector; } }
+		public List<float> KnotVector { get { return mKnotVector; } }
 		public List<DxfPoint> ControlPoint { get { return mControlPoint; } }
 		public List<DxfPoint> FitPoint { get { return mFitPoint; } }
 		public int Division { get { return mDivision; } }
@@ -90,7 +90,7 @@ namespace SOLNEVEX.Data.Dxf
 		private DxfPoint deBoor(int pDegree, float u)
 		{
 			int span = pDegree;
-			while (span < mControlPoint.Count - 1 && mNotVector[span + 1] <= u)
+			while (span < mControlPoint.Count - 1 && mKnotVector[span + 1] <= u)
 			{
 				span++;
 			}
@@ -104,8 +104,8 @@ namespace SOLNEVEX.Data.Dxf
 			{
 				for (int j = pDegree; j >= r; j--)
 				{
-					float left = mNotVector[j + span - pDegree];
-					float right = mNotVector[j + 1 + span - r];
+					float left = mKnotVector[j + span - pDegree];
+					float right = mKnotVector[j + 1 + span - r];
 					float alpha = (right == left) ? 0 : (u - left) / (right - left);
 					d[j].X = (1 - alpha) * d[j - 1].X + alpha * d[j].X;
 					d[j].Y = (1 - alpha) * d[j - 1].Y + alpha * d[j].Y;
