@@ -1835,24 +1835,24 @@ namespace SOLNEVEX
         private void mHelp_Click(object sender, EventArgs e)
         {
             //ヘルプファイル名称を作成
-            string ExePath = Application.StartupPath;
+            string helpPath = Application.StartupPath;
 
             // The help PDF is looked for beside the executable and opened through its shell file
             // association. A missing file, or no associated viewer, ends in Error021.
-            ExePath = System.IO.Path.Combine(ExePath, "PLK-View_help_eng.pdf");
+            helpPath = System.IO.Path.Combine(helpPath, "PLK-View_help_eng.pdf");
 
             try
             {
                 //Adobe Acrobat Readerの起動
                 // Mono's shell execute gives up before it starts the desktop's opener, so on Linux
                 // the help file is handed to xdg-open itself; a missing file still fails below.
-                if (PlatformID.Unix == Environment.OSVersion.Platform && File.Exists(ExePath))
+                if (PlatformID.Unix == Environment.OSVersion.Platform && File.Exists(helpPath))
                 {
-                    System.Diagnostics.Process.Start("xdg-open", "\"" + ExePath + "\"");
+                    System.Diagnostics.Process.Start("xdg-open", "\"" + helpPath + "\"");
                 }
                 else
                 {
-                    System.Diagnostics.Process.Start(ExePath);
+                    System.Diagnostics.Process.Start(helpPath);
                 }
 
             }

@@ -585,7 +585,7 @@ namespace SOLNEVEX.Tree
             
             char[] c = Path.GetInvalidPathChars();
             string errhead = string.Empty;
-            bool errflg = true;
+            bool okflg = true;
 
             string beforePath = "";
             string afterPath = "";
@@ -598,16 +598,16 @@ namespace SOLNEVEX.Tree
                 if (newName != workName)
                 {
                     errhead = Properties.Resources.Text_Msg_Error009;
-                    errflg = false;
+                    okflg = false;
                 }
             }
             else
             {
                 errhead = Properties.Resources.Text_Msg_Error009;
-                errflg = false;
+                okflg = false;
             }
 
-            if (errflg)
+            if (okflg)
             {
                 // 同じファイル名が存在するか確認
                 foreach (TreeNode node in e.Node.Parent.Nodes)
@@ -615,18 +615,18 @@ namespace SOLNEVEX.Tree
                     if (node != e.Node && node.Text == newName)
                     {
                         errhead = Properties.Resources.Text_Msg_Error010;
-                        errflg = false;
+                        okflg = false;
                         break;
                     }
                     else
                     {
-                        errflg = true;
+                        okflg = true;
                     }
                 }
 
             }
 
-            if (errflg)
+            if (okflg)
             {
                 beforePath = Path.Combine(getPathFromNode(e.Node.Parent), mBeforeName);
                 afterPath = Path.Combine(getPathFromNode(e.Node.Parent), newName);
@@ -635,16 +635,16 @@ namespace SOLNEVEX.Tree
                     // If the folder on disk cannot be renamed, the error is shown and the label
                     // edit is cancelled, so the tree never shows a name that is not on disk.
                     Microsoft.VisualBasic.FileIO.FileSystem.RenameDirectory(beforePath, newName);
-                    errflg = true;
+                    okflg = true;
                 }
                 catch (Exception)
                 {
                     errhead = Properties.Resources.Text_Msg_Error009;
-                    errflg = false;
+                    okflg = false;
                 }
             }
 
-            if (errflg)
+            if (okflg)
             {
                 if (NodeSelected != null) NodeSelected(afterPath);
             }
