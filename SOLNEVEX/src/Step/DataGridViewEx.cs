@@ -547,14 +547,7 @@ namespace SOLNEVEX.Step
 			{
 				if (0 < selectedRows.Count)
 				{
-					selectedRows = base.SelectedRows;
-					// The selection's first row is only a fallback. editRow decides the row
-					// whenever it points inside the grid.
-					DataGridViewRow dataGridViewRow = selectedRows[0];
-					if (0 <= this.editRow && base.Rows.Count > this.editRow)
-					{
-						dataGridViewRow = base.Rows[this.editRow];
-					}
+					DataGridViewRow dataGridViewRow = this.pressedRow();
 					string name = dataGridViewRow.Cells[this.mName.Name].Value as string;
 					if (name != null)
 					{
@@ -635,6 +628,19 @@ namespace SOLNEVEX.Step
 			}
 		}
 
+		/// <summary>
+		/// The row under the last mouse press, which Open and Rename act on. The selection's first
+		/// row is only a fallback, and with neither the result is null.
+		/// </summary>
+		private DataGridViewRow pressedRow()
+		{
+			if (0 <= this.editRow && base.Rows.Count > this.editRow)
+			{
+				return base.Rows[this.editRow];
+			}
+			return (0 < base.SelectedRows.Count) ? base.SelectedRows[0] : null;
+		}
+
 		private void rename_menu(object sender, EventArgs e)
 		{
 			DataGridViewSelectedRowCollection selectedRows = base.SelectedRows;
@@ -643,14 +649,7 @@ namespace SOLNEVEX.Step
 			}
 			else
 			{
-				selectedRows = base.SelectedRows;
-				// As in open_menu, the row under the last mouse press is renamed; the selection's
-				// first row is only a fallback.
-				DataGridViewRow dataGridViewRow = (0 < selectedRows.Count) ? selectedRows[0] : null;
-				if (0 <= this.editRow && base.Rows.Count > this.editRow)
-				{
-					dataGridViewRow = base.Rows[this.editRow];
-				}
+				DataGridViewRow dataGridViewRow = this.pressedRow();
 				if (dataGridViewRow != null && dataGridViewRow.Cells[this.mName.Name].Value as string != null)
 				{
 					this.CurrentCell = dataGridViewRow.Cells[this.mName.Name];
